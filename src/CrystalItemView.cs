@@ -1,0 +1,6 @@
+/// <summary>
+/// A treasure with no behaviour beyond GameTreasureItemView.
+/// </summary>
+public class CrystalItemView : GameTreasureItemView
+{
+}

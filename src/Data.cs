@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Empty serializable base type for saved data.
+/// </summary>
+[Serializable]
+public class Data
+{
+}

@@ -1,0 +1,7 @@
+public class HiddenTooltipPowerUp : AbstractPowerUp<ObjectsBasicParams>
+{
+    public override PowerUpId Id
+    {
+        get { return PowerUpId.Objects; }
+    }
+}

@@ -1,0 +1,7 @@
+public class HidePowerUp : AbstractPowerUp<HideBasicParams>
+{
+    public override PowerUpId Id
+    {
+        get { return PowerUpId.Hide; }
+    }
+}
