@@ -22,13 +22,13 @@ public class AlphabetItemsModel : SpriteItemsModel
         // only the matching path is loaded.
         if (!UsePresetLanguage) {
             foreach (var path in LettersPath) {
-                var sprites = Resources.LoadAll<Sprite>(path.Path);
+                var sprites = UnityEngine.Resources.LoadAll<Sprite>(path.Path);
                 allresources.AddRange(sprites.Select(s => new AlphabetItemResource(code, s, ViewPrefab, path.Localization)));
             }
         } else {
             // Throws if no LettersPath entry matches PresetLocalzation, because FirstOrDefault
             // then returns null.
-            var sprites = Resources.LoadAll<Sprite>(LettersPath.FirstOrDefault(p => p.Localization == PresetLocalzation).Path);
+            var sprites = UnityEngine.Resources.LoadAll<Sprite>(LettersPath.FirstOrDefault(p => p.Localization == PresetLocalzation).Path);
             allresources.AddRange(sprites.Select(s => new AlphabetItemResource(code, s, ViewPrefab, PresetLocalzation)));
         }
         print("loaded " + allresources.Count() + " resources of type " + ResourceType);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SuperMaxim.Messaging;
 using UnityEngine;
 
 public class ArcadeLocation : Location

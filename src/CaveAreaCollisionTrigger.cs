@@ -1,7 +1,4 @@
 using UnityEngine;
-using TouchScript.Hit;
-using TouchScript.Gestures;
-using TouchScript.Pointers;
 using UnityEngine.EventSystems;
 using thelab.mvc;
 using ObreMex.SuperInvoke;

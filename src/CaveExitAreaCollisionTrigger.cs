@@ -1,4 +1,3 @@
-using JetBrains.Annotations;
 using ObreMex.SuperInvoke;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using DG.Tweening;
-using FragmentumFramework;
-using SuperMaxim.Messaging;
 using UnityEngine;
 using VacuumShaders.Fragmentum;
 using static System.Linq.Enumerable;

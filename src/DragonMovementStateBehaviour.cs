@@ -1,7 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Spine.Unity;
-using Spine;
 
 /// <summary>
 /// Feeds the per-frame horizontal movement and yaw change of DragonRoot into two animator floats.

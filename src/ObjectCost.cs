@@ -1,5 +1,4 @@
 using System;
-using GSManagers;
 using UnityEngine;
 /// <summary>
 /// Модель данных описывающая цену на объекте.

@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityStandardAssets.Characters.FirstPerson;
 using UnityStandardAssets.CrossPlatformInput;
-using UnityStandardAssets.Utility;
-using UnityStandardAssets.ImageEffects;
 using Random = UnityEngine.Random;
 using Debug = UnityEngine.Debug;
 

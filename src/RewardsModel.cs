@@ -11,7 +11,7 @@ public class RewardsModel : ResourcesModel<RewardResource>
 
     public override ResourceModel.ResourceType ResourceType
     {
-        get { return ResourceType.Reward; }
+        get { return ResourceModel.ResourceType.Reward; }
     }
 
     public override string ResourcesPath

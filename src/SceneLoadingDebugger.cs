@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using GSResourceManaging;
-using GSResourceBalancing;
 
 public class SceneLoadingDebugger : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using thelab.mvc;
-using UnityEngine.Analytics;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections;

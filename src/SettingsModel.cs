@@ -126,13 +126,13 @@ public class SettingsModel : Model<App> {
     /// A saved language choice takes priority over the localization argument. The VR flag is set
     /// through the field, so only the CurrentLocalization setter raises OnSettingsChanged here.
     /// </summary>
-    public void Initialize(Localization localization, bool isVrActive) {
+    public void Initialize(Localization defaultLocalization, bool isVRActive) {
         if (!PlayerPrefs.HasKey("I2 Language")) {
-            CurrentLocalization = localization;
+            CurrentLocalization = defaultLocalization;
         } else {
             CurrentLocalization = GetLocalizationFromPrefs();
         }
-        _isVrActive = isVrActive;
+        _isVrActive = isVRActive;
         IsFpsHUDActive = app.model.Data.Configuration.General.IsFpsHUDActive;
         OnSettingInitialized();
     }

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using thelab.mvc;
 
 /// <summary>
 /// Унаследованные от мирового вьюхи классы не должны взаимодействовать ни с кем извне.

@@ -1,11 +1,8 @@
-using App.Model.Meta;
 using VoxelBusters.NativePlugins;
 using I2.Loc;
 using System;
-using App.Model;
 using System.Collections.Generic;
 using System.Linq;
-using App;
 
 public class UICoinsBuyWidget : UIShopWidget
 {

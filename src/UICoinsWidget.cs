@@ -105,7 +105,7 @@ public class UICoinsWidget : View<App>
         }
     }
 
-    public void AddCoinsCount(int count, bool animated)
+    public void AddCoinsCount(int count, bool animated = true)
     {
         // Adds to the widget's own counter, not to the currency model, so the display can run
         // ahead of or behind the stored coins.

@@ -3,6 +3,7 @@ using DarkTonic.MasterAudio;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using thelab.mvc;
 
 /// <summary>
 /// Both the total and the popup value live only in their Text fields and are parsed back whenever

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using thelab.mvc;
 
 public class UIDragonProgressWidget : View<App>
 {

@@ -4,15 +4,11 @@ using System.Linq;
 using BeautifulDissolves;
 using DoozyUI;
 using I2.Loc;
-using Spine;
-using Spine.Unity;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using thelab.mvc;
-using TMPro;
-using MoreMountains.NiceVibrations;
 
 /// <summary>
 /// Item slot in the HUD. It highlights through its Animator, can show a burn effect, and dissolves

@@ -1,7 +1,6 @@
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening.Core.Easing;
 using thelab.mvc;
 
 /// <summary>

@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using MM.Skins;
 using thelab.mvc;
 
 /// <summary>

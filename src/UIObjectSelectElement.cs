@@ -4,10 +4,8 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using DoozyUI;
-using Extensions;
 using ObreMex.SuperInvoke;
 using Lean.Touch;
-using UnityEngine.Serialization;
 
 [RequireComponent(typeof(CanvasGroup))]
 public class UIObjectSelectElement : thelab.mvc.View<App>

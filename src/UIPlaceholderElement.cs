@@ -1,6 +1,7 @@
 using DoozyUI;
 using UnityEngine;
 using UnityEngine.UI;
+using thelab.mvc;
 
 /// <summary>
 /// Элемент плейсхолдера состоит из

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
+using thelab.mvc;
 
 [RequireComponent(typeof(RectTransform))]
 public class UIPlaceholderView : View<App> {

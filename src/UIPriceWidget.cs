@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using thelab.mvc;
 
 /// <summary>
 /// Отображает набор цен.

@@ -1,8 +1,6 @@
 using BeautifulDissolves;
-using FallingSnow;
 using I2.Loc;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 [RequireComponent(typeof(RectTransform))]
@@ -39,7 +37,7 @@ public class UIRewardCell : MonoBehaviour
     /// A null view still stores the lock and prize flags but leaves the image untouched. Cells with
     /// IsInDiffPanel keep their material and alpha.
     /// </summary>
-    public void Initialize(SpriteItemResource view, bool isUnlocked, Material grayscale = null, bool isPrize = false)
+    public void Initialize(SpriteItemResource view, bool isUnlocked = true, Material grayscale = null, bool isPrize = false)
     {
         IsLocked = !isUnlocked;
         View = view;

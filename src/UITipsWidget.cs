@@ -1,4 +1,3 @@
-using HedgehogTeam.EasyTouch;
 using UnityEngine;
 
 public class UITipsWidget : UIWidget

@@ -71,6 +71,14 @@ public class UIWidget : View<App>
 		Hide(fadeTime);
 	}
 
+	public Tweener Show(){
+		return Show(fadeTime);
+	}
+
+	public Tweener Hide(){
+		return Hide(fadeTime);
+	}
+
 	public virtual void SetVisibility (float targetAlpha, float time, Action completeCallback = null){
 		time = Mathf.Max(time, 0f);
 		completeCallback = completeCallback ?? delegate { };

@@ -42,7 +42,7 @@ public class VictoryResultPanel : PanelView
         // Animate below calls ShowRouletteButton at its end.
         HideRouletteButton();
 
-        TitleText.text = app.model.Settings.CurrentLocalization == SystemLanguage.Russian
+        TitleText.text = app.model.Settings.CurrentLocalization == Localization.Russian
             ? string.Format("Уровень {0}", status.Difficulty.Number).ToUpper()
             : string.Format("Level {0}", status.Difficulty.Number).ToUpper();
 

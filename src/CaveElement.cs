@@ -1,0 +1,18 @@
+public enum CaveElement
+{
+    Food,
+    Lair,
+    Circle,
+    Pool,
+    Roots,
+    Spiders,
+    Crystals,
+    Mushrooms,
+    Vegetation,
+    Tree,
+    Bats,
+    Butterflies,
+    Fishes,
+    Fireflies,
+    Arena
+}

@@ -1,0 +1,5 @@
+public enum CheckMode
+{
+    All,
+    Any
+}

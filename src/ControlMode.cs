@@ -1,0 +1,7 @@
+public enum ControlMode
+{
+    None,
+    Joystic,
+    Swipe,
+    Gyro
+}

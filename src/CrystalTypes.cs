@@ -1,0 +1,7 @@
+public enum CrystalTypes
+{
+    Red,
+    Blue,
+    Green,
+    Coin
+}

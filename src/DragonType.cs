@@ -1,0 +1,6 @@
+public enum DragonType
+{
+    Mouse,
+    Tiger,
+    Water
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public interface IAbstractGrid
+{
+    IEnumerable<IAbstractGridItem> GetElements(bool includeInactive);
+}

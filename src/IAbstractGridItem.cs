@@ -1,0 +1,4 @@
+public interface IAbstractGridItem
+{
+    object GetData();
+}

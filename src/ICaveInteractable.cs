@@ -1,0 +1,4 @@
+public interface ICaveInteractable
+{
+    void Interact();
+}

@@ -1,0 +1,4 @@
+public interface IDestroyable
+{
+    void DoDestroy();
+}

@@ -1,0 +1,10 @@
+public interface IDragonAreaBehaviour
+{
+    CaveElement Id { get; }
+
+    void EnterArea();
+
+    void ExitArea();
+
+    void AreaActions();
+}

@@ -1,0 +1,4 @@
+public interface IGameInteractable
+{
+    void Interact();
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IInteractable
+{
+    Transform transform { get; }
+
+    bool enabled { get; }
+}

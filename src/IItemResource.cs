@@ -1,0 +1,6 @@
+public interface IItemResource : IResourceModel
+{
+    ItemType ItemType { get; }
+
+    ItemView GetView();
+}

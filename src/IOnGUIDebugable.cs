@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IOnGUIDebugable
+{
+    GameObject gameObject { get; }
+
+    void OnGUIDebug();
+}

@@ -1,0 +1,10 @@
+public interface IPowerUpView
+{
+    PowerUpId Id { get; }
+
+    void Show();
+
+    void Hide();
+
+    void Reset();
+}

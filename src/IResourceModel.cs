@@ -1,0 +1,4 @@
+public interface IResourceModel
+{
+    string GetIdentifier();
+}

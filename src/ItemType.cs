@@ -1,0 +1,11 @@
+public enum ItemType
+{
+    Alphabet,
+    Animals,
+    Fruits,
+    Sweets,
+    Flowers,
+    Cars,
+    Crystals,
+    Coins
+}

@@ -1,0 +1,5 @@
+public enum Limit
+{
+    Min,
+    Max
+}

@@ -1,0 +1,6 @@
+public enum Localization
+{
+    None,
+    English,
+    Russian
+}

@@ -1,0 +1,6 @@
+public enum Order
+{
+    Next,
+    Previous,
+    Back
+}

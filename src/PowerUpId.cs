@@ -1,0 +1,9 @@
+public enum PowerUpId
+{
+    Timer,
+    Objects,
+    Speed,
+    Treasures,
+    Double,
+    Hide
+}

@@ -1,0 +1,5 @@
+public enum TargetFPS
+{
+    UI,
+    Game
+}

@@ -1,0 +1,5 @@
+public enum TopWidgetElement
+{
+    Main,
+    Other
+}
