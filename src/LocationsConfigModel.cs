@@ -60,11 +60,12 @@ public class LocationsConfigModel : thelab.mvc.Model<App>
     }
 
     /// <summary>
-    /// Skips Locations.None. ToArray evaluates the filter once, at call time.
+    /// Skips Locations.None and Locations.Cavern, which has no map cost. ToArray evaluates the
+    /// filter once, at call time.
     /// </summary>
     public IEnumerable<Locations> GetUnlockedByDefaultLocations()
     {
         return System.Enum.GetValues(typeof(Locations)).Cast<Locations>().
-                     Where(l => l != Locations.None && IsUnlockedByDefault(l)).ToArray();
+                     Where(l => l != Locations.None && l != Locations.Cavern && IsUnlockedByDefault(l)).ToArray();
     }
 }

@@ -31,7 +31,7 @@ namespace UnityEngine
         private static void Write(LogType type, object message, string stackTrace)
         {
             string text = message == null ? "Null" : message.ToString();
-            Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
+            Console.WriteLine((type == LogType.Log ? text : type + ": " + text) + (stackTrace == "" ? "" : Environment.NewLine + stackTrace));
             Application.RaiseLogMessage(text, stackTrace, type);
         }
     }

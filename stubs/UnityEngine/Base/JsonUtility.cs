@@ -67,9 +67,11 @@ namespace UnityEngine
 
         internal static object CreateInstance(Type type)
         {
-            if (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-                return Activator.CreateInstance(type, true);
-            return RuntimeHelpers.GetUninitializedObject(type);
+            if (type.IsValueType) return Activator.CreateInstance(type, true);
+            var obj = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
+            Engine.FillSerialized(obj);
+            return obj;
         }
 
         internal static FieldInfo[] SerializedFields(Type type)

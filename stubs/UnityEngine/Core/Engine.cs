@@ -449,6 +449,28 @@ namespace UnityEngine
                 || Serializable(type) && !type.IsGenericType && !type.IsAbstract && !type.IsInterface;
         }
 
+        /// <summary>As Unity's serializer does for a new component: serialized fields of the game's own
+        /// types that are null get an empty list, array or [Serializable] class instance.</summary>
+        internal static void FillSerialized(object obj, int depth = 0)
+        {
+            for (var t = obj.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(obj) != null) continue;
+                    var ft = f.FieldType;
+                    if (ft.IsArray) f.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(obj, Activator.CreateInstance(ft));
+                    else if (ft == typeof(string)) f.SetValue(obj, "");
+                    else if (Serializable(ft) && !ft.IsGenericType && !ft.IsAbstract && !ft.IsInterface && !typeof(Object).IsAssignableFrom(ft) && depth < 7
+                        && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    {
+                        var v = Activator.CreateInstance(ft, true);
+                        FillSerialized(v, depth + 1);
+                        f.SetValue(obj, v);
+                    }
+                }
+        }
+
         static bool Serializable(Type type) => (type.Attributes & TypeAttributes.Serializable) != 0;
 
         static object CopyValue(object v, bool all, Dictionary<object, object> map, int depth)

@@ -61,6 +61,7 @@ namespace UnityEngine
                 foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
                     if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(type, true);
+            Engine.FillSerialized(c);
             c._gameObject = this;
             _components.Add(c);
             if (activeInHierarchy && !_isAsset) Engine.Awaken(c);

@@ -85,6 +85,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Engine.FillSerialized(so);
             so._name = "";
             return so;
         }
