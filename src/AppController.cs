@@ -1,5 +1,4 @@
 using thelab.mvc;
-using UnityEngine;
 
 /// <summary>
 /// The controllers of the application, each found once among this object's children.
@@ -17,22 +16,14 @@ public class AppController : Controller<App>
     private PowerUpsController _powerUps;
     private DataController _data;
 
-    public GameController Game { get { return Find(ref _game); } }
-    public PanelsController Panels { get { return Find(ref _panels); } }
-    public PlatformController Platform { get { return Find(ref _platform); } }
-    public ScenesController Scenes { get { return Find(ref _scenes); } }
-    public SettingsController Settings { get { return Find(ref _settings); } }
-    public SoundsController Sounds { get { return Find(ref _sounds); } }
-    public TutorialController Tutorial { get { return Find(ref _tutorial); } }
-    public CaveController Cave { get { return Find(ref _cave); } }
-    public PowerUpsController PowerUps { get { return Find(ref _powerUps); } }
-    public DataController Data { get { return Find(ref _data); } }
-
-    private T Find<T>(ref T cached) where T : Component
-    {
-        if (cached == null)
-            cached = GetComponentInChildren<T>(true);
-
-        return cached;
-    }
+    public GameController Game { get { return this.FindInChildren(ref _game); } }
+    public PanelsController Panels { get { return this.FindInChildren(ref _panels); } }
+    public PlatformController Platform { get { return this.FindInChildren(ref _platform); } }
+    public ScenesController Scenes { get { return this.FindInChildren(ref _scenes); } }
+    public SettingsController Settings { get { return this.FindInChildren(ref _settings); } }
+    public SoundsController Sounds { get { return this.FindInChildren(ref _sounds); } }
+    public TutorialController Tutorial { get { return this.FindInChildren(ref _tutorial); } }
+    public CaveController Cave { get { return this.FindInChildren(ref _cave); } }
+    public PowerUpsController PowerUps { get { return this.FindInChildren(ref _powerUps); } }
+    public DataController Data { get { return this.FindInChildren(ref _data); } }
 }

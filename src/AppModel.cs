@@ -1,5 +1,4 @@
 using thelab.mvc;
-using UnityEngine;
 
 /// <summary>
 /// The models of the application, each found once among this object's children.
@@ -16,21 +15,13 @@ public class AppModel : Model<App>
     private PlatformModel _platform;
     private TutorialModel _tutorial;
 
-    public CaveModel Cave { get { return Find(ref _cave); } }
-    public GameModel Game { get { return Find(ref _game); } }
-    public PanelsModel Panels { get { return Find(ref _panels); } }
-    public ScenesModel Scenes { get { return Find(ref _scenes); } }
-    public SettingsModel Settings { get { return Find(ref _settings); } }
-    public SoundsModel Sounds { get { return Find(ref _sounds); } }
-    public DataModel Data { get { return Find(ref _data); } }
-    public PlatformModel Platform { get { return Find(ref _platform); } }
-    public TutorialModel Tutorial { get { return Find(ref _tutorial); } }
-
-    private T Find<T>(ref T cached) where T : Component
-    {
-        if (cached == null)
-            cached = GetComponentInChildren<T>(true);
-
-        return cached;
-    }
+    public CaveModel Cave { get { return this.FindInChildren(ref _cave); } }
+    public GameModel Game { get { return this.FindInChildren(ref _game); } }
+    public PanelsModel Panels { get { return this.FindInChildren(ref _panels); } }
+    public ScenesModel Scenes { get { return this.FindInChildren(ref _scenes); } }
+    public SettingsModel Settings { get { return this.FindInChildren(ref _settings); } }
+    public SoundsModel Sounds { get { return this.FindInChildren(ref _sounds); } }
+    public DataModel Data { get { return this.FindInChildren(ref _data); } }
+    public PlatformModel Platform { get { return this.FindInChildren(ref _platform); } }
+    public TutorialModel Tutorial { get { return this.FindInChildren(ref _tutorial); } }
 }

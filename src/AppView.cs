@@ -1,5 +1,4 @@
 using thelab.mvc;
-using UnityEngine;
 
 /// <summary>
 /// The views of the application. Game and Panels are found once among this object's children; the
@@ -22,14 +21,6 @@ public class AppView : View<App>
         }
     }
 
-    public GameView Game { get { return Find(ref _game); } }
-    public PanelsView Panels { get { return Find(ref _panels); } }
-
-    private T Find<T>(ref T cached) where T : Component
-    {
-        if (cached == null)
-            cached = GetComponentInChildren<T>(true);
-
-        return cached;
-    }
+    public GameView Game { get { return this.FindInChildren(ref _game); } }
+    public PanelsView Panels { get { return this.FindInChildren(ref _panels); } }
 }

@@ -23,6 +23,17 @@ public static class Extensions
     }
 
     /// <summary>
+    /// The cached component when it is alive, else the first one found among the owner's children,
+    /// inactive ones too, kept in the cache.
+    /// </summary>
+    public static T FindInChildren<T>(this Component owner, ref T cached) where T : Component
+    {
+        if (cached == null)
+            cached = owner.GetComponentInChildren<T>(true);
+        return cached;
+    }
+
+    /// <summary>
     /// The first component of the object that is a T; T may be an interface or a class.
     /// </summary>
     public static T GetInterface<T>(this GameObject gameObject)
