@@ -1,4 +1,3 @@
-
 /// <summary>
 /// Groups the controllers of the saved data, each found once among this object's children.
 /// </summary>

@@ -14,8 +14,7 @@ public class TutorialModel : Model<App> {
     public event Action<TutorialTask> OnTaskBegin = a => { };
     public event Action<TutorialTask> OnTaskComplete = a => { };
 
-    private List<TutorialTask> _tasks = new List<TutorialTask>();
-    private List<TutorialTasksSection> _sections = new List<TutorialTasksSection>();
+    private List<Component> _entities = new List<Component>();
 
     public TutorialTask GetTaskEntity(TutorialTaskCode code) {
         return GetTaskEntity<TutorialTaskCode>(code) as TutorialTask;
@@ -44,27 +43,24 @@ public class TutorialModel : Model<App> {
     }
 
     private TutorialTaskEntity<T> FindEntity<T>(T code) {
-        _tasks.RemoveAll(t => t == null);
-        _sections.RemoveAll(s => s == null);
-        return _tasks.OfType<TutorialTaskEntity<T>>()
-            .Concat(_sections.OfType<TutorialTaskEntity<T>>())
-            .FirstOrDefault(e => EqualityComparer<T>.Default.Equals(e.Code, code));
+        _entities.RemoveAll(e => e == null);
+        return _entities.OfType<TutorialTaskEntity<T>>().FirstOrDefault(e => EqualityComparer<T>.Default.Equals(e.Code, code));
     }
 
     internal void Register(TutorialTask task) {
-        if (_tasks.Contains(task)) {
+        if (_entities.Contains(task)) {
             return;
         }
-        _tasks.Add(task);
+        _entities.Add(task);
         task.OnBegin.AddListener(() => OnTaskBegin(task));
         task.OnComplete.AddListener(() => OnTaskComplete(task));
     }
 
     internal void Register(TutorialTasksSection section) {
-        if (_sections.Contains(section)) {
+        if (_entities.Contains(section)) {
             return;
         }
-        _sections.Add(section);
+        _entities.Add(section);
         section.OnBegin.AddListener(() => OnSectionBegin(section));
         section.OnComplete.AddListener(() => OnSectionComplete(section));
     }
