@@ -84,14 +84,3 @@ namespace UnityEngine
         public AddComponentMenu(string menuName) { componentMenu = menuName; }
     }
 }
-
-namespace UnityEngine.Serialization
-{
-    /// <summary>Names a field's former serialized name (read by nobody here; src imports the namespace).</summary>
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : Attribute
-    {
-        public readonly string oldName;
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-    }
-}

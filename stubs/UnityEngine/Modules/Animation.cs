@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private ValueTable _parameters = new ValueTable();
-        private string _state = "";
 
         public void SetBool(string name, bool value) { _parameters.Set(name, value); }
         public bool GetBool(string name) { return _parameters.Get(name, false); }
@@ -17,9 +16,7 @@ namespace UnityEngine
         // A trigger stays set (no state machine consumes it here).
         public void SetTrigger(string name) { _parameters.Set(name, true); }
 
-        public void Play(string stateName) { _state = stateName; }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(_state); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(""); }
     }
 
     public struct AnimatorStateInfo

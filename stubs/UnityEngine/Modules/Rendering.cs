@@ -48,7 +48,6 @@ namespace UnityEngine
         public Texture mainTexture { get { return _props.Get<Texture>("_MainTex", null); } set { _props.Set("_MainTex", value); } }
 
         public void SetFloat(string name, float value) { _props.Set(name, value); }
-        public float GetFloat(string name) { return _props.Get(name, 0f); }
         public void SetColor(string name, Color value) { _props.Set(name, value); }
         public Color GetColor(string name) { return _props.Get(name, Color.white); }
     }
