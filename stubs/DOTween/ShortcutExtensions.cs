@@ -17,30 +17,26 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return Float(target, () => target.localPosition.x, v =>
-            {
-                var position = target.localPosition;
-                position.x = v;
-                target.localPosition = position;
-            }, endValue, duration);
+            return LocalMoveAxis(target, 0, endValue, duration);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return Float(target, () => target.localPosition.y, v =>
-            {
-                var position = target.localPosition;
-                position.y = v;
-                target.localPosition = position;
-            }, endValue, duration);
+            return LocalMoveAxis(target, 1, endValue, duration);
         }
 
         public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration)
         {
-            return Float(target, () => target.localPosition.z, v =>
+            return LocalMoveAxis(target, 2, endValue, duration);
+        }
+
+        // Moves one axis (0 x, 1 y, 2 z) of the local position, leaving the others as they are then.
+        static Tweener LocalMoveAxis(Transform target, int axis, float endValue, float duration)
+        {
+            return Float(target, () => target.localPosition[axis], v =>
             {
                 var position = target.localPosition;
-                position.z = v;
+                position[axis] = v;
                 target.localPosition = position;
             }, endValue, duration);
         }
