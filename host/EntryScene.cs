@@ -7,7 +7,7 @@ using static Host.Inspector;
 
 namespace Host
 {
-    public static class EntryScene
+    public static partial class EntryScene
     {
         public const string Name = "_entry";
 
@@ -17,7 +17,31 @@ namespace Host
             BuildModel(Add<AppModel>(app, "Model"));
             BuildController(Add<AppController>(app, "Controller"));
             BuildView(Add<AppView>(app, "View"));
+            BuildLevelParts(app);
+            BuildPlayParts(app);
+            BuildControlParts(app);
+            BuildShopParts(app);
+            BuildMailParts(app);
+            BuildDragonParts(app);
+            BuildRouletteParts(app);
+            BuildCaveParts(app);
+            BuildTutorialParts(app);
+            BuildSettingsParts(app);
+            BuildEffectParts(app);
         }
+
+        // Each issue's additions to _entry, in a file of its own (EntryScene.<Part>.cs).
+        static partial void BuildLevelParts(App app);
+        static partial void BuildPlayParts(App app);
+        static partial void BuildControlParts(App app);
+        static partial void BuildShopParts(App app);
+        static partial void BuildMailParts(App app);
+        static partial void BuildDragonParts(App app);
+        static partial void BuildRouletteParts(App app);
+        static partial void BuildCaveParts(App app);
+        static partial void BuildTutorialParts(App app);
+        static partial void BuildSettingsParts(App app);
+        static partial void BuildEffectParts(App app);
 
         static void BuildModel(AppModel model)
         {

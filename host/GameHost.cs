@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 namespace Host
 {
-    public static class GameHost
+    public static partial class GameHost
     {
         /// <summary>A fresh world with the game's scenes registered and _entry loaded.</summary>
         public static App Start()
@@ -13,8 +13,21 @@ namespace Host
             Engine.Reset();
             SceneManager.Register(EntryScene.Name, EntryScene.Build);
             SceneManager.Register(UIScene.Name, UIScene.Build);
+            RegisterLevelScenes();
+            RegisterCaveScenes();
             SceneManager.LoadScene(EntryScene.Name);
             return Object.FindObjectOfType<App>();
+        }
+
+        // The HUD and location scenes, and the cave scenes, in files of their own.
+        static partial void RegisterLevelScenes();
+        static partial void RegisterCaveScenes();
+
+        /// <summary>Runs frames until the first panel shows, as the player waits for the loading screen.</summary>
+        public static bool Boot(App app)
+        {
+            return Engine.RunUntil(() => app.view.Panels.GetCurrentPanel() != null
+                && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300);
         }
 
         /// <summary>Runs frames until Application.Quit, or until the given count when it is positive.</summary>

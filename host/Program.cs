@@ -1,13 +1,27 @@
 // The start: does what Unity does for this game (see shared/DESIGN.md, "The start").
+using System;
+
 namespace Host
 {
     public static class Program
     {
-        /// <summary>Usage: Host [frames]. Without a frame count the game runs until it quits.</summary>
+        /// <summary>
+        /// Usage: Host [frames]. With a frame count the game runs that many frames and reads nothing;
+        /// without one it reads commands from standard input, one a line, and runs a frame after each,
+        /// until quit, the end of input or Application.Quit.
+        /// </summary>
         public static int Main(string[] args)
         {
-            GameHost.Start();
-            GameHost.Run(args.Length > 0 ? int.Parse(args[0]) : 0);
+            var app = GameHost.Start();
+            if (args.Length > 0)
+            {
+                GameHost.Run(int.Parse(args[0]));
+                return 0;
+            }
+            GameHost.Boot(app);
+            string line;
+            while (!UnityEngine.Engine.IsQuitRequested && (line = Console.ReadLine()) != null && Commands.Execute(line, Console.Out))
+                UnityEngine.Engine.Step();
             return 0;
         }
     }

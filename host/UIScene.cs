@@ -7,7 +7,7 @@ using static Host.Inspector;
 
 namespace Host
 {
-    public static class UIScene
+    public static partial class UIScene
     {
         public const string Name = "UI";
 
@@ -34,7 +34,25 @@ namespace Host
             settings.MusicSelector.Set("MusicSlider", Slider(settings.MusicSelector, settings.MusicSelector.OnValueChanged)).Set("SettingsPanel", settings);
 
             BuildTopWidget(Add<UITopWidget>(canvas, "TopBar"));
+            BuildWorlds(canvas, panels);
+            BuildShop(canvas, panels);
+            BuildSupport(canvas, panels);
+            BuildDragons(canvas, panels);
+            BuildRouletteAndGallery(canvas, panels);
+            BuildSettingsParts(canvas, panels);
+            BuildEffects(canvas, panels);
+            BuildTutorial(canvas, panels);
         }
+
+        // Each issue's panels and widgets, in a file of its own (UIScene.<Part>.cs).
+        static partial void BuildWorlds(Canvas canvas, Transform panels);
+        static partial void BuildShop(Canvas canvas, Transform panels);
+        static partial void BuildSupport(Canvas canvas, Transform panels);
+        static partial void BuildDragons(Canvas canvas, Transform panels);
+        static partial void BuildRouletteAndGallery(Canvas canvas, Transform panels);
+        static partial void BuildSettingsParts(Canvas canvas, Transform panels);
+        static partial void BuildEffects(Canvas canvas, Transform panels);
+        static partial void BuildTutorial(Canvas canvas, Transform panels);
 
         static T Panel<T>(Transform parent, string name, TopWidgetElement topBar) where T : PanelView
         {

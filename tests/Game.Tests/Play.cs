@@ -4,8 +4,6 @@ using System.Linq;
 using DoozyUI;
 using Host;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -32,11 +30,7 @@ public static class Play
     public static T Panel<T>() where T : PanelView => Resources.FindObjectsOfTypeAll<T>().FirstOrDefault();
 
     /// <summary>Clicks the active button of that name, as a touch on it would.</summary>
-    public static void Click(string name)
-    {
-        var button = Object.FindObjectsOfType<Button>().First(b => b.name == name);
-        button.OnPointerClick(new PointerEventData(EventSystem.current));
-    }
+    public static void Click(string name) => Assert.Null(Commands.Click(name));
 
     public static void Frames(int count) => Engine.Run(count);
 }

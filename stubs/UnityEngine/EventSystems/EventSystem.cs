@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.EventSystems (EventSystem, event data, handler interfaces, EventTrigger): a host or test raises the pointer events by calling the handlers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
@@ -55,6 +56,34 @@ namespace UnityEngine.EventSystems
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    // As Unity's ExecuteEvents: calls a handler interface on the components of an object, or of its
+    // nearest parent that has one (ExecuteHierarchy), the way a touch reaches the UI.
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T>(T handler, BaseEventData eventData);
+
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> function) where T : IEventSystemHandler
+        {
+            var handlers = target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
+            foreach (var handler in handlers) function(handler, eventData);
+            return handlers.Count > 0;
+        }
+
+        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> function) where T : IEventSystemHandler
+        {
+            for (var t = root.transform; t != null; t = t.parent)
+                if (Execute(t.gameObject, eventData, function)) return t.gameObject;
+            return null;
+        }
+
+        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+        {
+            for (var t = root.transform; t != null; t = t.parent)
+                if (t.GetComponents<T>().Any(h => !(h is Behaviour b) || b.isActiveAndEnabled)) return t.gameObject;
+            return null;
+        }
+    }
 
     public enum EventTriggerType
     {

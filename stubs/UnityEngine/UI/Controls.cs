@@ -87,9 +87,24 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string> { }
+
         private string _text = "";
 
-        public string text { get { return _text; } set { _text = value ?? ""; } }
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+
+        // A change is announced to onValueChanged.
+        public string text
+        {
+            get { return _text; }
+            set
+            {
+                if ((value ?? "") == _text) return;
+                _text = value ?? "";
+                onValueChanged.Invoke(_text);
+            }
+        }
     }
 
     // Drags are taken but nothing scrolls.

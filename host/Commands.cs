@@ -1,0 +1,151 @@
+// The phone's screen and touch, as typed commands (see README, "Commands"): each goes through the
+// path a touch or a key takes in Unity (the EventSystem's handlers, LeanTouch, Input).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using DoozyUI;
+using Lean.Touch;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Commands
+    {
+        /// <summary>Runs one command line, writing what it answers; false once the player quits.</summary>
+        public static bool Execute(string line, TextWriter output)
+        {
+            var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            string error = null;
+            switch (words[0] + "/" + words.Length)
+            {
+                case "quit/1": return false;
+                case "screen/1": output.Write(Screen()); break;
+                case "click/2": error = Click(words[1]); break;
+                case "tap/2": error = Tap(words[1]); break;
+                case "tap/3": Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
+                case "swipe/5": Swipe(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
+                case "drag/4": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3]))); break;
+                case "set/3": error = Set(words[1], words[2]); break;
+                case "key/2": error = Key(words[1]); break;
+                case "wait/2": Wait(Number(words[1])); break;
+                default: error = "unknown command: " + line.Trim(); break;
+            }
+            if (error != null) output.WriteLine(error);
+            return true;
+        }
+
+        static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+
+        /// <summary>The visible DoozyUI elements, the visible texts and the active buttons.</summary>
+        public static string Screen()
+        {
+            var text = new StringBuilder();
+            foreach (var element in UnityEngine.Object.FindObjectsOfType<UIElement>().Where(e => e.isVisible))
+                text.AppendLine("panel  " + element.elementName);
+            foreach (var label in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text != ""))
+                text.AppendLine("text   " + Path(label.transform) + ": " + label.text);
+            foreach (var field in UnityEngine.Object.FindObjectsOfType<Selectable>().Where(f => (f is Slider || f is InputField) && f.isActiveAndEnabled))
+                text.AppendLine("field  " + Path(field.transform) + " = " + (field is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture) : ((InputField)field).text));
+            foreach (var button in Clickables())
+                text.AppendLine("button " + Path(button.transform));
+            return text.ToString();
+        }
+
+        static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+
+        static IEnumerable<GameObject> Clickables() =>
+            UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+                .Where(b => b is IPointerClickHandler && b.isActiveAndEnabled && (!(b is Selectable s) || s.IsInteractable()))
+                .Select(b => b.gameObject).Distinct();
+
+        /// <summary>The active object whose name, or path ending such as TopOther/Exit, is name.</summary>
+        static GameObject Find(IEnumerable<GameObject> candidates, string name, out string error)
+        {
+            var found = candidates.Where(g => g.activeInHierarchy && ("/" + Path(g.transform)).EndsWith("/" + name)).ToList();
+            error = found.Count == 0 ? "nothing named " + name
+                : found.Count > 1 ? name + " is ambiguous: " + string.Join(", ", found.Select(g => Path(g.transform))) : null;
+            return error == null ? found[0] : null;
+        }
+
+        static PointerEventData Pointer(Vector2 position) => new PointerEventData(EventSystem.current) { position = position };
+
+        /// <summary>Presses the named button as a touch on it does: pointer down, up, click.</summary>
+        public static string Click(string name)
+        {
+            var target = Find(Clickables(), name, out var error);
+            if (target == null) return error;
+            var data = Pointer(target.transform.position);
+            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(target, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+            ExecuteEvents.Execute<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick((PointerEventData)d));
+            return null;
+        }
+
+        public static void Tap(Vector2 screenPoint) => LeanTouch.SimulateTap(screenPoint);
+
+        /// <summary>A tap at the screen point of the named world object under the main camera.</summary>
+        public static string Tap(string name)
+        {
+            var target = Find(UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject), name, out var error);
+            if (target == null) return error;
+            if (Camera.main == null) return "no main camera";
+            Tap(Camera.main.WorldToScreenPoint(target.transform.position));
+            return null;
+        }
+
+        public static void Swipe(Vector2 from, Vector2 to) => LeanTouch.SimulateSwipe(from, to);
+
+        /// <summary>Pointer down on the named UI object, a drag by delta pixels, pointer up.</summary>
+        public static string Drag(string name, Vector2 delta)
+        {
+            var target = Find(UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject), name, out var error);
+            if (target == null) return error;
+            Vector2 start = target.transform.position;
+            var data = Pointer(start);
+            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IBeginDragHandler>(target, data, (h, d) => h.OnBeginDrag((PointerEventData)d));
+            data.delta = delta;
+            data.position = start + delta;
+            ExecuteEvents.ExecuteHierarchy<IDragHandler>(target, data, (h, d) => h.OnDrag((PointerEventData)d));
+            Engine.Step();
+            ExecuteEvents.ExecuteHierarchy<IEndDragHandler>(target, data, (h, d) => h.OnEndDrag((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(target, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+            return null;
+        }
+
+        /// <summary>Sets the named active Slider's value or InputField's text, as a player's edit does.</summary>
+        public static string Set(string name, string value)
+        {
+            var fields = UnityEngine.Object.FindObjectsOfType<Selectable>().Where(s => s is Slider || s is InputField);
+            var target = Find(fields.Select(s => s.gameObject), name, out var error);
+            if (target == null) return error;
+            var slider = target.GetComponent<Slider>();
+            if (slider != null) slider.value = Number(value);
+            else target.GetComponent<InputField>().text = value;
+            return null;
+        }
+
+        /// <summary>The key is down for one frame.</summary>
+        public static string Key(string name)
+        {
+            if (!Enum.TryParse(name, true, out KeyCode key)) return "no key " + name;
+            Input.SetKey(key, true);
+            Engine.Step();
+            Input.SetKey(key, false);
+            return null;
+        }
+
+        /// <summary>Runs frames for that many seconds of the clock (unscaled, so a paused game waits too).</summary>
+        public static void Wait(float seconds)
+        {
+            var end = Time.unscaledTime + seconds;
+            while (Time.unscaledTime + 1e-4f < end && !Engine.IsQuitRequested) Engine.Step();
+        }
+    }
+}
