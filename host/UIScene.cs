@@ -42,6 +42,7 @@ namespace Host
             BuildSettingsParts(canvas, panels);
             BuildEffects(canvas, panels);
             BuildTutorial(canvas, panels);
+            BuildCaveEntry(canvas, panels);
         }
 
         // Each issue's panels and widgets, in a file of its own (UIScene.<Part>.cs).
@@ -53,6 +54,7 @@ namespace Host
         static partial void BuildSettingsParts(Canvas canvas, Transform panels);
         static partial void BuildEffects(Canvas canvas, Transform panels);
         static partial void BuildTutorial(Canvas canvas, Transform panels);
+        static partial void BuildCaveEntry(Canvas canvas, Transform panels);
 
         static T Panel<T>(Transform parent, string name, TopWidgetElement topBar) where T : PanelView
         {
