@@ -1,19 +1,32 @@
-// Stand-in for I2 Localization (I2.Loc.LocalizationManager): keeps the current language and a small term table.
-using System.Collections.Generic;
+// Stand-in for I2 Localization (I2.Loc.LocalizationManager): keeps the current language (in PlayerPrefs "I2 Language",
+// as the library does) and looks terms up in the term table that Resources/I2Languages holds (see TermTable).
 using UnityEngine;
 
 namespace I2.Loc
 {
     public static class LocalizationManager
     {
-        // term -> (language -> text)
-        private static readonly Dictionary<string, Dictionary<string, string>> _terms = new Dictionary<string, Dictionary<string, string>>();
-        private static string _currentLanguage = "English (United States)";
+        private static TermTable _table;
+        private static string _currentLanguage;
 
-        /// <summary>Setting it stores the choice under PlayerPrefs "I2 Language", as the library does.</summary>
+        private static TermTable Table
+        {
+            get
+            {
+                if (_table == null) _table = Resources.Load<TermTable>("I2Languages") ?? new TermTable();
+                return _table;
+            }
+        }
+
+        /// <summary>The saved choice, else the table's first language. Setting it stores the choice.</summary>
         public static string CurrentLanguage
         {
-            get { return _currentLanguage; }
+            get
+            {
+                if (_currentLanguage == null)
+                    _currentLanguage = PlayerPrefs.GetString("I2 Language", Table.Languages.Length > 0 ? Table.Languages[0] : "");
+                return _currentLanguage;
+            }
             set
             {
                 _currentLanguage = value;
@@ -21,26 +34,10 @@ namespace I2.Loc
             }
         }
 
-        /// <summary>Stand-in only: adds or replaces the text of a term in one language.</summary>
-        public static void AddTerm(string term, string language, string text)
-        {
-            Dictionary<string, string> texts;
-            if (!_terms.TryGetValue(term, out texts))
-            {
-                texts = new Dictionary<string, string>();
-                _terms[term] = texts;
-            }
-            texts[language] = text;
-        }
-
         /// <summary>Text of the term in the current language; an unknown term or language gives the term itself.</summary>
         public static string GetTranslation(string term)
         {
-            Dictionary<string, string> texts;
-            string text;
-            if (term != null && _terms.TryGetValue(term, out texts) && texts.TryGetValue(_currentLanguage, out text))
-                return text;
-            return term;
+            return Table.Find(term, CurrentLanguage) ?? term;
         }
     }
 }

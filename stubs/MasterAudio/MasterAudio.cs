@@ -1,4 +1,5 @@
-// Stand-in for Master Audio (DarkTonic.MasterAudio.MasterAudio): records what plays, at what volume, and the mute/volume state.
+// Stand-in for Master Audio (DarkTonic.MasterAudio.MasterAudio): records what plays, at what volume, and the mute/volume state
+// (volume and mute changes are also logged).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,17 +26,34 @@ namespace DarkTonic.MasterAudio
 
         public static bool IsEverythingMuted { get; private set; }
 
-        public static float MasterVolumeLevel { get; set; } = 1f;
+        private static float _masterVolume = 1f, _playlistVolume = 1f;
 
-        public static float PlaylistMasterVolume { get; set; } = 1f;
+        /// <summary>Each change is written to the log, so a player of the host sees it.</summary>
+        public static float MasterVolumeLevel
+        {
+            get { return _masterVolume; }
+            set { _masterVolume = value; Debug.Log("MasterAudio: master volume " + value); }
+        }
 
-        public static void MuteEverything() { IsEverythingMuted = true; }
+        public static float PlaylistMasterVolume
+        {
+            get { return _playlistVolume; }
+            set { _playlistVolume = value; Debug.Log("MasterAudio: playlist volume " + value); }
+        }
 
-        public static void UnmuteEverything() { IsEverythingMuted = false; }
+        public static void MuteEverything() { IsEverythingMuted = true; Debug.Log("MasterAudio: everything muted"); }
 
-        public static void MuteGroup(string groupName, bool notify = true) { MutedGroups.Add(groupName); }
+        public static void UnmuteEverything() { IsEverythingMuted = false; Debug.Log("MasterAudio: everything unmuted"); }
 
-        public static void UnmuteGroup(string groupName, bool notify = true) { MutedGroups.Remove(groupName); }
+        public static void MuteGroup(string groupName, bool notify = true)
+        {
+            if (MutedGroups.Add(groupName)) Debug.Log("MasterAudio: group " + groupName + " muted");
+        }
+
+        public static void UnmuteGroup(string groupName, bool notify = true)
+        {
+            if (MutedGroups.Remove(groupName)) Debug.Log("MasterAudio: group " + groupName + " unmuted");
+        }
 
         public static PlaySoundResult PlaySound(string soundType, float volumePercentage = 1f, string variationName = null)
         {

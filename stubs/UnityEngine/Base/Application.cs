@@ -22,8 +22,20 @@ namespace UnityEngine
         public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
 
-        /// <summary>Stand-in only: the device language; English unless a host or test sets it.</summary>
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        /// <summary>The device language: the machine's (LANG); a host or test may set it (stand-in only).</summary>
+        public static SystemLanguage systemLanguage { get; set; } = LanguageOf(System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
+
+        private static SystemLanguage LanguageOf(string iso)
+        {
+            switch (iso)
+            {
+                case "be": return SystemLanguage.Belarusian;
+                case "en": return SystemLanguage.English;
+                case "ru": return SystemLanguage.Russian;
+                case "uk": return SystemLanguage.Ukrainian;
+                default: return SystemLanguage.Unknown;
+            }
+        }
 
         /// <summary>Stand-in only: the last URL given to OpenURL (null before any).</summary>
         public static string LastOpenedURL { get; private set; }
