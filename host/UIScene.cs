@@ -84,7 +84,7 @@ namespace Host
 
         static UICurrencyPopUpWidget Currency(Component parent, string name)
         {
-            var widget = Add<UICurrencyPopUpWidget>(parent, name);
+            var widget = Object(name, parent.transform, true).AddComponent<UICurrencyPopUpWidget>();
             var popUp = Add<UIWidget>(widget, "PopUp");
             popUp.GetComponent<CanvasGroup>().alpha = 0;
             var count = Add<Text>(widget, "Count");

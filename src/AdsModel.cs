@@ -3,8 +3,8 @@ using thelab.mvc;
 using UnityEngine;
 
 /// <summary>
-/// Interstitial and rewarded video ads. No ad network is attached, so no rewarded video gets ready
-/// unless AdMob.IsRewardableAdsReady is set, and interstitials are only logged.
+/// Interstitial and rewarded video ads. No ad network is attached, so no ad gets ready unless
+/// AdMob's flags are set; what is shown or not ready is logged.
 /// </summary>
 public class AdsModel : Model<App>
 {
@@ -12,6 +12,7 @@ public class AdsModel : Model<App>
     public class AdMobState
     {
         public bool IsRewardableAdsReady;
+        public bool IsInterstitialReady;
     }
 
     public AdMobState AdMob = new AdMobState();
@@ -26,13 +27,20 @@ public class AdsModel : Model<App>
     }
 
     /// <summary>
-    /// Nothing is shown once the ads have been disabled by a purchase.
+    /// Nothing is asked for once the ads have been disabled by a purchase.
     /// </summary>
     public void ShowInterstitial()
     {
         if (app.model.Data.Settings.AdsDisabled)
             return;
 
+        if (!AdMob.IsInterstitialReady)
+        {
+            Debug.Log("No interstitial ad is ready");
+            return;
+        }
+
+        AdMob.IsInterstitialReady = false;
         Debug.Log("Interstitial ad shown");
     }
 

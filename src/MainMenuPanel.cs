@@ -32,6 +32,7 @@ public class MainMenuPanel : PanelView {
 	public override void OnPanelShow()
 	{
 		if (IsTopPanelShowing) {
+			app.view.Panels.InitializeCurrencyWithDragon();
 			app.controller.Panels.ShowTopBar (TopBarElement);
 		} else {
 			app.controller.Panels.HideTopBar ();

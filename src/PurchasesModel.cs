@@ -120,6 +120,8 @@ public class PurchasesModel : Model<App>
     private void OnTransactionFinished(BillingTransaction transaction)
     {
         var state = transaction.TransactionState;
+        if (state == eBillingTransactionState.FAILED)
+            Debug.Log("Purchase failed: " + transaction.ProductIdentifier);
 
         if (transaction.ProductIdentifier == _disableAdsProductId)
         {

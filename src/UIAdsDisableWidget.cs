@@ -62,6 +62,7 @@ public class UIAdsDisableWidget : UIShopWidget
 		else
 		{
             DisableAdsLabel.text = I2.Loc.ScriptLocalization.Get("UI/Screens/Shop/DisableAds/DisableAdsText").ToUpper();
+            PriceLabel.text = ReferenceEquals(Product, null) ? string.Empty : Product.LocalizedPrice;
 		}
 	}
 

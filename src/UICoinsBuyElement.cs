@@ -31,6 +31,7 @@ public class UICoinsBuyElement : View<App>
 	{
 		Product = product;
 		CoinsCountLabel.text = coinsCount.ToString();
+		PriceLabel.text = ReferenceEquals(Product, null) ? string.Empty : Product.LocalizedPrice;
 
 		if (ReferenceEquals(Product, null))
 		{

@@ -19,11 +19,18 @@ namespace VoxelBusters.NativePlugins
         /// <summary>Stand-in only: the product ids BuyProduct was asked for, in order.</summary>
         public readonly List<string> PurchaseRequests = new List<string>();
 
-        /// <summary>The store knows the products it is asked about and answers with them at once.</summary>
+        /// <summary>Stand-in only, a setting: the store's products and their prices, as its console
+        /// holds them (product id to localized price).</summary>
+        public readonly Dictionary<string, string> Prices = new Dictionary<string, string>();
+
+        /// <summary>Answers at once with those of the asked-for products that the store sells, priced.</summary>
         public void RequestForBillingProducts(BillingProduct[] products)
         {
+            var sold = products.Where(p => Prices.ContainsKey(p.ProductIdentifier)).ToArray();
+            foreach (var product in sold)
+                product.LocalizedPrice = Prices[product.ProductIdentifier];
             if (DidFinishRequestForBillingProductsEvent != null)
-                DidFinishRequestForBillingProductsEvent(products, null);
+                DidFinishRequestForBillingProductsEvent(sold, null);
         }
 
         /// <summary>Nobody pays: the purchase finishes as failed.</summary>

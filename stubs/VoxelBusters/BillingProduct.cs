@@ -6,5 +6,8 @@ namespace VoxelBusters.NativePlugins
         public string ProductIdentifier { get; set; }
 
         public bool IsConsumable { get; set; }
+
+        /// <summary>The price as the store shows it to the player, set by the store's answer.</summary>
+        public string LocalizedPrice { get; set; }
     }
 }
