@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Host;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
