@@ -6,7 +6,8 @@
 //   Engine.LiveObjects()                 the GameObjects in the world (not destroyed, not assets), in creation order.
 //   Instantiate copies, per component: in game scripts the fields Unity serializes (public or [SerializeField], not
 //   [NonSerialized], no delegates); in the stand-ins' own components every field. Lists, arrays and [Serializable]
-//   classes are copied deeply; references to objects inside the copied hierarchy point to the copies.
+//   classes are copied deeply; references to objects inside the copied hierarchy point to the copies, and so do the
+//   UnityEvent listeners on them (as a prefab's persistent listeners do).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -441,7 +442,7 @@ namespace UnityEngine
 
         static bool Copyable(Type type, bool all)
         {
-            if (typeof(Delegate).IsAssignableFrom(type)) return false;
+            if (typeof(Delegate).IsAssignableFrom(type)) return all;
             var element = type.IsArray ? type.GetElementType()
                 : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
             if (element != null) return Copyable(element, all);
@@ -477,6 +478,8 @@ namespace UnityEngine
         {
             if (v == null || v is string || v.GetType().IsValueType) return v;
             if (v is Object) return map.TryGetValue(v, out var m) ? m : v;
+            // a listener on an object is kept (on the copy of one inside the hierarchy); a runtime lambda is dropped
+            if (v is Delegate d) return !(d.Target is Object o) ? null : map.TryGetValue(o, out var to) ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : d;
             if (v is Array a)
             {
                 var copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
@@ -487,7 +490,11 @@ namespace UnityEngine
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var list = (IList)Activator.CreateInstance(type);
-                foreach (var e in (IList)v) list.Add(CopyValue(e, all, map, depth));
+                foreach (var e in (IList)v)
+                {
+                    var c = CopyValue(e, all, map, depth);
+                    if (c != null || !(e is Delegate)) list.Add(c);
+                }
                 return list;
             }
             if (!Serializable(type) || type.IsGenericType || depth >= 10) return all ? v : null;
