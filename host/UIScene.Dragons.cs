@@ -61,8 +61,10 @@ namespace Host
                 preview.EffectDelayPercent = 0.5f;
                 var effect = Rect<ParticleSystem>(preview, "UnlockEffect");
                 effect.duration = 1f;
+                var lockSprite = Rect<Dissolve>(preview, "Lock");
+                lockSprite.Time = 0.5f;
                 preview.Set("_dragonHeader", Rect<Text>(preview, "Name")).Set("_buttonsWidget", buttons)
-                    .Set("_particleSystem", effect).Set("_lockSprite", Rect<Dissolve>(preview, "Lock"))
+                    .Set("_particleSystem", effect).Set("_lockSprite", lockSprite)
                     .Set("_viewPositions", ViewPositions(preview).Select(p => new UIDragonPreviewWidget.ViewPositionFromDragon { Type = p.Item1, ViewPosition = p.Item2 }).ToArray());
                 menu.DragonParameters = Parameters(menu);
             }
@@ -118,9 +120,9 @@ namespace Host
                 skin.BuyWidget = Rect<RectTransform>(skin.ButtonsWidget, "BuyWidget").gameObject;
                 skin.SelectButton = DoozyButton(skin.ButtonsWidget, "Select", skin.Apply);
                 skin.PriceWidget = Price(skin);
-                // The lock shows while the skin isn't bought; it holds the buy button.
+                // The lock shows while the skin isn't bought; it holds the buy button, which then refreshes the grid.
                 skin.LockSprite = Rect<Dissolve>(skin, "Lock");
-                DoozyButton(skin.LockSprite, "Buy", skin.Buy);
+                DoozyButton(skin.LockSprite, "Buy", skin.Buy).OnClick.AddListener(grid.UpdateElements);
                 skin.UnlockEffect = Rect<ParticleSystem>(skin, "UnlockEffect");
                 skin.EffectDelayPercent = 0.5f;
                 skin.Set("_viewPositions", ViewPositions(skin).Select(p => new SkinsSelectionElement.ViewPositionFromDragon { Type = p.Item1, ViewPosition = p.Item2 }).ToArray());
