@@ -17,7 +17,7 @@ namespace Host
         {
             var content = DragonsUI.Panels(panels);
             var covers = DragonsUI.Covers(panels);
-            // As the inspector's listeners on PanelsController.MoveOnToPanel(panel).
+            // The main menu's ways in: each button moves on to its panel through PanelsController.
             var main = panels.GetComponentInChildren<MainMenuPanel>(true);
             Button(main, "Dragons", () => main.app.controller.Panels.MoveOnToPanel(content));
             Button(main, "Covers", () => main.app.controller.Panels.MoveOnToPanel(covers));
