@@ -42,7 +42,7 @@ namespace Host
 
         static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-        /// <summary>The visible DoozyUI elements, the visible texts and the active buttons.</summary>
+        /// <summary>The visible DoozyUI elements, the visible texts, the fields (with a colour other than the default) and the active buttons.</summary>
         public static string Screen()
         {
             var text = new StringBuilder();
@@ -51,11 +51,14 @@ namespace Host
             foreach (var label in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text != ""))
                 text.AppendLine("text   " + Path(label.transform) + ": " + label.text);
             foreach (var field in UnityEngine.Object.FindObjectsOfType<Selectable>().Where(f => (f is Slider || f is InputField) && f.isActiveAndEnabled))
-                text.AppendLine("field  " + Path(field.transform) + " = " + (field is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture) : ((InputField)field).text));
+                text.AppendLine("field  " + Path(field.transform) + " = " + (field is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture) : ((InputField)field).text)
+                    + (field.colors.normalColor == ColorBlock.defaultColorBlock.normalColor ? "" : "  colour " + Colour(field.colors.normalColor)));
             foreach (var button in Clickables())
                 text.AppendLine("button " + Path(button.transform));
             return text.ToString();
         }
+
+        static string Colour(Color c) => string.Format(CultureInfo.InvariantCulture, "{0:0.##} {1:0.##} {2:0.##}", c.r, c.g, c.b);
 
         static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 

@@ -111,7 +111,7 @@ public class SmtpMailModel: thelab.mvc.Model<App>
 		// The body is sent as HTML, so "<br>" separates the lines. The user's text and address are
 		// inserted unescaped.
 		_messageBody = text + "<br>Device Name: " + SystemInfo.deviceName + "<br>Device Model: " + SystemInfo.deviceModel + "<br>Supports Gyroscope: " + SystemInfo.supportsGyroscope + "<br>From: " + email;
-		Send("feedback@mail.example", false);
+		Send("feedback@mail.example.com", false);
 	}
 
     IEnumerator sendMessage(string mailTo, string message)
