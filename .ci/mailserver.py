@@ -19,7 +19,8 @@ tls = ssl.create_default_context(ssl.Purpose.CLIENT_AUTH)
 tls.load_cert_chain("/etc/ssl/mail-game/cert.pem", "/etc/ssl/mail-game/key.pem")
 
 def login(server, session, envelope, mechanism, data):
-    return AuthResult(success=isinstance(data, LoginPassword) and (data.login, data.password) == (USER, PASSWORD))
+    ok = isinstance(data, LoginPassword) and (data.login, data.password) == (USER, PASSWORD)
+    return AuthResult(success=ok, handled=False)  # unhandled: the server answers 535 on a wrong login
 
 class Server(SMTP):
     # Mechanism names are case-insensitive (RFC 4954); .NET's SmtpClient sends "AUTH login".

@@ -4,6 +4,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Mail;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -21,6 +22,14 @@ public class MailTests
         ? Directory.GetFiles(Path.Combine(Maildir, "new")).Select(f => Regex.Replace(File.ReadAllText(f), "=\r?\n", ""))
             .Where(m => m.Contains(text)).ToArray()
         : new string[0];
+
+    /// <summary>Runs frames until the condition holds, giving the mail up to 30 s of real time.</summary>
+    static bool Until(Func<bool> condition)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!condition() && clock.Elapsed.TotalSeconds < 30) { Engine.Step(); Thread.Sleep(10); }
+        return condition();
+    }
 
     static void Fill(string email, string message)
     {
@@ -47,12 +56,25 @@ public class MailTests
 
         Fill(player + "@example.com", player + " can't find the dragon");
         Assert.False(Play.Panel<UISupportWidget>().UIElement.isVisible);
-        var clock = Stopwatch.StartNew();
-        while (!sent && clock.Elapsed.TotalSeconds < 30) { Engine.Step(); Thread.Sleep(10); }
-        Assert.True(sent);
+        Assert.True(Until(() => sent));
         var mail = Assert.Single(Mails(player));
         Assert.Contains("X-RcptTo: feedback@mail.example.com", mail);
         Assert.Contains("Subject: Dragons: support", mail);
         Assert.Matches(player + " can't find the dragon<br>Device Name: .*<br>From: " + player + "@example.com", mail.Replace("\n", ""));
+    }
+
+    [Fact]
+    public void AMailTheServerRefusesIsReportedAsAnError()
+    {
+        var app = Play.Start();
+        Exception error = null;
+        app.model.Data.Mail.OnSendError += e => error = e;
+        app.model.Data.Mail.SMTP_Password = "wrong";
+        var player = "player" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Play.Click("TopMain/Support");
+        Fill(player + "@example.com", "Hello");
+        Assert.True(Until(() => error != null));
+        Assert.IsType<SmtpException>(error);
+        Assert.Empty(Mails(player));
     }
 }
