@@ -19,7 +19,8 @@ namespace Host
         /// <summary>Runs one command line, writing what it answers; false once the player quits.</summary>
         public static bool Execute(string line, TextWriter output)
         {
-            var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            // set takes the rest of the line as its value, spaces and all.
+            var words = line.Trim().Split((char[])null, line.TrimStart().StartsWith("set ") ? 3 : int.MaxValue, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return true;
             string error = null;
             switch (words[0] + "/" + words.Length)
@@ -31,7 +32,7 @@ namespace Host
                 case "tap/3": Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
                 case "swipe/5": Swipe(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
                 case "drag/4": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3]))); break;
-                case "set/3": error = Set(words[1], words[2]); break;
+                case "set/3": error = Set(words[1], words[2].Trim()); break;
                 case "key/2": error = Key(words[1]); break;
                 case "wait/2": Wait(Number(words[1])); break;
                 default: error = "unknown command: " + line.Trim(); break;
