@@ -56,7 +56,7 @@ namespace Host
         static partial void BuildTutorial(Canvas canvas, Transform panels);
         static partial void BuildCaveEntry(Canvas canvas, Transform panels);
 
-        static T Panel<T>(Transform parent, string name, TopWidgetElement topBar) where T : PanelView
+        internal static T Panel<T>(Transform parent, string name, TopWidgetElement topBar) where T : PanelView
         {
             var panel = Add<T>(parent, name);
             panel.gameObject.SetActive(false);

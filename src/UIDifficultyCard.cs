@@ -88,7 +88,7 @@ public class UIDifficultyCard : View<App>
 		// Both prize views start hidden and are shown only once the matching data is found.
 		PrizeItem.gameObject.SetActive(false);
 		CoinsText.gameObject.SetActive(false);
-		var prize = app.model.Data.GameProgress.GetPrize(app.model.Game.CurrentGameMode.code, model.Location.Location, model.Number);
+		var prize = app.model.Data.GameProgress.GetPrize(model.GameMode, model.Location.Location, model.Number);
 		// No prize or zero coins leaves the card without prize info; an item alone is not shown
 		// without coins.
 		if(prize == null || prize.coins == 0)

@@ -47,6 +47,7 @@ public class UILevelsWidget : View<App>
         foreach (var model in models)
         {
             UIDifficultyCard card = Instantiate(CardPrefab, page);
+            card.name = CardPrefab.name + model.Number;
             card.RectCashed.localScale = Vector3.one;
             card.InitializeCard(model, index / CardsInLine, index % CardsInLine, CardsInLine);
             card.OnCardClicked += OnCardClickedHandler;
