@@ -29,6 +29,15 @@ namespace Host
             // Treasure point ids fall below this count; each location scene holds as many treasure points.
             app.model.Data.Treasures.MaxTreasuresIndexes = GameHost.TreasurePointsCount;
 
+            // The power-ups a level's HUD and start read.
+            var powerUps = game.PowerUps;
+            Add<TimerFreezePowerUp>(powerUps, "Timer").Set("_displayName", "Game/Buffs/Timer");
+            Add<HiddenTooltipPowerUp>(powerUps, "Objects").Set("_displayName", "Game/Buffs/Objects");
+            Add<MoveSpeedPowerUp>(powerUps, "Speed").Set("_displayName", "Game/Buffs/Speed");
+            Add<CrystallsShowPowerUp>(powerUps, "Treasures").Set("_displayName", "Game/Buffs/Treasures");
+            Add<DoublePowerUp>(powerUps, "Double").Set("_displayName", "Game/Buffs/Double");
+            Add<HidePowerUp>(powerUps, "Hide").Set("_displayName", "Game/Buffs/Hide");
+
             // The player that a level places at the location's start.
             var player = app.view.Game.Player;
             player.PlayeRigidbody = player.gameObject.AddComponent<Rigidbody>();

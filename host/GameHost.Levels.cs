@@ -77,8 +77,10 @@ namespace Host
 
             var timer = UIScene.Panel<StartTimerPanel>(panels, "StartTimer", TopWidgetElement.Other);
             timer.IsTopPanelShowing = false;
-            timer.TimerView = Add<StartTimerUIView>(timer, "Timer");
-            timer.TimerView.ScalableRect = timer.TimerView.GetComponent<RectTransform>();
+            var count = Object("Timer", timer.transform, true);
+            count.AddComponent<DoozyUI.UIElement>().elementName = "StartTimerCount";
+            timer.TimerView = count.AddComponent<StartTimerUIView>();
+            timer.TimerView.ScalableRect = count.GetComponent<RectTransform>();
             timer.TimerView.ScaleAmount = 1.5f;
             timer.TimerView.TimerText = Add<Text>(timer.TimerView, "Count");
 
@@ -87,7 +89,51 @@ namespace Host
             startScreen.ScalableWidget = Object("Start", startScreen.transform, true).GetComponent<RectTransform>();
             Add<Text>(startScreen.ScalableWidget, "Text").text = "START";
 
+            MainHud(panels);
             BuildHudParts(canvas, panels);
+        }
+
+        /// <summary>The main HUD, with the widgets it sets up when a game starts: the wanted item, buffs,
+        /// timer, coins, crystals, distance indicator, control mode and pause buttons.</summary>
+        static void MainHud(Transform panels)
+        {
+            var hud = UIScene.Panel<MainHUDPanel>(panels, "MainHUD", TopWidgetElement.Other);
+            hud.IsTopPanelShowing = false;
+
+            var items = hud.ItemsPanel = Add<UIFoundItemsPanel>(hud, "Items");
+            items.CardPlaceRect = Object("Cards", items.transform, true).GetComponent<RectTransform>();
+            items.NextItemImage = Add<Image>(items, "Next");
+            items.FoundText = Add<Text>(items, "Found");
+            var cell = Add<UIItemCell>(items, "Wanted");
+            cell.gameObject.AddComponent<Animator>();
+            cell.ItemImage = Add<Image>(cell, "Image");
+            cell.DissolveImage = Add<Image>(cell, "Dissolve");
+            items.Set("_itemCell", cell);
+
+            hud.BuffsView = Add<BuffsUIView>(hud, "Buffs");
+            var timer = hud.TimerView = Add<TimerUIView>(hud, "Timer");
+            timer.Set("_timerText", Add<Text>(timer, "Time")).Set("_textOutline", Add<Outline>(timer, "Outline"));
+            timer.Effects = Add<TimerUIEffectsView>(timer, "Effects");
+            var flame = Object("Flame", timer.transform, true);
+            flame.AddComponent<ParticleSystem>();
+            timer.Effects.UIEffectPrefab = flame.GetComponent<RectTransform>();
+            timer.ExplosionEffect = Object("Explosion", timer.transform);
+
+            var coins = hud.CoinsWidget = Add<UICoinsWidget>(hud, "Coins");
+            coins.CoinsText = UIScene.Currency(coins, "CoinsText");
+            coins.ScalableObject = coins.CoinsText.GetComponent<RectTransform>();
+            var crystals = hud.CrystalsPanelAll = Add<UIMenuCrystalsIndicator>(hud, "Crystals");
+            crystals.RedCrystalsCount = UIScene.Currency(crystals, "Red");
+            crystals.BlueCrystalsCount = UIScene.Currency(crystals, "Blue");
+            crystals.GreenCrystalsCount = UIScene.Currency(crystals, "Green");
+
+            hud.SliderIndicator = Add<UIObjectsSliderIndicator>(hud, "Indicator")
+                .Set("_slider", Object("Slider", hud.transform, true).GetComponent<RectTransform>())
+                .Set("_rainbow", Object("Rainbow", hud.transform, true).GetComponent<RectTransform>());
+            hud.ControlModeButton = Add<UIControlModeButton>(hud, "ControlMode");
+            hud.PauseButton = Add<DoozyUI.UIButton>(hud, "Pause");
+            hud.PauseButton.OnClick.AddListener(hud.OnPauseBtnClick);
+            hud.NotEnoughCrystalsWidget = Add<UIWidget>(hud, "NotEnoughCrystals");
         }
 
         // The HUD's further panels (the main HUD, pause, results), in a file of their own.

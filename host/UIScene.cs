@@ -82,7 +82,7 @@ namespace Host
             return slider;
         }
 
-        static UICurrencyPopUpWidget Currency(Component parent, string name)
+        internal static UICurrencyPopUpWidget Currency(Component parent, string name)
         {
             var widget = Add<UICurrencyPopUpWidget>(parent, name);
             var popUp = Add<UIWidget>(widget, "PopUp");

@@ -127,9 +127,13 @@ public class PanelsView : thelab.mvc.View<App>
         TopWidget.Show(element);
     }
 
+    /// <summary>
+    /// A level's HUD scene has no top bar to hide.
+    /// </summary>
     private void HideTopBar()
     {
-        TopWidget.Hide();
+        if (TopWidget != null)
+            TopWidget.Hide();
     }
 
     public void InitializeCoins(bool animated)

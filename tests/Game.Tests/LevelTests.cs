@@ -1,4 +1,5 @@
 // Choosing a world, an item set and a level, unlocking them, and loading the level (issue 7).
+using System.Linq;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,6 +20,75 @@ public class LevelTests
         Wait(0.5f);
         Assert.True(Play.Panel<LevelsMenuPanel>().isVisible);
         return app;
+    }
+
+    [Fact]
+    public void ALockedWorldIsBoughtOnlyWhenItCanBePaidAndAnUnlockedWorldLeadsToTheItemSets()
+    {
+        var app = Play.Start();
+        var coins = app.model.Data.Currency.GetCoins();
+        Play.Click("Game");
+        Commands.Swipe(new Vector2(600, 300), new Vector2(100, 300));
+        Wait(0.5f);
+        Play.Click("World2/Buttons/Unlock");
+        Assert.False(app.model.Data.GameProgress.IsLocationUnlocked(Locations.World2));
+        Assert.Equal(coins, app.model.Data.Currency.GetCoins());
+
+        app.controller.Data.Currency.AddCoins(200);
+        Play.Click("World2/Buttons/Unlock");
+        Assert.True(app.model.Data.GameProgress.IsLocationUnlocked(Locations.World2));
+        Assert.Equal(coins, app.model.Data.Currency.GetCoins());
+        Assert.Equal(app.model.Data.GameProgress.GetValue(), PlayerPrefs.GetString(DataModel.GAME_PROGRESS));
+        Wait(1);
+        Play.Click("World2/Buttons/Play");
+        Wait(0.6f);
+        Assert.True(Play.Panel<GameMenuPanel>().isVisible);
+        Assert.Equal(Locations.World2, app.model.Game.Scene.Locations.CurrentLocation.Location);
+    }
+
+    [Fact]
+    public void ALockedItemSetIsBoughtOnlyWhenItCanBePaidAndAnUnlockedSetLeadsToTheLevels()
+    {
+        var app = Play.Start();
+        Play.Click("Game");
+        Play.Click("World1/Buttons/Play");
+        Wait(0.6f);
+        Play.Click("Objects/Next");
+        Wait(0.4f);
+        Play.Click("Objects/Next");
+        Wait(0.4f);
+        Play.Click("Flowers/Buttons/Unlock");
+        Assert.False(app.model.Data.GameProgress.IsObjectUnlock(ItemType.Flowers));
+
+        app.controller.Data.Currency.AddCoins(200);
+        var coins = app.model.Data.Currency.GetCoins();
+        Play.Click("Flowers/Buttons/Unlock");
+        Assert.True(app.model.Data.GameProgress.IsObjectUnlock(ItemType.Flowers));
+        Assert.Equal(coins - 250, app.model.Data.Currency.GetCoins());
+        Assert.Equal(app.model.Data.GameProgress.GetValue(), PlayerPrefs.GetString(DataModel.GAME_PROGRESS));
+        Wait(1);
+        Play.Click("Flowers/Buttons/Play");
+        Wait(0.6f);
+        Assert.Equal(ItemType.Flowers, app.model.Game.CurrentItemsModel.code);
+        Assert.True(Play.Panel<LevelsMenuPanel>().isVisible);
+    }
+
+    [Fact]
+    public void TheUnlockDialogBuysTheWorldItShowsWhenItCanBePaid()
+    {
+        var app = Play.Start();
+        var world = app.model.Game.Scene.GetLocations(GameModeModel.Code.Quest).First(l => l.Location == Locations.World3);
+        var dialog = Play.Panel<ConfirmMenuPanel>();
+        app.controller.Panels.MoveOnToPanel<ConfirmMenuPanel>();
+        dialog.Initialize(world);
+        Play.Click("Confirm/Apply");
+        Assert.False(world.IsUnlocked);
+
+        app.controller.Data.Currency.AddCoins(400);
+        var coins = app.model.Data.Currency.GetCoins();
+        Play.Click("Confirm/Apply");
+        Assert.True(world.IsUnlocked);
+        Assert.Equal(coins - 400, app.model.Data.Currency.GetCoins());
     }
 
     [Fact]
@@ -43,5 +113,26 @@ public class LevelTests
         Assert.True(RenderSettings.fog);
         Assert.False(app.model.Game.Timer.IsStopped);
         Assert.True(Engine.RunUntil(() => !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 100));
+    }
+
+    [Fact]
+    public void TheCountdownPausesTheGameForThreeSecondsThenResumesAndShowsTheStartScreen()
+    {
+        var app = ToLevels();
+        Play.Click("ArcadePage/Card1");
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
+        var timer = Play.Panel<StartTimerPanel>();
+        Wait(0.1f);
+        Assert.True(timer.isVisible);
+        Assert.True(app.model.Game.isPaused);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("3", timer.TimerView.TimerText.text);
+        Wait(1);
+        Assert.Equal("2", timer.TimerView.TimerText.text);
+        Wait(2);
+        Assert.False(app.model.Game.isPaused);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Play.Panel<StartScreenPanel>().isVisible);
+        Assert.False(timer.isVisible);
     }
 }
