@@ -60,7 +60,7 @@ namespace Host
         {
             var panel = Add<T>(parent, name);
             panel.gameObject.SetActive(false);
-            panel.gameObject.AddComponent<UIElement>().elementName = name;
+            (panel.GetComponent<UIElement>() ?? panel.gameObject.AddComponent<UIElement>()).elementName = name;
             panel.IsTopPanelShowing = true;
             panel.TopBarElement = topBar;
             return panel;

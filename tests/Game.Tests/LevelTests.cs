@@ -111,6 +111,8 @@ public class LevelTests
         Assert.IsType<ArcadeLocation>(status.Location.SceneObject);
         Assert.Equal(1f, app.view.Game.Scene.LoadingProgress);
         Assert.True(RenderSettings.fog);
+        Assert.Equal("World1 sky", RenderSettings.skybox.name);
+        Assert.True(app.view.Game.Player.gameObject.activeSelf);
         Assert.False(app.model.Game.Timer.IsStopped);
         Assert.True(Engine.RunUntil(() => !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 100));
     }
