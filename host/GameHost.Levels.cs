@@ -26,10 +26,7 @@ namespace Host
             SceneManager.Register(HudScene, BuildHud);
             foreach (var mode in LevelModes)
                 foreach (var world in Worlds)
-                {
-                    var (m, w) = (mode, world);
-                    SceneManager.Register(LocationScene(m, w), () => BuildLocation(m, w));
-                }
+                    SceneManager.Register(LocationScene(mode, world), () => BuildLocation(mode, world));
         }
 
         static void BuildLocation(GameModeModel.Code mode, Locations world)
