@@ -56,11 +56,11 @@ namespace Host
         static partial void BuildTutorial(Canvas canvas, Transform panels);
         static partial void BuildCaveEntry(Canvas canvas, Transform panels);
 
-        static T Panel<T>(Transform parent, string name, TopWidgetElement topBar) where T : PanelView
+        internal static T Panel<T>(Transform parent, string name, TopWidgetElement topBar) where T : PanelView
         {
             var panel = Add<T>(parent, name);
             panel.gameObject.SetActive(false);
-            panel.gameObject.AddComponent<UIElement>().elementName = name;
+            (panel.GetComponent<UIElement>() ?? panel.gameObject.AddComponent<UIElement>()).elementName = name;
             panel.IsTopPanelShowing = true;
             panel.TopBarElement = topBar;
             return panel;
@@ -82,7 +82,7 @@ namespace Host
             return slider;
         }
 
-        static UICurrencyPopUpWidget Currency(Component parent, string name)
+        internal static UICurrencyPopUpWidget Currency(Component parent, string name)
         {
             var widget = Object(name, parent.transform, true).AddComponent<UICurrencyPopUpWidget>();
             var popUp = Add<UIWidget>(widget, "PopUp");
