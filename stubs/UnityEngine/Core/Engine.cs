@@ -434,13 +434,6 @@ namespace UnityEngine
                     if (t == typeof(Component) || t == typeof(Transform) && (f.Name == "_parent" || f.Name == "_children")) continue;
                     if (t == typeof(Behaviour) && f.Name != "_enabled") continue;
                     if (!all && (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly)) continue;
-                    // A UnityEvent's listeners, as Unity's persistent listeners: one on an object of the copy calls the copy.
-                    if (all && f.FieldType == typeof(List<Delegate>))
-                    {
-                        f.SetValue(to, ((List<Delegate>)f.GetValue(from)).Select(d => d.Target is Object o && map.TryGetValue(o, out var c)
-                            ? Delegate.CreateDelegate(d.GetType(), c, d.Method) : d).ToList());
-                        continue;
-                    }
                     if (!Copyable(f.FieldType, all)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), all, map, depth));
                 }
