@@ -87,7 +87,11 @@ namespace Host
             return null;
         }
 
-        public static void Tap(Vector2 screenPoint) => LeanTouch.SimulateTap(screenPoint);
+        public static void Tap(Vector2 screenPoint)
+        {
+            Contacts.MouseDown(screenPoint);
+            LeanTouch.SimulateTap(screenPoint);
+        }
 
         /// <summary>A tap at the screen point of the named world object under the main camera.</summary>
         public static string Tap(string name)
@@ -131,13 +135,18 @@ namespace Host
             return null;
         }
 
-        /// <summary>The key is down for one frame.</summary>
+        /// <summary>The key is down for one frame; keys joined by + (W+G) are down together.</summary>
         public static string Key(string name)
         {
-            if (!Enum.TryParse(name, true, out KeyCode key)) return "no key " + name;
-            Input.SetKey(key, true);
+            var keys = new List<KeyCode>();
+            foreach (var part in name.Split('+'))
+            {
+                if (!Enum.TryParse(part, true, out KeyCode key)) return "no key " + part;
+                keys.Add(key);
+            }
+            keys.ForEach(k => Input.SetKey(k, true));
             Engine.Step();
-            Input.SetKey(key, false);
+            keys.ForEach(k => Input.SetKey(k, false));
             return null;
         }
 

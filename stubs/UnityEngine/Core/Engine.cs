@@ -71,6 +71,7 @@ namespace UnityEngine
                 Time._fixedTime += Time.fixedDeltaTime;
                 Time._inFixedStep = true;
                 Each("FixedUpdate");
+                Contacts.Step();
                 foreach (var c in _coroutines.Where(c => c._waitFor is WaitForFixedUpdate).ToList()) Resume(c);
                 Time._inFixedStep = false;
             }
@@ -85,7 +86,9 @@ namespace UnityEngine
             }
             foreach (var c in _coroutines.ToList())
                 if (!(c._waitFor is WaitForEndOfFrame || c._waitFor is WaitForFixedUpdate) && Ready(c)) Resume(c);
+            Animator.UpdateAll();
             Each("LateUpdate");
+            Each("OnGUI");
             foreach (var c in _coroutines.Where(c => c._waitFor is WaitForEndOfFrame).ToList()) Resume(c);
 
             foreach (var d in _pendingDestroy.Where(d => d.at <= Time._time + 1e-7).ToList())

@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin): nothing is drawn, calls return their inputs or defaults.
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin): nothing is drawn; a window runs its contents, other calls return their inputs or defaults.
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -38,7 +38,12 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static GUISkin skin { get; set; } = new GUISkin();
 
-        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }
+        // The window's contents run, as Unity runs them while it draws the window; the window stays where it is.
+        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
+        {
+            func(id);
+            return clientRect;
+        }
         public static void DragWindow(Rect position) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
     }

@@ -71,7 +71,10 @@ namespace UnityEngine
         internal override float? Intersect(Vector3 origin, Vector3 direction) { return IntersectBox(origin, direction, Vector3.zero, Vector3.one); }
     }
 
-    public class Collider2D : Behaviour { }
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+    }
 
     public enum RigidbodyConstraints
     {
@@ -90,11 +93,15 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; private set; }
+
+        internal Collision(GameObject other) { gameObject = other; }
     }
 
     public class Collision2D
     {
         public GameObject gameObject { get; private set; }
+
+        internal Collision2D(GameObject other) { gameObject = other; }
     }
 
     public struct RaycastHit

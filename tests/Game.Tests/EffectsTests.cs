@@ -1,0 +1,88 @@
+// Effects, animation behaviours, debug tools and the remaining scripts (issue 18), on objects built
+// as a scene would hold them, where no scene of the game names them.
+using System.Linq;
+using BeautifulDissolves;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class EffectsTests
+{
+    static T Make<T>(string name, Vector3 position = default(Vector3), Transform parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.transform.position = position;
+        return go.AddComponent<T>();
+    }
+
+    [Fact]
+    public void DissolvesStartOnTheirEventAndFollowTheirCurve()
+    {
+        Engine.Reset();
+        Make<Camera>("Camera").tag = "MainCamera";
+        var click = Make<DissolveOnClick>("Rock", new Vector3(0, 0, 5));
+        click.gameObject.AddComponent<BoxCollider>();
+        click.dissolveCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 0.9f), new Keyframe(1, 1));
+        var key = Make<DissolveOnKeyPress>("Key");
+        key.key = KeyCode.G;
+        key.isToggle = true;
+        var spot = new Vector3(20, 0, 0);
+        var trigger = Make<DissolveOnTrigger>("Trigger", spot);
+        trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        trigger.collisionLayer = 1 << 9;
+        var collision = Make<DissolveOnCollision>("Wall", spot);
+        collision.gameObject.AddComponent<BoxCollider>();
+        var trigger2D = Make<DissolveOnTrigger2D>("Trigger2D", spot);
+        trigger2D.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        var collision2D = Make<DissolveOnCollision2D>("Wall2D", spot);
+        collision2D.gameObject.AddComponent<BoxCollider2D>();
+        var ball = Make<Rigidbody>("Ball", new Vector3(-20, 0, 0));
+        ball.gameObject.layer = 8;
+        ball.gameObject.AddComponent<Rigidbody2D>();
+        ball.gameObject.AddComponent<SphereCollider>();
+        ball.gameObject.AddComponent<BoxCollider2D>();
+        var spawn = Make<DissolveOnSpawn>("Spawn");
+        spawn.gameObject.SetActive(false);
+        spawn.dissolveCurve = AnimationCurve.Linear(0f, 1f, 1f, 0f);
+        Play.Frames(1);
+
+        Assert.Null(Commands.Tap("Rock"));
+        Assert.Null(Commands.Key("G"));
+        ball.transform.position = spot;
+        spawn.gameObject.SetActive(true);
+        Commands.Wait(0.5f);
+        Assert.Equal(0.9f, click.Value, 1);
+        foreach (var d in new Dissolve[] { key, collision, trigger2D, collision2D }) Assert.True(System.Math.Abs(d.Value - 0.5f) < 0.1f, d.name + d.Value);
+        Assert.Equal(0.5f, spawn.Value, 1);
+        Assert.Equal(0f, trigger.Value);
+        Commands.Wait(1f);
+        Assert.Equal(1f, collision2D.Value);
+        Assert.Equal(0f, spawn.Value);
+        Assert.Null(Commands.Key("G"));
+        Commands.Wait(1.1f);
+        Assert.Equal(0f, key.Value);
+        Assert.Equal(1f, click.Value);
+
+        var original = new GameObject("Original");
+        var copy = Make<FragmentumDissolve>("Copy");
+        copy.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material();
+        copy.DissolveEase = DG.Tweening.Ease.Linear;
+        var fragments = Make<FragmentumWithSwitch>("Fragments");
+        fragments.OriginalObject = original;
+        fragments.DissolveObject = copy;
+        var group = Make<FragmentumDissolveGroup>("Group");
+        group.DissolveObjects.Add(fragments);
+        group.SecondaryObjects.Add(new GameObject("Shadow"));
+        bool dissolved = false;
+        copy.OnDissolved.AddListener(() => dissolved = true);
+        group.Dissolve(1f);
+        Commands.Wait(0.5f);
+        Assert.False(original.activeSelf || group.SecondaryObjects[0].activeSelf);
+        Assert.Equal(0.5f, copy.fragmentumValue, 1);
+        Commands.Wait(0.6f);
+        Assert.True(dissolved);
+        group.Reset();
+        Assert.True(original.activeSelf && !copy.gameObject.activeSelf && copy.fragmentumValue == 0f);
+    }
+}
