@@ -16,6 +16,13 @@ public class EffectsTests
         return go.AddComponent<T>();
     }
 
+    static Transform Inactive(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        return go.transform;
+    }
+
     [Fact]
     public void DissolvesStartOnTheirEventAndFollowTheirCurve()
     {
@@ -68,9 +75,10 @@ public class EffectsTests
         var copy = Make<FragmentumDissolve>("Copy");
         copy.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material();
         copy.DissolveEase = DG.Tweening.Ease.Linear;
-        var fragments = Make<FragmentumWithSwitch>("Fragments");
+        var fragments = Make<FragmentumWithSwitch>("Fragments", default(Vector3), Inactive("Scene"));
         fragments.OriginalObject = original;
         fragments.DissolveObject = copy;
+        fragments.transform.parent.gameObject.SetActive(true);
         var group = Make<FragmentumDissolveGroup>("Group");
         group.DissolveObjects.Add(fragments);
         group.SecondaryObjects.Add(new GameObject("Shadow"));
@@ -84,5 +92,54 @@ public class EffectsTests
         Assert.True(dissolved);
         group.Reset();
         Assert.True(original.activeSelf && !copy.gameObject.activeSelf && copy.fragmentumValue == 0f);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AnimatorStatesRunTheirBehaviours()
+    {
+        Engine.Reset();
+        var dragon = Make<Animator>("Dragon");
+        var root = dragon.gameObject.AddComponent<CaveDragonView>().DragonRoot = new GameObject("Root").transform;
+        var eyes = new[] { new GameObject("Closed"), new GameObject("Open") };
+        dragon.gameObject.AddComponent<DragoEyes>().Set("_eyesStates", eyes);
+        dragon.AddState("Idle", new ConfigurableRandomStateMachineBehaviour { ParameterName = "Mood", Weights = new double[] { 0, 1 } },
+            new RandomTimeStateBehaviour { Transitions = { new RandomTimeStateBehaviour.TransitionParams { Name = "Yawn" } } },
+            new DragonEyesResetBehaviour());
+        dragon.AddState("Walk", new DragonMovementStateBehaviour { SpeedProperty = "Speed", RotationProperty = "Turn", SpeedSmooth = 30 },
+            new RandomDurationAnimationBehaviour { MinDuration = 0.5f, MaxDuration = 0.5f, ExitTrigger = "Tired" });
+        dragon.AddStateMachine("Water", new RandomStateMachineBehaviour { ParameterName = "Swim", NodesCount = 2 },
+            new CaveDragonPositionFixerStateMachineBehaviuor(), new RandomCountStateBehaviour());
+        dragon.AddState("Water.Dive", new DragonUnderwaterBehaviour { TransitionInterval = 0f, TransitionDuration = 0.5f });
+        dragon.AddState("Water.Jump", new DragonWaterjumpBehaviour { TransitionDuration = 0.5f });
+        dragon.AddTransition("Idle", "Walk", "Go", true);
+        dragon.AddTransition("Walk", "Water.Dive", "Tired", true);
+        eyes[1].SetActive(false);
+        Play.Frames(1);
+        Assert.True(dragon.GetInteger("Mood") == 1 && dragon.GetInteger("IdleID") == 0 && eyes[1].activeSelf && !eyes[0].activeSelf);
+
+        dragon.SetTrigger("Go");
+        for (int i = 0; i < 5; i++)
+        {
+            root.position += Vector3.right * 0.1f;
+            Play.Frames(1);
+        }
+        Assert.Equal(-1, dragon.GetInteger("IdleID"));
+        Assert.Equal(0.1f, dragon.GetFloat("Speed"), 2);
+        Commands.Wait(1.2f);
+        Assert.True(dragon.GetCurrentAnimatorStateInfo(0).IsName("Water.Dive") && !dragon.GetBool("Tired"));
+        Assert.Equal(-1f, root.localPosition.y, 2);
+        var swim = dragon.GetInteger("Swim");
+
+        dragon.Play("Idle");
+        Commands.Wait(0.6f);
+        Assert.Equal(0f, root.localPosition.y, 2);
+        dragon.Play("Water.Jump");
+        Commands.Wait(0.5f);
+        Assert.Equal(-1f, root.localPosition.y, 1);
+        Commands.Wait(0.6f);
+        Assert.Equal(0f, root.localPosition.y, 2);
+        Assert.Equal(1 - swim, dragon.GetInteger("Swim"));
+        Assert.Empty(Engine.Exceptions);
     }
 }
