@@ -142,4 +142,49 @@ public class EffectsTests
         Assert.Equal(1 - swim, dragon.GetInteger("Swim"));
         Assert.Empty(Engine.Exceptions);
     }
+
+    [Fact]
+    public void ParticlesAndMenuEffectsFollowTheirSettings()
+    {
+        var app = Play.Start();
+        app.controller.Game.SetCurrentItemModel(ItemType.Fruits);
+        Assert.Equal("FruitsAtlas", Object.FindObjectOfType<ItemsMenuEffector>().RendererCached.material.mainTexture.name);
+
+        Time.timeScale = 0f;
+        var sparks = Make<ParticleSystem>("Sparks");
+        sparks.startDelay = 0.5f;
+        var unscaled = sparks.gameObject.AddComponent<UnscaledTimeParticle>();
+        var shell = Make<ParticleSystem>("Shell");
+        shell.tag = "Shell";
+        shell.gameObject.AddComponent<UnscaledTimeParticle>();
+        Commands.Wait(1f);
+        Assert.True(unscaled.Delay == 0.5f && sparks.startDelay == 0f && !sparks.loop && shell.loop && shell.isPlaying);
+        Assert.Equal(0.5f, sparks.time, 1);
+
+        var scaler = Make<ParticlesLocalScaler>("Cover");
+        var child = Make<ParticleSystem>("Glow", default(Vector3), scaler.transform);
+        child.gameObject.AddComponent<ParticleSystemRenderer>();
+        scaler.SetLocalScale(2f);
+        Assert.True(child.scalingMode == ParticleSystemScalingMode.Local && child.transform.localScale == Vector3.one * 2f);
+        Assert.Equal(4f, child.GetComponent<ParticleSystemRenderer>().lengthScale);
+
+        var parent = new GameObject("Parent").transform;
+        parent.localScale = Vector3.one * 2f;
+        var follower = Make<UIParticlesParentScaler>("Follower");
+        var inner = new GameObject("Inner").transform;
+        inner.SetParent(follower.transform, false);
+        follower.Parent = parent;
+        follower.Multiplier = 0.5f;
+        follower.SetChildMultActive();
+        var grow = Make<Scale>("Grow");
+        grow.StartScale = 0.5f;
+        grow.EndScale = 1.5f;
+        grow.ScaleEase = DG.Tweening.Ease.Linear;
+        Time.timeScale = 1f;
+        grow.DoScale(1f);
+        Commands.Wait(0.5f);
+        Assert.True(follower.transform.localScale == Vector3.one && inner.localScale == Vector3.one * 0.5f);
+        Assert.Equal(1f, grow.transform.localScale.x, 1);
+        Assert.Empty(Engine.Exceptions);
+    }
 }
