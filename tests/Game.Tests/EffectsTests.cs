@@ -187,4 +187,66 @@ public class EffectsTests
         Assert.Equal(1f, grow.transform.localScale.x, 1);
         Assert.Empty(Engine.Exceptions);
     }
+
+    class DebugPanel : MonoBehaviour, IOnGUIDebugable
+    {
+        public void OnGUIDebug() { }
+    }
+
+    [Fact]
+    public void DebugToolsAndCheatKeysWork()
+    {
+        var app = Play.Start();
+        var console = Make<_Common.Helpers.DebugConsole>("Console");
+        console.LogsCacheSize = 2;
+        console.IgnoredLogs.Add("noise");
+        var fps = Make<HUDFPS>("FPS");
+        var panel = Make<OnGUIDebugRegistrator>("Panel", default(Vector3), Inactive("Debug"));
+        panel.gameObject.AddComponent<DebugPanel>();
+        panel.transform.parent.gameObject.SetActive(true);
+        TimeDebuger.StartDebug("Load");
+        TimeDebuger.DebugMessage("step");
+        Debug.Log("noise");
+        TimeDebuger.EndDebug();
+        Engine.FrameTime = 1f / 50f;
+        Commands.Wait(1f);
+        Engine.FrameTime = 1f / 30f;
+        Assert.Equal(Color.green, GUI.color);
+        Assert.NotNull(panel.GetComponent<DestroyNotifier>());
+        Object.Destroy(panel.gameObject);
+        Play.Frames(1);
+        Assert.True(console.Logs.Count <= 2 && !console.Logs.Any(l => l.LogString == "noise" || l.LogString.StartsWith("Cannot")));
+        Assert.Contains(console.Logs, l => l.LogString.StartsWith("DEBUGGER: Started Load") && l.LogString.Contains("step: "));
+        Assert.Empty(Engine.Exceptions);
+
+        var game = app.model.Game;
+        game.CurrentGameMode = Make<GameModeModel>("Arcade");
+        game.CurrentItemsFromEnum = ItemType.Fruits;
+        var location = Make<LocationModel>("World1");
+        location.Location = Locations.World1;
+        game.CurrentDifficulty = Make<DifficultyModel>("Difficulty1", default(Vector3), location.transform);
+        game.CurrentDifficulty.Number = 1;
+        game.Initialize(new GameModel.GameStatus(location, game.CurrentGameMode, game.CurrentItemsModel, game.TrashForLocation(location.Location),
+            game.GetCrystalsModel(), game.GetCoinsModel(), game.CurrentDifficulty, game.Timer, 1, 0));
+        // The treasure's visibility check needs the level's power-ups; the cheat key does not.
+        var treasure = Make<SphereCollider>("Treasure", default(Vector3), Inactive("Level"));
+        var mesh = Make<MeshRenderer>("Mesh", default(Vector3), treasure.transform);
+        mesh.sharedMaterial = new Material();
+        var view = treasure.gameObject.AddComponent<GameTreasureItemView>();
+        view.Set("_pointing", treasure.gameObject.AddComponent<MeshCollider>()).Set("_tapCollider", Make<BoxCollider>("Tap", default(Vector3), treasure.transform));
+        view.ObjectToHide = mesh.gameObject;
+        treasure.transform.parent.gameObject.SetActive(true);
+        Commands.Wait(0.5f);
+        Assert.False(view.isVisible || mesh.gameObject.activeSelf);
+        Assert.Null(Commands.Key("S+T"));
+        Assert.True(view.isVisible && mesh.gameObject.activeSelf);
+
+        // No level is loaded here: the result is set, then the game view's end of the level fails.
+        Assert.Null(Commands.Key("G"));
+        Assert.Equal(GameResult.None, game.Status.CurrentResult.Result);
+        Assert.Null(Commands.Key("L+G"));
+        Assert.Equal(GameResult.Lose, game.Status.CurrentResult.Result);
+        Assert.Null(Commands.Key("W+G"));
+        Assert.Equal(GameResult.Win, game.Status.CurrentResult.Result);
+    }
 }
