@@ -249,4 +249,48 @@ public class EffectsTests
         Assert.Null(Commands.Key("W+G"));
         Assert.Equal(GameResult.Win, game.Status.CurrentResult.Result);
     }
+
+    [Fact]
+    public void SceneHelpersDoWhatTheirCodeSays()
+    {
+        var app = Play.Start();
+        var time = app.model.Data.Configuration.NewConfig.Arcade.Difficulties.Time.Difficulty1;
+        var resultTime = time.ResultTime;
+        time.TimeFactor += 1f;
+        var lazy = Make<LazyLoad>("Lazy", default(Vector3), Inactive("Menu"));
+        lazy.GO = new GameObject("Content");
+        var layout = Make<LayoutOptimizer>("List", default(Vector3), lazy.transform.parent).Set("_cacheAtTheBeginning", true);
+        var group = Make<UnityEngine.UI.HorizontalLayoutGroup>("Row", default(Vector3), layout.transform);
+        var fitter = group.gameObject.AddComponent<UnityEngine.UI.ContentSizeFitter>();
+        var element = Make<UnityEngine.UI.LayoutElement>("Cell", default(Vector3), group.transform);
+        var camera = Make<Camera>("Camera");
+        camera.tag = "MainCamera";
+        var spots = Make<TargetSpotHelper>("Spots");
+        spots.Objects = new[] { new GameObject("Far").transform };
+        spots.Objects[0].position = new Vector3(50, 0, 5);
+        var notifier = Make<DestroyNotifier>("Notifier");
+        GameObject reported = null;
+        notifier.OnDestroyEvent += g => throw new System.InvalidOperationException();
+        notifier.CallOnDestroy(g => reported = g);
+        lazy.transform.parent.gameObject.SetActive(true);
+        Assert.False(lazy.GO.activeSelf);
+        Commands.Wait(0.4f);
+        Assert.True(lazy.GO.activeSelf);
+        Assert.Equal(resultTime, time.ResultTime);
+
+        layout.SetLayoutsActiveAfterFrames(false, 2);
+        Assert.True(group.enabled && fitter.enabled && element.enabled);
+        Play.Frames(3);
+        Assert.False(group.enabled || fitter.enabled || element.enabled);
+        var rect = (RectTransform)Inspector.Object("Viewport", null, true).transform;
+        Assert.False(spots.SomeIsVisisible(rect, new Rect(0, 0, 1, 1)));
+        spots.Objects[0].position = new Vector3(0, 0, 5);
+        Assert.True(spots.SomeIsVisisible(rect, new Rect(0, 0, 1, 1)));
+        lazy.gameObject.SetActive(false);
+        Assert.False(lazy.GO.activeSelf);
+        Object.Destroy(notifier.gameObject);
+        Play.Frames(1);
+        Assert.Same(notifier.gameObject, reported);
+        Assert.Empty(Engine.Exceptions);
+    }
 }
