@@ -19,7 +19,6 @@ namespace UnityEngine
         private readonly Dictionary<string, List<StateMachineBehaviour>> _machines = new Dictionary<string, List<StateMachineBehaviour>>();
         private readonly List<Transition> _transitions = new List<Transition>();
         private State _current;
-        private static readonly List<Animator> _live = new List<Animator>();
 
         public void SetBool(string name, bool value) { _parameters.Set(name, value); }
         public bool GetBool(string name) { return _parameters.Get(name, false); }
@@ -39,7 +38,6 @@ namespace UnityEngine
             var state = new State { name = name, machine = dot < 0 ? null : name.Substring(0, dot) };
             state.behaviours.AddRange(behaviours);
             _states.Add(state);
-            if (_states.Count == 1) _live.Add(this);
         }
 
         /// <summary>Stand-in only: behaviours on a sub-state machine.</summary>
@@ -76,9 +74,8 @@ namespace UnityEngine
         // condition holds, then OnStateUpdate of the current state.
         internal static void UpdateAll()
         {
-            _live.RemoveAll(a => a == null);
-            foreach (var a in _live.ToArray())
-                if (a.isActiveAndEnabled) a.Tick();
+            foreach (var a in FindObjectsOfType<Animator>())
+                if (a.enabled && a._states.Count > 0) a.Tick();
         }
 
         private void Tick()
