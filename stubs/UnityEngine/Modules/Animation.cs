@@ -116,7 +116,8 @@ namespace UnityEngine
 
         internal AnimatorStateInfo(string name) { _name = name; }
 
-        public bool IsName(string name) { return _name == name; }
+        // The state's name, or its full path ("Machine.State").
+        public bool IsName(string name) { return _name == name || _name.EndsWith("." + name); }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
