@@ -54,7 +54,13 @@ namespace Host
             location.Set("_spawner", spawner).Set("_playerStart", start)
                 .Set("_treasuresPoints", Enumerable.Range(0, TreasurePointsCount).Select(i => Point(treasures, "Treasure" + i, i)).ToArray())
                 .Set("_skybox", new Material { name = world + " sky" });
+            BuildLocationPlayParts(location, mode, world);
+            BuildLocationControlParts(location, mode, world);
         }
+
+        // Each issue's objects in a location scene, in a file of its own (GameHost.<Part>.cs).
+        static partial void BuildLocationPlayParts(Location location, GameModeModel.Code mode, Locations world);
+        static partial void BuildLocationControlParts(Location location, GameModeModel.Code mode, Locations world);
 
         /// <summary>A point on a circle round the player start, at a height that varies with its index.</summary>
         static SpawnPointView Point(Transform parent, string name, int index)
@@ -88,6 +94,9 @@ namespace Host
 
             MainHud(panels);
             BuildHudParts(canvas, panels);
+            BuildHudControlParts(canvas, panels);
+            BuildHudBuffParts(canvas, panels);
+            BuildHudRouletteParts(canvas, panels);
         }
 
         /// <summary>The main HUD, with the widgets it sets up when a game starts: the wanted item, buffs,
@@ -135,5 +144,8 @@ namespace Host
 
         // The HUD's further panels (the main HUD, pause, results), in a file of their own.
         static partial void BuildHudParts(Canvas canvas, Transform panels);
+        static partial void BuildHudControlParts(Canvas canvas, Transform panels);
+        static partial void BuildHudBuffParts(Canvas canvas, Transform panels);
+        static partial void BuildHudRouletteParts(Canvas canvas, Transform panels);
     }
 }
