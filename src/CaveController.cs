@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Cave travel and pause are forwarded to CaveModel; exit point and element unlocks to the saved
-/// CaveDataModel.
+/// CaveDataModel. An element is paid for with its configured cost when it is unlocked.
 /// </summary>
 public class CaveController : thelab.mvc.Controller<App>
 {
@@ -48,6 +48,12 @@ public class CaveController : thelab.mvc.Controller<App>
 
     public void UnlockElement(CaveElement id)
     {
+        if (_data.IsElementUnlocked(id))
+        {
+            return;
+        }
+
+        app.controller.Data.Currency.SpendCost(app.model.Data.Configuration.Cave.GetElementCost(id));
         _data.UnlockElement(id);
     }
 

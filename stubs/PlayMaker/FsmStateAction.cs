@@ -12,7 +12,17 @@ namespace HutongGames.PlayMaker
 
         public virtual void OnEnter() { }
 
+        public virtual void OnUpdate() { }
+
         public virtual void OnExit() { }
+
+        /// <summary>True once the action has called Finish in the active state.</summary>
+        public bool Finished { get; set; }
+
+        public void Finish()
+        {
+            Finished = true;
+        }
 
         public void LogError(string text)
         {

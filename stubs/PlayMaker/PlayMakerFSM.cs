@@ -1,4 +1,4 @@
-// Stand-in for PlayMaker (PlayMakerFSM): the component holding a state machine; keeps the events it is sent.
+// Stand-in for PlayMaker (PlayMakerFSM): the component holding a state machine; keeps the events it is sent and runs its states.
 using UnityEngine;
 using HutongGames.PlayMaker;
 
@@ -8,11 +8,32 @@ public class PlayMakerFSM : MonoBehaviour
 
     public Fsm Fsm
     {
-        get { return _fsm ?? (_fsm = new Fsm(this)); }
+        get
+        {
+            // A copy made by Instantiate gets a machine of its own, with the original's states.
+            if (_fsm == null || _fsm.Owner != this)
+            {
+                var fsm = new Fsm(this);
+                if (_fsm != null)
+                    fsm.States.AddRange(_fsm.States);
+                _fsm = fsm;
+            }
+            return _fsm;
+        }
     }
 
     public void SendEvent(string eventName)
     {
         Fsm.Event(new FsmEvent(eventName));
+    }
+
+    private void Start()
+    {
+        Fsm.Start();
+    }
+
+    private void Update()
+    {
+        Fsm.Update();
     }
 }
