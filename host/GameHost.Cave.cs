@@ -56,10 +56,10 @@ namespace Host
             var arena = At(Add<CaveArenaView>(cave, "Arena"), 0, 0, 25);
             var dragonPoint = At(Object("DragonPoint", arena.transform), 0, 1, 0);
             arena.DragonTooltip = Tooltip(arena.transform, CaveInteractableElement.Arena, interactable);
-            var arenaArea = At(Add<CaveAreaCollisionTrigger>(arena, "ArenaArea"), 0, 1, -4);
+            var arenaArea = At(Add<CaveAreaCollisionTrigger>(arena, "ArenaArea"), -4, 1, 28);
             var arenaBox = arenaArea.gameObject.AddComponent<BoxCollider>();
             arenaBox.isTrigger = true;
-            arenaBox.size = new Vector3(8, 3, 1);
+            arenaBox.size = new Vector3(4, 3, 2);
             arenaArea.CollisionObjectTag = "Player";
             arenaArea.OnCollisionEvent.AddListener(arena.DragonTooltip.SetActive);
 

@@ -1,0 +1,144 @@
+// Cave mode (issue "Cave mode"): enter and leave, unlocking elements, the dragon in its areas, the sign quest, tooltips.
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class CaveTests
+{
+    static App Enter(App app)
+    {
+        Play.Click("Cave");
+        Assert.True(Engine.RunUntil(() => Play.Panel<CaveHudPanel>() != null && Play.Panel<CaveHudPanel>().isVisible
+            && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
+        return app;
+    }
+
+    static void Tap(string name) => Assert.Null(Commands.Tap(name));
+
+    static Transform Find(string name) => System.Linq.Enumerable.First(Resources.FindObjectsOfTypeAll<Transform>(), t => t.name == name);
+
+    [Fact]
+    public void EnterAndLeaveByTheExitAndByThePortal()
+    {
+        var app = Enter(Play.Start());
+        Assert.True(app.model.Cave.IsInCave);
+        var player = app.view.Cave.Player.cachedTransform;
+        Assert.Equal(new Vector3(0, 1.5f, 0), player.position);
+
+        player.position = new Vector3(2, 1.5f, 5);
+        player.eulerAngles = new Vector3(0, 90, 0);
+        Play.Click("CaveHud/Exit");
+        Assert.Equal(0f, Time.timeScale);
+        Play.Click("Apply");
+        Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
+        Assert.False(app.model.Cave.IsInCave);
+        Assert.Null(app.view.Cave);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Contains("\"ExitByPortal\":false", PlayerPrefs.GetString("CAVE_DATA"));
+
+        Enter(app);
+        player = app.view.Cave.Player.cachedTransform;
+        Assert.Equal(new Vector3(2, 1.5f, 5), player.position);
+        Assert.Equal(90f, player.eulerAngles.y, 3);
+
+        player.position = app.view.Cave.Portal.transform.position;
+        Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
+        Assert.True(app.model.Data.Cave.GetExitByPortal());
+        Enter(app);
+        Assert.Equal(new Vector3(0, 1.5f, 0), app.view.Cave.Player.cachedTransform.position);
+    }
+
+    [Fact]
+    public void AnElementUnlocksWhenItsRequirementsAreMetAndItIsPaid()
+    {
+        var app = Enter(Play.Start());
+        var coins = app.model.Data.Currency.GetCoins();
+        Tap("Altar");
+        Play.Frames(30);
+        Play.Click("Elements");
+        Play.Frames(30);
+        Play.Click("Unlock");
+        Play.Frames(60);
+        Assert.True(app.model.Data.Cave.IsElementUnlocked(CaveElement.Food));
+        Assert.Equal(coins - 50, app.model.Data.Currency.GetCoins());
+        Assert.Contains("\"id\":0,\"isUnlocked\":true", PlayerPrefs.GetString("CAVE_DATA"));
+        Assert.True(app.view.Cave.Elements.GetElementById(CaveElement.Food).gameObject.activeSelf);
+
+        // Lair needs Food (now unlocked) but costs more than is left; Circle needs Lair, so its button is off.
+        Play.Click("Next");
+        Play.Frames(30);
+        Play.Click("Unlock");
+        Play.Click("Next");
+        Play.Frames(30);
+        Assert.NotNull(Commands.Click("Unlock"));
+        Play.Frames(60);
+        Assert.False(app.model.Data.Cave.IsElementUnlocked(CaveElement.Lair));
+        Assert.False(app.view.Cave.Elements.GetElementById(CaveElement.Lair).gameObject.activeSelf);
+        Assert.Equal(coins - 50, app.model.Data.Currency.GetCoins());
+    }
+
+    [Fact]
+    public void TheDragonGoesToTheTappedAreaAndBack()
+    {
+        var app = Enter(Play.Start());
+        app.controller.Cave.UnlockElement(CaveElement.Food);
+        Play.Frames(5);
+        var dragon = app.view.Cave.Arena.Dragon;
+        var fsm = dragon.GetComponent<PlayMakerFSM>().Fsm;
+        var arena = dragon.GetComponentInChildren<ArenaDragonBehaviour>();
+        var food = dragon.GetComponentInChildren<FoodDragonBehaviour>();
+        Assert.True(Engine.RunUntil(() => fsm.ActiveStateName == "InArea", 300));
+        Assert.True(arena.IsInArea);
+
+        Tap("FoodMarker");
+        Assert.True(Engine.RunUntil(() => fsm.ActiveStateName == "InArea" && food.IsInArea, 900));
+        Assert.False(arena.IsInArea);
+        Assert.True(Find("ArenaMarker").gameObject.activeSelf);
+        Assert.False(Find("FoodMarker").gameObject.activeSelf);
+        Play.Frames(150);
+        Assert.True(Vector3.Distance(dragon.transform.position, Find("FoodPoint").position) < 0.5f);
+
+        Tap("ArenaMarker");
+        Assert.True(Engine.RunUntil(() => fsm.ActiveStateName == "InArea" && arena.IsInArea, 900));
+        Assert.False(food.IsInArea);
+        Assert.True(Find("FoodMarker").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SignsTappedInOrderFinishTheQuestAndAWrongOneStartsItAgain()
+    {
+        var app = Enter(Play.Start());
+        Tap("Sign1");
+        Tap("Sign3");
+        Assert.False(Find("Sign1").GetComponent<CaveQuestItem>().Checked);
+        Tap("Sign1");
+        Tap("Sign2");
+        Assert.False(app.model.Data.Cave.IsQuestFinished);
+        Tap("Sign3");
+        Assert.True(app.model.Data.Cave.IsQuestFinished);
+        Assert.Contains("\"questComplete\":true,\"signsCheckCount\":4", PlayerPrefs.GetString("CAVE_DATA"));
+        Assert.False(Find("Stone").gameObject.activeSelf);
+        Play.Frames(40);
+        Assert.False(Find("Signs").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ATooltipIsActivatedOnceByATapOrByWalkingIntoItsArea()
+    {
+        var app = Enter(Play.Start());
+        Tap("AltarTooltip");
+        Assert.True(app.model.Data.Cave.IsElementActivated(CaveInteractableElement.Altar));
+        app.view.Cave.Player.cachedTransform.position = Find("ArenaArea").position;
+        Play.Frames(5);
+        Assert.True(app.model.Data.Cave.IsElementActivated(CaveInteractableElement.Arena));
+        Assert.Equal("[0,1]", PlayerPrefs.GetString("CAVE_DATA").Split("activatedElements\":")[1].TrimEnd('}'));
+
+        Play.Click("CaveHud/Exit");
+        Play.Click("Apply");
+        Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
+        Enter(app);
+        Assert.False(app.view.Cave.AltarView.AltarTooltip.gameObject.activeSelf);
+        Assert.False(app.view.Cave.Arena.DragonTooltip.gameObject.activeSelf);
+        Assert.True(Find("PortalTooltip").gameObject.activeSelf);
+    }
+}
