@@ -31,6 +31,8 @@ namespace Host
             hud.Coins.ScalableObject = hud.Coins.GetComponent<RectTransform>();
             hud.Coins.MoveDuration = 0.5f;
             hud.Coins.BlinkTime = 0.3f;
+            hud.Coins.IncomePosition = hud.Coins.CoinsText.transform;
+            hud.Coins.RandomEases = Eases();
             var crystals = hud.Crystals = Add<UIMenuCrystalsIndicator>(hud, "Crystals");
             crystals.AutoUpdate = true;
             crystals.MoveDuration = 0.5f;
@@ -38,9 +40,10 @@ namespace Host
             crystals.RedCrystalsCount = Currency(crystals, "Red");
             crystals.BlueCrystalsCount = Currency(crystals, "Blue");
             crystals.GreenCrystalsCount = Currency(crystals, "Green");
-            crystals.RedCrystallsRoot = crystals.RedCrystalsCount.GetComponent<RectTransform>();
-            crystals.BlueCrystallsRoot = crystals.BlueCrystalsCount.GetComponent<RectTransform>();
-            crystals.GreenCrystallsRoot = crystals.GreenCrystalsCount.GetComponent<RectTransform>();
+            crystals.RedCrystallsRoot = Object("Root", crystals.RedCrystalsCount.transform, true).GetComponent<RectTransform>();
+            crystals.BlueCrystallsRoot = Object("Root", crystals.BlueCrystalsCount.transform, true).GetComponent<RectTransform>();
+            crystals.GreenCrystallsRoot = Object("Root", crystals.GreenCrystalsCount.transform, true).GetComponent<RectTransform>();
+            crystals.RandomEases = Eases();
             hud.ControlModeButton = Add<UIControlModeButton>(hud, "ControlMode");
             foreach (ControlMode mode in System.Enum.GetValues(typeof(ControlMode)))
                 hud.ControlModeButton.ButtonSettings.Add(new ControlModeButtonSettings { Mode = mode, Icon = Add<Image>(hud.ControlModeButton, mode.ToString()) });
@@ -102,6 +105,11 @@ namespace Host
             price.CoinsWidget = PriceSlot(price, "Coins");
             return element;
         }
+
+        static System.Collections.Generic.List<AnimationCurve> Eases() => new System.Collections.Generic.List<AnimationCurve>
+        {
+            AnimationCurve.Linear(0, 0, 1, 1), new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 0.8f), new Keyframe(1, 1)),
+        };
 
         static RectTransform PriceSlot(Component price, string name)
         {

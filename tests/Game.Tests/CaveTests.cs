@@ -141,4 +141,40 @@ public class CaveTests
         Assert.False(app.view.Cave.Arena.DragonTooltip.gameObject.activeSelf);
         Assert.True(Find("PortalTooltip").gameObject.activeSelf);
     }
+
+    [Fact]
+    public void AwardsAppearWhenTheirTimeHasComeAndPickingOneUpPaysIt()
+    {
+        var app = Enter(Play.Start());
+        var cave = app.model.Data.Cave;
+        var awards = System.Linq.Enumerable.ToList(cave.GetAwardsPointsIndexes());
+        Assert.Equal(3, awards.Count);
+        Assert.True(cave.GetNextAwardSpawnTime() > System.DateTime.Now.AddHours(23));
+        Assert.Equal(3, Object.FindObjectsOfType<TreasureItemView>().Length);
+
+        foreach (var award in awards)
+        {
+            int before = award.type == CrystalTypes.Coin ? app.model.Data.Currency.GetCoins() : app.model.Data.Currency.GetCristals(award.type);
+            Tap("Point" + (award.id + 1));
+            int after = award.type == CrystalTypes.Coin ? app.model.Data.Currency.GetCoins() : app.model.Data.Currency.GetCristals(award.type);
+            Assert.Equal(before + (award.type == CrystalTypes.Coin ? 10 : 1), after);
+        }
+        Assert.Empty(cave.GetAwardsPointsIndexes());
+        Assert.Contains("\"spawnPointsIndexes\":[]", PlayerPrefs.GetString("CAVE_DATA"));
+        Play.Frames(90);
+        Assert.Empty(Object.FindObjectsOfType<TreasureItemView>());
+
+        // Not yet time for new ones; once it is, the next visit brings them.
+        Play.Click("CaveHud/Exit");
+        Play.Click("Apply");
+        Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
+        Enter(app);
+        Assert.Empty(Object.FindObjectsOfType<TreasureItemView>());
+        cave.SetNextAwardSpawnTime(System.DateTime.Now.AddMinutes(-1));
+        Play.Click("CaveHud/Exit");
+        Play.Click("Apply");
+        Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
+        Enter(app);
+        Assert.Equal(3, Object.FindObjectsOfType<TreasureItemView>().Length);
+    }
 }

@@ -11,7 +11,8 @@
 //   "name" defaults to the file name. "fields" holds field values by JsonUtility's rules (JsonUtility.cs; enums as
 //   numbers or names), and UnityEngine.Object-typed fields (alone, in arrays or lists) take
 //     {"$asset":"Dragons/Skins/Red"}  another asset by path (a prefab gives its GameObject or its component of the
-//                                     field's type), or an inline asset object such as {"type":"Material","name":"M"}.
+//                                     field's type), or an inline asset object such as {"type":"Material","name":"M"};
+//     {"$child":"Model"}              in a prefab, its child at that path (Transform.Find).
 // Each asset is loaded once and cached (reloaded only if it was destroyed); prefabs are asset GameObjects, outside
 // every scene, that Instantiate copies.
 using System;
@@ -28,6 +29,7 @@ namespace UnityEngine
         private static string _root;
         private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
         private static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
+        private static GameObject _prefab;
 
         /// <summary>Stand-in only: the folder assets are read from; default Resources/ beside the program. Setting it empties the cache.</summary>
         public static string Root
@@ -109,7 +111,10 @@ namespace UnityEngine
                 GameObject go;
                 using (Engine.AssetScope()) go = BuildGameObject(json, name, fills);
                 if (path != null) _cache[path] = go;
-                foreach (var fill in fills) JsonUtility.ReadFields(fill.Value, fill.Key, ReadReference, 0);
+                var outer = _prefab;
+                _prefab = go;
+                try { foreach (var fill in fills) JsonUtility.ReadFields(fill.Value, fill.Key, ReadReference, 0); }
+                finally { _prefab = outer; }
                 return go;
             }
             Object asset;
@@ -143,6 +148,11 @@ namespace UnityEngine
         private static Object ReadReference(JsonElement value, Type type)
         {
             if (value.ValueKind != JsonValueKind.Object) return null;
+            if (value.TryGetProperty("$child", out JsonElement child))
+            {
+                Transform found = _prefab == null ? null : _prefab.transform.Find(child.GetString());
+                return found == null ? null : Match(found.gameObject, type).FirstOrDefault();
+            }
             Object asset = value.TryGetProperty("$asset", out JsonElement path) ? Load(path.GetString()) : Create(value, null);
             return Match(asset, type).FirstOrDefault();
         }

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private Material _material;
+        [SerializeField] private Material _material;
         private bool _instanced;
 
         public bool enabled { get; set; } = true;
