@@ -54,7 +54,7 @@ namespace Host
             altar.AltarTooltip = Tooltip(altar.transform, CaveInteractableElement.Altar, interactable);
 
             var arena = At(Add<CaveArenaView>(cave, "Arena"), 0, 0, 25);
-            var dragonPoint = At(Object("DragonPoint", arena.transform), 0, 1, 0);
+            var dragonPoint = At(Object("DragonPoint", arena.transform), 0, 1, 25);
             arena.DragonTooltip = Tooltip(arena.transform, CaveInteractableElement.Arena, interactable);
             var arenaArea = At(Add<CaveAreaCollisionTrigger>(arena, "ArenaArea"), -4, 1, 28);
             var arenaBox = arenaArea.gameObject.AddComponent<BoxCollider>();

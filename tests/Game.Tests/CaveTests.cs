@@ -78,15 +78,18 @@ public class CaveTests
     }
 
     [Fact]
-    public void TheDragonGoesToTheTappedAreaAndBack()
+    public void TheDragonGoesToTheTappedAreasAlongTheirPathsAndBack()
     {
         var app = Enter(Play.Start());
+        app.controller.Data.Currency.AddCoins(100);
         app.controller.Cave.UnlockElement(CaveElement.Food);
+        app.controller.Cave.UnlockElement(CaveElement.Lair);
         Play.Frames(5);
         var dragon = app.view.Cave.Arena.Dragon;
         var fsm = dragon.GetComponent<PlayMakerFSM>().Fsm;
         var arena = dragon.GetComponentInChildren<ArenaDragonBehaviour>();
         var food = dragon.GetComponentInChildren<FoodDragonBehaviour>();
+        var lair = dragon.GetComponentInChildren<LairDragonBehaviour>();
         Assert.True(Engine.RunUntil(() => fsm.ActiveStateName == "InArea", 300));
         Assert.True(arena.IsInArea);
 
@@ -98,10 +101,18 @@ public class CaveTests
         Play.Frames(150);
         Assert.True(Vector3.Distance(dragon.transform.position, Find("FoodPoint").position) < 0.5f);
 
+        // The lair is entered along its path (the SWS mover), to the path's last waypoint.
+        Tap("LairMarker");
+        Assert.True(Engine.RunUntil(() => fsm.ActiveStateName == "InArea" && lair.IsInArea, 900));
+        Assert.False(food.IsInArea);
+        Play.Frames(150);
+        Assert.True(Vector3.Distance(dragon.transform.position, new Vector3(14, 0.5f, 30)) < 0.5f);
+
         Tap("ArenaMarker");
         Assert.True(Engine.RunUntil(() => fsm.ActiveStateName == "InArea" && arena.IsInArea, 900));
-        Assert.False(food.IsInArea);
-        Assert.True(Find("FoodMarker").gameObject.activeSelf);
+        Assert.False(lair.IsInArea);
+        Assert.True(Find("FoodMarker").gameObject.activeSelf && Find("LairMarker").gameObject.activeSelf);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
