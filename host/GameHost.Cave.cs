@@ -215,9 +215,9 @@ namespace Host
             // The dragon's state machine: it settles in the area that CurrentAreaID names; when the player picks another
             // area it leaves the current one, walks there on the cave's nav agent and enters it.
             fsm.Fsm.States.Add(new FsmState("Start").With(new TakeArea()).On("FINISHED", "Entering"));
-            fsm.Fsm.States.Add(new FsmState("Entering").With(new CallArea("AreaStart")).On("ENTERED", "InArea"));
-            fsm.Fsm.States.Add(new FsmState("InArea").With(new CallArea("AreaActions"), new WatchArea()).On("AREA_CHANGED", "Exiting"));
-            fsm.Fsm.States.Add(new FsmState("Exiting").With(new CallArea("AreaExit")).On("ENDED", "Moving"));
+            fsm.Fsm.States.Add(new FsmState("Entering").With(new CallArea((areas, id) => areas.AreaStart(id))).On("ENTERED", "InArea"));
+            fsm.Fsm.States.Add(new FsmState("InArea").With(new CallArea((areas, id) => areas.AreaActions(id)), new WatchArea()).On("AREA_CHANGED", "Exiting"));
+            fsm.Fsm.States.Add(new FsmState("Exiting").With(new CallArea((areas, id) => areas.AreaExit(id))).On("ENDED", "Moving"));
             fsm.Fsm.States.Add(new FsmState("Moving").With(new TakeArea(), new WalkToArea()).On("FINISHED", "Entering"));
             return dragon;
         }
@@ -243,17 +243,16 @@ namespace Host
         /// <summary>Calls a CaveDragonAreasView method (AreaStart, AreaActions, AreaExit) with the dragon's AreaID.</summary>
         class CallArea : FsmStateAction
         {
-            readonly string _method;
+            readonly System.Action<CaveDragonAreasView, int> _call;
 
-            public CallArea(string method)
+            public CallArea(System.Action<CaveDragonAreasView, int> call)
             {
-                _method = method;
+                _call = call;
             }
 
             public override void OnEnter()
             {
-                var areas = Fsm.GameObject.GetComponentInChildren<CaveDragonAreasView>();
-                typeof(CaveDragonAreasView).GetMethod(_method).Invoke(areas, new object[] { Fsm.Variables.FindFsmInt("AreaID").Value });
+                _call(Fsm.GameObject.GetComponentInChildren<CaveDragonAreasView>(), Fsm.Variables.FindFsmInt("AreaID").Value);
                 Finish();
             }
         }
