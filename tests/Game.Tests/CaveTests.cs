@@ -46,6 +46,7 @@ public class CaveTests
         Assert.True(app.model.Data.Cave.GetExitByPortal());
         Enter(app);
         Assert.Equal(new Vector3(0, 1.5f, 0), app.view.Cave.Player.cachedTransform.position);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -174,6 +175,7 @@ public class CaveTests
         Assert.Contains("\"spawnPointsIndexes\":[]", PlayerPrefs.GetString("CAVE_DATA"));
         Play.Frames(90);
         Assert.Empty(Object.FindObjectsOfType<TreasureItemView>());
+        Assert.Empty(Engine.Exceptions);
 
         // Not yet time for new ones; once it is, the next visit brings them.
         Play.Click("CaveHud/Exit");
