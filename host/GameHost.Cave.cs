@@ -1,6 +1,6 @@
 // The cave scenes: the cave (the player at the portal, the altar, the dragon's arena and element areas, the treasures'
 // points, the sign quest and the tooltips) and the cave UI (UIScene.BuildCaveUI). The player stands and looks along +z;
-// what can be tapped lies in front of it, out of each other's line of sight.
+// what can be tapped lies in front of it, out of each other's line of sight. Positions given are world positions.
 using HutongGames.PlayMaker;
 using SWS;
 using UnityEngine;
