@@ -98,11 +98,7 @@ namespace Host
             var unlock = Button(element.ButtonsAndCost, "Unlock", element.OnUnlockElement);
             element.UnlockButton = unlock.gameObject.AddComponent<UIButtonTextureOverrider>()
                 .Set("_textElement", Add<OverlayTexture>(unlock, "Text")).Set("_interactableThenEnabled", true);
-            var price = element.PriceWidget = Add<UIPriceWidget>(element.ButtonsAndCost, "Price");
-            price.RedCrystallsWidget = PriceSlot(price, "Red");
-            price.BlueCrystallsWidget = PriceSlot(price, "Blue");
-            price.GreenCrystallsWidget = PriceSlot(price, "Green");
-            price.CoinsWidget = PriceSlot(price, "Coins");
+            element.PriceWidget = Price(element.ButtonsAndCost);
             return element;
         }
 
@@ -110,12 +106,5 @@ namespace Host
         {
             AnimationCurve.Linear(0, 0, 1, 1), new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 0.8f), new Keyframe(1, 1)),
         };
-
-        static RectTransform PriceSlot(Component price, string name)
-        {
-            var slot = Object(name, price.transform, true).GetComponent<RectTransform>();
-            Add<Text>(slot, "Count");
-            return slot;
-        }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's physics (colliders, Rigidbody, collisions, Physics.Raycast): bodies hold their values; raycasts are answered from the enabled colliders' shapes.
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -87,9 +86,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        // A body is what makes trigger contacts happen, so the first one starts the trigger check.
-        public Rigidbody() { PhysicsTriggers.Ensure(); }
-
         public bool isKinematic { get; set; }
         public Vector3 velocity { get; set; }
         public RigidbodyConstraints constraints { get; set; }
@@ -141,97 +137,6 @@ namespace UnityEngine
                 }
             }
             return found;
-        }
-    }
-
-    // Stand-in only: after each FixedUpdate, sends OnTriggerEnter/OnTriggerExit(Collider other) to the scripts of both objects
-    // when a trigger collider and another collider, one of them under a Rigidbody, start or stop overlapping (by their
-    // world-space bounding boxes). A pair that stops because a collider was disabled or destroyed gets no exit, as in Unity.
-    internal class PhysicsTriggers : MonoBehaviour
-    {
-        private static PhysicsTriggers _instance;
-        private readonly HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
-
-        internal static void Ensure()
-        {
-            if (Engine.InAssetScope) return;
-            if (_instance == null)
-            {
-                var go = new GameObject("PhysicsTriggers");
-                DontDestroyOnLoad(go);
-                _instance = go.AddComponent<PhysicsTriggers>();
-            }
-            Engine.AwakenTree(_instance.gameObject);
-        }
-
-        private void FixedUpdate()
-        {
-            var colliders = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
-            var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < colliders.Count; i++)
-                for (int j = i + 1; j < colliders.Count; j++)
-                {
-                    Collider a = colliders[i], b = colliders[j];
-                    if (!a.isTrigger && !b.isTrigger) continue;
-                    Rigidbody ra = a.GetComponentInParent<Rigidbody>(), rb = b.GetComponentInParent<Rigidbody>();
-                    if (ra == null && rb == null || ra == rb) continue;
-                    if (Overlap(a, b)) now.Add((a, b));
-                }
-            foreach (var pair in now.Where(p => !_touching.Contains(p)).ToList()) Notify(pair, "OnTriggerEnter");
-            foreach (var pair in _touching.Where(p => !now.Contains(p) && p.Item1 != null && p.Item2 != null
-                && p.Item1.enabled && p.Item2.enabled && p.Item1.gameObject.activeInHierarchy && p.Item2.gameObject.activeInHierarchy).ToList())
-                Notify(pair, "OnTriggerExit");
-            _touching.Clear();
-            _touching.UnionWith(now);
-        }
-
-        private static void Notify((Collider, Collider) pair, string message)
-        {
-            Send(pair.Item1.gameObject, pair.Item2, message);
-            Send(pair.Item2.gameObject, pair.Item1, message);
-        }
-
-        private static void Send(GameObject target, Collider other, string message)
-        {
-            if (target == null || !target.activeInHierarchy) return;
-            foreach (var mb in target.GetComponents<MonoBehaviour>()) Engine.CallMessage(mb, message, other);
-        }
-
-        private static bool Overlap(Collider a, Collider b)
-        {
-            Vector3 amin, amax, bmin, bmax;
-            if (!Bounds(a, out amin, out amax) || !Bounds(b, out bmin, out bmax)) return false;
-            return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z;
-        }
-
-        // World-space box around the collider's shape.
-        private static bool Bounds(Collider c, out Vector3 min, out Vector3 max)
-        {
-            Transform t = c.transform;
-            min = max = Vector3.zero;
-            if (c is SphereCollider sphere)
-            {
-                Vector3 s = t.lossyScale;
-                float r = sphere.radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-                Vector3 center = t.TransformPoint(sphere.center);
-                min = center - Vector3.one * r;
-                max = center + Vector3.one * r;
-                return true;
-            }
-            Vector3 boxCenter, size;
-            if (c is BoxCollider box) { boxCenter = box.center; size = box.size; }
-            else if (c is MeshCollider) { boxCenter = Vector3.zero; size = Vector3.one; }
-            else return false;
-            bool first = true;
-            for (int i = 0; i < 8; i++)
-            {
-                var corner = t.TransformPoint(boxCenter + new Vector3(
-                    ((i & 1) == 0 ? -0.5f : 0.5f) * size.x, ((i & 2) == 0 ? -0.5f : 0.5f) * size.y, ((i & 4) == 0 ? -0.5f : 0.5f) * size.z));
-                min = first ? corner : Vector3.Min(min, corner);
-                max = first ? corner : Vector3.Max(max, corner);
-                first = false;
-            }
-            return true;
         }
     }
 }
