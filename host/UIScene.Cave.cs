@@ -54,9 +54,8 @@ namespace Host
             Button(quit, "Cancel", hud.OnExitCancelBtnClick);
             hud.Set("_quitUIElement", quit);
 
-            var menu = Panel<ContentCategoryPanel>(panels, "ContentCategory", TopWidgetElement.Other);
+            var menu = DragonsUI.Panels(panels);
             Button(menu, "Elements", menu.OnCaveElementsBtnHandler);
-            Button(menu, "Back", menu.OnBackBtnHandler);
 
             var elements = Panel<CaveElementsPanel>(panels, "CaveElements", TopWidgetElement.Other);
             Button(elements, "Back", elements.OnBackBtnHandler);

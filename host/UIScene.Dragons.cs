@@ -15,18 +15,16 @@ namespace Host
     {
         static partial void BuildDragons(Canvas canvas, Transform panels)
         {
-            var content = DragonsUI.Panels(panels);
             var covers = DragonsUI.Covers(panels);
-            // The main menu's ways in: each button moves on to its panel through PanelsController.
+            // The main menu's way in: the button moves on to the panel through PanelsController.
             var main = panels.GetComponentInChildren<MainMenuPanel>(true);
-            Button(main, "Dragons", () => main.app.controller.Panels.MoveOnToPanel(content));
             Button(main, "Covers", () => main.app.controller.Panels.MoveOnToPanel(covers));
         }
 
         public static class DragonsUI
         {
             /// <summary>ContentCategoryPanel, DragonsMenuPanel and SkinsSelectionPanel under panels (the cave's UI
-            /// scene, where the altar opens them, can build them too and add the cave elements' button).</summary>
+            /// scene, where the altar opens them).</summary>
             public static ContentCategoryPanel Panels(Transform panels)
             {
                 var content = Panel<ContentCategoryPanel>(panels, "ContentCategory", TopWidgetElement.Other);

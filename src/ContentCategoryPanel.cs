@@ -1,6 +1,5 @@
 /// <summary>
-/// The altar menu: picks between the cave elements and the dragons; back closes the altar menu, or
-/// outside the cave (opened from the main menu) returns to the main menu.
+/// The altar menu: picks between the cave elements and the dragons; back closes the altar menu.
 /// </summary>
 public class ContentCategoryPanel : PanelView
 {
@@ -16,11 +15,6 @@ public class ContentCategoryPanel : PanelView
 
     public void OnBackBtnHandler()
     {
-        if (!app.model.Cave.IsInCave)
-        {
-            app.controller.Panels.MoveOnToPanel<MainMenuPanel>();
-            return;
-        }
         app.view.Cave.AltarView.MenuOpener.HideMenu();
     }
 

@@ -16,13 +16,24 @@ public class DragonTests
         }
     }
 
+    /// <summary>Into the cave and the altar's menu, where the dragons are.</summary>
+    static void Altar(App app)
+    {
+        Play.Click("Cave");
+        Assert.True(Engine.RunUntil(() => Play.Panel<CaveHudPanel>() != null && Play.Panel<CaveHudPanel>().isVisible
+            && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
+        Assert.Null(Commands.Tap("Altar"));
+        Commands.Wait(1);
+    }
+
     static int Coins(App app) => app.model.Data.Currency.GetCoins();
 
     [Fact]
     public void DragonsMenuBrowsesBuysWhenPaidAndSelectsTheDragonThatALevelUses()
     {
         var app = Play.Start();
-        Go("Dragons", "ContentCategory/Dragons", "DragonsMenu/Next");
+        Altar(app);
+        Go("ContentCategory/Dragons", "DragonsMenu/Next");
         var menu = Play.Panel<DragonsMenuPanel>();
         var tiger = menu.ChoosedDragon;
         Assert.Equal(DragonType.Tiger, tiger.GetDragonType());
@@ -51,14 +62,15 @@ public class DragonTests
         Go("DragonsMenu/Back");
         Assert.True(Play.Panel<ContentCategoryPanel>().isVisible);
         Go("ContentCategory/Back");
-        Assert.True(Play.Panel<MainMenuPanel>().isVisible);
+        Assert.True(Play.Panel<CaveHudPanel>().isVisible);
     }
 
     [Fact]
     public void SkinsAreBoughtWithCoinsAndTheSelectedSkinDressesTheDragonAfterARestartToo()
     {
         var app = Play.Start();
-        Go("Dragons", "ContentCategory/Dragons", "Skins");
+        Altar(app);
+        Go("ContentCategory/Dragons", "Skins");
         var coins = Coins(app);
         Go("Lock/Buy", "SkinsSelection/Next", "Select");
         Assert.Equal(coins - app.model.Data.Configuration.Dragons.GetSkinCost(DragonType.Mouse, 2).Coins, Coins(app));
