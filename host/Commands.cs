@@ -43,14 +43,16 @@ namespace Host
 
         static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-        /// <summary>The visible DoozyUI elements, the visible texts, the fields (with a colour other than the default) and the active buttons.</summary>
+        /// <summary>The visible DoozyUI elements, the visible texts and images (an image by its sprite), the fields (with a colour other than the default) and the active buttons.</summary>
         public static string Screen()
         {
             var text = new StringBuilder();
             foreach (var element in UnityEngine.Object.FindObjectsOfType<UIElement>().Where(e => e.isVisible))
                 text.AppendLine("panel  " + element.elementName);
-            foreach (var label in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text != ""))
+            foreach (var label in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text != "" && Seen(t.transform)))
                 text.AppendLine("text   " + Path(label.transform) + ": " + label.text);
+            foreach (var image in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.isActiveAndEnabled && i.sprite != null && Seen(i.transform)))
+                text.AppendLine("image  " + Path(image.transform) + ": " + image.sprite.name + (image.material.color.a < 1 ? "  faded" : ""));
             foreach (var field in UnityEngine.Object.FindObjectsOfType<Selectable>().Where(f => (f is Slider || f is InputField) && f.isActiveAndEnabled))
                 text.AppendLine("field  " + Path(field.transform) + " = " + (field is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture) : ((InputField)field).text)
                     + (field.colors.normalColor == ColorBlock.defaultColorBlock.normalColor ? "" : "  colour " + Colour(field.colors.normalColor)));
@@ -58,6 +60,9 @@ namespace Host
                 text.AppendLine("button " + Path(button.transform));
             return text.ToString();
         }
+
+        /// <summary>False under a CanvasGroup faded out to nothing.</summary>
+        static bool Seen(Transform t) => t == null || (t.GetComponent<CanvasGroup>() == null || t.GetComponent<CanvasGroup>().alpha > 0) && Seen(t.parent);
 
         static string Colour(Color c) => string.Format(CultureInfo.InvariantCulture, "{0:0.##} {1:0.##} {2:0.##}", c.r, c.g, c.b);
 

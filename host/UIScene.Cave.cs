@@ -70,6 +70,7 @@ namespace Host
             widget.Elements = System.Array.ConvertAll(codes, code => CaveSelectElement(widget.Scrolling, code));
             widget.Scrolling.ScrollingElements = System.Array.ConvertAll(widget.Elements, e => e.GetComponent<RectTransform>());
 
+            BuildCaveGallery(canvas);
             BuildTopWidget(Add<UITopWidget>(canvas, "TopBar"));
             BuildCaveEntry(canvas, panels);
             var top = canvas.GetComponentInChildren<UITopWidget>(true);

@@ -112,6 +112,7 @@ public class CaveGalleryPanel : View<App> {
 	private void ReinitializeElement(ItemType type)
 	{
 		HideTextWithout(type);
+		Gifts.OnItemTypeChanged(type, app.model.Data.Gallery.IsObjectsFullUnlocked(type));
 	}
 
 	/// <summary>

@@ -96,7 +96,7 @@ public class GalleryMenuPanel : PanelView {
 	#region Other
 	
 	/// <summary>
-	/// Item types must be assigned before sorting and header lookup, which depend on them.
+	/// Item types must be assigned before the cards, sorting and header lookup, which depend on them.
 	/// </summary>
 	public override void Initialize () {
 		Alphabet.ItemType = ItemType.Alphabet;
@@ -105,6 +105,9 @@ public class GalleryMenuPanel : PanelView {
 		Candies.ItemType = ItemType.Sweets;
 		Flowers.ItemType = ItemType.Flowers;
 		Cars.ItemType = ItemType.Cars;
+		foreach (var place in RewardPlaces) {
+			place.InstantiateCardPrefabs (app.model.Game.ItemsModelByType (place.ItemType).GetItems ());
+		}
 		(ElementsScrolling as UIGalleryElementsScrolling).SortByUnlockData ();
 		// Jumps to the first element without animation after sorting.
 		ElementsScrolling.SwitchToElement (0, () => { }, false);

@@ -1,0 +1,55 @@
+// The roulette after a win and the gallery of won items (issue "Roulette after a win, and the gallery of won items").
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class RouletteTests
+{
+    static void Go(params string[] buttons)
+    {
+        foreach (var button in buttons)
+        {
+            Play.Click(button);
+            Commands.Wait(1);
+        }
+    }
+
+    static IItemResource[] Items(App app, ItemType type) => app.model.Game.ItemsModelByType(type).GetItems().ToArray();
+
+    [Fact]
+    public void GalleriesShowEachSetsCardsWonInColourPageThroughTheSetsAndGiveAGiftForAWholeSet()
+    {
+        var app = Play.Start();
+        var fruits = Items(app, ItemType.Fruits);
+        app.controller.Data.Gallery.UnlockItem(fruits[2]);
+        Go("Gallery");
+        var gallery = Play.Panel<GalleryMenuPanel>();
+        Assert.True(gallery.isVisible);
+        Assert.Equal("ALPHABET", gallery.ElementsHeader.text);
+        var cards = gallery.FruitsAndVegs.Cards.OrderBy(c => c.transform.GetSiblingIndex()).ToList();
+        Assert.Equal(fruits.Length, cards.Count);
+        Assert.Equal(new[] { false, true, true, true }, cards.Select(c => c.IsLocked));
+        Assert.Same(fruits[2], cards[0].View);
+        Assert.Equal(1f, cards[0].ItemImage.material.color.a);
+        Assert.True(cards[1].ItemImage.material.color.a < 1);
+        Assert.False(gallery.Cars.gameObject.activeSelf);
+        Go("Gallery/Next");
+        Assert.Equal("FRUITS", gallery.ElementsHeader.text);
+        Go("Gallery/Next");
+        Assert.Equal("FRUITS", gallery.ElementsHeader.text);
+
+        foreach (var fruit in fruits.Where(f => !app.model.Data.Gallery.IsItemUnlocked(f)))
+            app.controller.Data.Gallery.UnlockItem(fruit);
+        Go("Gallery/Back", "Cave");
+        var cave = Object.FindObjectOfType<CaveGalleryPanel>();
+        Assert.Equal(1f, cave.Alphabet.ShowableText.alpha);
+        Assert.True(cave.Gifts.QuestionGift.gameObject.activeSelf);
+        Assert.True(cave.FruitsAndVegs.Cards.All(c => !c.IsLocked));
+        Go("CaveGallery/Next");
+        Assert.Equal(0f, cave.Alphabet.ShowableText.alpha);
+        Assert.Equal(1f, cave.FruitsAndVegs.ShowableText.alpha);
+        Assert.False(cave.Gifts.QuestionGift.gameObject.activeSelf);
+        Assert.Equal(new[] { ItemType.Fruits }, cave.Gifts.Gifts.Where(g => g.Gift.gameObject.activeSelf).Select(g => g.Type));
+    }
+}
