@@ -45,8 +45,8 @@ namespace Host
             gallery.Candies = places[3];
             gallery.Flowers = places[4];
             gallery.Cars = places[5];
-            Button(gallery, "Next", gallery.OnNextPanel);
-            Button(gallery, "Previous", gallery.OnPrevPanel);
+            Button(gallery, "NextSet", gallery.OnNextPanel);
+            Button(gallery, "PreviousSet", gallery.OnPrevPanel);
 
             var gifts = gallery.Gifts = Add<GalleryGiftsController>(gallery, "Gifts");
             gifts.QuestionGift = GiftImage(gifts, "QuestionGift");

@@ -1,6 +1,7 @@
 // Stand-in for DoozyUI's UIElement: a named UI element that shows (activates) and hides (deactivates after its out animation).
 using System.Collections;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace DoozyUI
 {
@@ -15,6 +16,9 @@ namespace DoozyUI
         private Coroutine _hiding;
 
         public bool isVisible { get; private set; }
+
+        // Raised as the element starts to show; a scene wires its panel's handlers to it.
+        public UnityEvent OnInAnimationsStart = new UnityEvent();
 
         // Animation settings: only drawn by Doozy, held here.
         public bool SetMoveAnimationsEnabled { get; set; }
@@ -40,6 +44,7 @@ namespace DoozyUI
             isVisible = true;
             gameObject.SetActive(true);
             UIManager.RaiseElementShow(this);
+            OnInAnimationsStart.Invoke();
         }
 
         public void Hide(bool instantAction = false, bool ignoreJustInit = true)

@@ -46,10 +46,31 @@ public class RouletteTests
         Assert.Equal(1f, cave.Alphabet.ShowableText.alpha);
         Assert.True(cave.Gifts.QuestionGift.gameObject.activeSelf);
         Assert.True(cave.FruitsAndVegs.Cards.All(c => !c.IsLocked));
-        Go("CaveGallery/Next");
+        Go("NextSet");
         Assert.Equal(0f, cave.Alphabet.ShowableText.alpha);
         Assert.Equal(1f, cave.FruitsAndVegs.ShowableText.alpha);
         Assert.False(cave.Gifts.QuestionGift.gameObject.activeSelf);
         Assert.Equal(new[] { ItemType.Fruits }, cave.Gifts.Gifts.Where(g => g.Gift.gameObject.activeSelf).Select(g => g.Type));
+    }
+
+    static string[] Rewards(App app, RewardResource.RewardType type) =>
+        app.controller.Game.Roulette.CreateMixedSequence().Where(c => !c.IsEmpty && c.Data.Type == type).Select(c => c.Data.GetIdentifier()).OrderBy(i => i).ToArray();
+
+    [Fact]
+    public void TheWheelDrawsRewardsOfEachKindLeavingOutSkinsNotToBeWonAndFillsUpWithEmptyCells()
+    {
+        var app = Play.Start();
+        var cells = app.controller.Game.Roulette.CreateMixedSequence();
+        Assert.Equal(7, cells.Count);
+        Assert.Equal(2, cells.Count(c => c.IsEmpty));
+        Assert.Equal(2, Rewards(app, RewardResource.RewardType.Coins).Distinct().Count());
+        Assert.Equal(2, Rewards(app, RewardResource.RewardType.Crystals).Distinct().Count());
+        Assert.Equal(new[] { "mouseskin2" }, Rewards(app, RewardResource.RewardType.Skin));
+
+        app.controller.Data.Dragons.UnlockSkin("mouse_dragon", "mouse_skin_2");
+        cells = app.controller.Game.Roulette.CreateMixedSequence();
+        Assert.Equal(7, cells.Count);
+        Assert.Equal(3, cells.Count(c => c.IsEmpty));
+        Assert.Empty(Rewards(app, RewardResource.RewardType.Skin));
     }
 }

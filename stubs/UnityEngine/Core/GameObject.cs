@@ -49,6 +49,7 @@ namespace UnityEngine
         }
 
         // ---- components ----
+        private static readonly HashSet<(GameObject, Type)> _requiring = new HashSet<(GameObject, Type)>();
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
@@ -57,9 +58,12 @@ namespace UnityEngine
                 if (type == typeof(RectTransform) && !(_transform is RectTransform)) _transform.ReplaceWith(new RectTransform());
                 return _transform;
             }
+            // Components that require each other (RoulettePanel, RouletteCell) are each added once.
+            _requiring.Add((this, type));
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
+                    if (t != null && !t.IsAbstract && GetComponent(t) == null && !_requiring.Contains((this, t))) AddComponent(t);
+            _requiring.Remove((this, type));
             var c = (Component)Activator.CreateInstance(type, true);
             Engine.FillSerialized(c);
             c._gameObject = this;
