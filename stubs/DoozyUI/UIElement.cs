@@ -17,7 +17,7 @@ namespace DoozyUI
 
         public bool isVisible { get; private set; }
 
-        // Raised as the element starts to show; a scene wires its panel's handlers to it.
+        // Raised as the element starts to show (the inspector wires a panel's show to it).
         public UnityEvent OnInAnimationsStart = new UnityEvent();
 
         // Animation settings: only drawn by Doozy, held here.
@@ -43,8 +43,8 @@ namespace DoozyUI
             _hiding = null;
             isVisible = true;
             gameObject.SetActive(true);
-            UIManager.RaiseElementShow(this);
             OnInAnimationsStart.Invoke();
+            UIManager.RaiseElementShow(this);
         }
 
         public void Hide(bool instantAction = false, bool ignoreJustInit = true)
