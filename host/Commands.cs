@@ -32,6 +32,7 @@ namespace Host
                 case "tap/3": Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
                 case "swipe/5": Swipe(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
                 case "drag/4": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3]))); break;
+                case "drag/5": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3])), Number(words[4])); break;
                 case "set/3": error = Set(words[1], words[2].Trim()); break;
                 case "key/2": error = Key(words[1]); break;
                 case "wait/2": Wait(Number(words[1])); break;
@@ -54,6 +55,8 @@ namespace Host
             foreach (var field in UnityEngine.Object.FindObjectsOfType<Selectable>().Where(f => (f is Slider || f is InputField) && f.isActiveAndEnabled))
                 text.AppendLine("field  " + Path(field.transform) + " = " + (field is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture) : ((InputField)field).text)
                     + (field.colors.normalColor == ColorBlock.defaultColorBlock.normalColor ? "" : "  colour " + Colour(field.colors.normalColor)));
+            if (Camera.main != null)
+                text.AppendLine("camera " + Camera.main.transform.position.ToString("F1") + " facing " + Camera.main.transform.eulerAngles.ToString("F0"));
             foreach (var button in Clickables())
                 text.AppendLine("button " + Path(button.transform));
             return text.ToString();
@@ -109,8 +112,8 @@ namespace Host
 
         public static void Swipe(Vector2 from, Vector2 to) => LeanTouch.SimulateSwipe(from, to);
 
-        /// <summary>Pointer down on the named UI object, a drag by delta pixels, pointer up.</summary>
-        public static string Drag(string name, Vector2 delta)
+        /// <summary>Pointer down on the named UI object, a drag by delta pixels, held for that many seconds (else a frame), pointer up.</summary>
+        public static string Drag(string name, Vector2 delta, float seconds = 0f)
         {
             var target = Find(UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject), name, out var error);
             if (target == null) return error;
@@ -121,7 +124,7 @@ namespace Host
             data.delta = delta;
             data.position = start + delta;
             ExecuteEvents.ExecuteHierarchy<IDragHandler>(target, data, (h, d) => h.OnDrag((PointerEventData)d));
-            Engine.Step();
+            if (seconds > 0f) Wait(seconds); else Engine.Step();
             ExecuteEvents.ExecuteHierarchy<IEndDragHandler>(target, data, (h, d) => h.OnEndDrag((PointerEventData)d));
             ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(target, data, (h, d) => h.OnPointerUp((PointerEventData)d));
             return null;

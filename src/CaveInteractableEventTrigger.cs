@@ -4,7 +4,7 @@ using UnityEngine.Events;
 /// <summary>
 /// Forwards interactions to a UnityEvent; subclasses can replace InnerInteract.
 /// </summary>
-public class CaveInteractableEventTrigger : View<App>, ICaveInteractable
+public class CaveInteractableEventTrigger : View<App>, ICaveInteractable, IGameInteractable
 {
     public UnityEvent OnInteract;
 

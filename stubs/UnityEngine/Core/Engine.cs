@@ -72,6 +72,7 @@ namespace UnityEngine
                 Time._fixedTime += Time.fixedDeltaTime;
                 Time._inFixedStep = true;
                 Each("FixedUpdate");
+                Rigidbody.Simulate();
                 Contacts.Step();
                 foreach (var c in _coroutines.Where(c => c._waitFor is WaitForFixedUpdate).ToList()) Resume(c);
                 Time._inFixedStep = false;

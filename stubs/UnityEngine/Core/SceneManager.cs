@@ -120,6 +120,8 @@ namespace UnityEngine.SceneManagement
             try { Engine.Build(_builders[data.name], () => Engine.LiveObjects().Where(g => g._transform._parent == null)); }
             finally { _building = outer; }
             data.isLoaded = true;
+            // As Unity, once the scene's objects are awake: OnLevelWasLoaded(level) to the scripts of every loaded scene.
+            foreach (var mb in Object.FindObjectsOfType<MonoBehaviour>()) Engine.CallMessage(mb, "OnLevelWasLoaded", data.buildIndex);
         }
 
         // each frame: asynchronous loads progress 0.3 a frame up to 0.9, then load in request order once activation is allowed

@@ -88,7 +88,25 @@ namespace UnityEngine
     {
         public bool isKinematic { get; set; }
         public Vector3 velocity { get; set; }
+        public float drag { get; set; }
         public RigidbodyConstraints constraints { get; set; }
+
+        // Stand-in only, each fixed step: a body that is not kinematic moves by its velocity (slowed by drag; no gravity),
+        // its frozen position axes kept.
+        internal static void Simulate()
+        {
+            float dt = Time.fixedDeltaTime;
+            foreach (var body in Object.FindObjectsOfType<Rigidbody>().Where(b => !b.isKinematic && b.gameObject.activeInHierarchy))
+            {
+                Vector3 v = body.velocity * Mathf.Clamp01(1f - body.drag * dt);
+                body.velocity = v;
+                var c = body.constraints;
+                if ((c & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
+                if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
+                if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
+                body.transform.position += v * dt;
+            }
+        }
     }
 
     public class Collision

@@ -1,0 +1,106 @@
+// Player control on a loaded level: move and look, the control mode, tapping a world object, the scene helpers (issue 9).
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class ControlTests
+{
+    /// <summary>A level of World1 with the alphabet started, its main HUD open.</summary>
+    static App StartLevel(string card, bool freshPrefs = true)
+    {
+        var app = Play.Start(freshPrefs);
+        Play.Click("Game");
+        Play.Click("World1/Buttons/Play");
+        Commands.Wait(0.5f);
+        Play.Click("Alphabet/Buttons/Play");
+        Commands.Wait(0.5f);
+        Play.Click(card);
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
+        Commands.Wait(3.5f);
+        app.controller.Panels.OpenPanel<MainHUDPanel>();
+        Commands.Wait(0.5f);
+        return app;
+    }
+
+    [Fact]
+    public void ThePadMovesThePlayerAlongItsLookAndTheJoystickTurnsIt()
+    {
+        var app = StartLevel("QuestPage/Card1");
+        var player = app.view.Game.Player.transform;
+        var start = player.position;
+        Assert.Null(Commands.Drag("DPad", new Vector2(0, 100), 1));
+        Assert.True(player.position.z - start.z > 0.1f);
+        Assert.Equal(start.x, player.position.x, 2);
+
+        Assert.Null(Commands.Drag("Joystick", new Vector2(100, 0), 0.5f));
+        Assert.InRange(player.eulerAngles.y, 5f, 90f);
+    }
+
+    [Fact]
+    public void TheGyroButtonStepsThroughTheModesWhichAreSavedAndFreezingStopsTheControl()
+    {
+        var app = StartLevel("QuestPage/Card1");
+        var controls = Play.Panel<MainHUDPanel>().Contols.transform;
+        Assert.True(controls.Find("Joystick").gameObject.activeSelf);
+        Play.Click("MainHUD/Gyro");
+        Assert.Equal(ControlMode.Swipe, app.model.Game.Player.ControlMode);
+        Assert.Equal(ControlMode.Swipe, app.model.Data.Settings.GetData().ControlMode);
+        Assert.False(controls.Find("Joystick").gameObject.activeSelf);
+        Assert.True(controls.Find("LeftSwipe").gameObject.activeSelf);
+        Assert.True(Play.Panel<MainHUDPanel>().ControlModeButton.transform.Find("Swipe").gameObject.activeSelf);
+
+        var player = app.view.Game.Player.transform;
+        Assert.Null(Commands.Drag("LeftSwipe", new Vector2(40, 0)));
+        Assert.InRange(player.eulerAngles.y, 10f, 30f);
+
+        Play.Click("MainHUD/Gyro");
+        Assert.Equal(ControlMode.Gyro, app.model.Game.Player.ControlMode);
+        Assert.True(controls.Find("Tilt").gameObject.activeSelf);
+        Assert.True(app.view.Game.Player.PlayerCamera.GetComponent<GvrHead>().enabled);
+
+        var look = app.view.Game.Player.GetComponent<PlayerCharacterController>();
+        app.controller.Game.Player.FreezeControl();
+        Assert.False(look.enabled);
+        app.controller.Game.Player.ReleaseControl();
+        Assert.True(look.enabled);
+
+        app = StartLevel("QuestPage/Card1", freshPrefs: false);
+        Assert.Equal(ControlMode.Gyro, app.model.Game.Player.ControlMode);
+    }
+
+    [Fact]
+    public void ATapOnTheLanternPlacedAtTheSpawnPointLightsIt()
+    {
+        StartLevel("QuestPage/Card1");
+        var lantern = GameObject.Find("Lantern").transform;
+        Assert.Equal(GameObject.Find("SpawnPoint").transform.position, lantern.position);
+        Assert.Null(Commands.Tap("Lantern"));
+        Commands.Wait(0.1f);
+        Assert.True(lantern.Find("Light").gameObject.activeSelf);
+    }
+
+    class WaterProbe : MonoBehaviour
+    {
+        public bool? InWater;
+        void setInWater(bool inWater) => InWater = inWater;
+    }
+
+    [Fact]
+    public void TheWaterTellsThePlayerWhenItEntersAndLeaves()
+    {
+        var app = StartLevel("QuestPage/Card1");
+        var box = GameObject.Find("Water").GetComponent<BoxCollider>();
+        Assert.True(box.isTrigger);
+        Assert.Equal(new Vector3(60, 3, 60), box.size);
+        Assert.Equal(-1.5f, box.center.y);
+
+        var player = app.view.Game.Player;
+        var probe = player.PlayerCamera.gameObject.AddComponent<WaterProbe>();
+        player.transform.position = new Vector3(0, -2, 0);
+        Commands.Wait(0.1f);
+        Assert.True(probe.InWater);
+        player.transform.position = new Vector3(0, 3, 0);
+        Commands.Wait(0.1f);
+        Assert.False(probe.InWater);
+    }
+}
