@@ -16,17 +16,24 @@ namespace Host
     {
         static partial void BuildHudControlParts(Canvas canvas, Transform panels)
         {
+            // The main HUD starts visible, as the cave's does, under the countdown and start screen.
             var hud = panels.GetComponentInChildren<MainHUDPanel>(true);
-            var controls = hud.Contols = Add<UIMainHudControls>(hud, "Controls");
-            controls.Set("_joystick", Stick(controls, "Joystick", "Mouse X", "Mouse Y", 700, "Look"))
+            hud.gameObject.SetActive(true);
+            hud.Contols = Controls(hud);
+            ControlModeIcons(hud.ControlModeButton);
+            Button(hud, "Gyro", hud.OnGyroClickHandler);
+        }
+
+        /// <summary>The controls that UIMainHudControls shows by control mode; the cave's HUD has them too.</summary>
+        internal static UIMainHudControls Controls(Component hud)
+        {
+            var controls = Add<UIMainHudControls>(hud, "Controls");
+            return controls.Set("_joystick", Stick(controls, "Joystick", "Mouse X", "Mouse Y", 700, "Look"))
                 .Set("_dPad", Stick(controls, "DPad", "Horizontal", "Vertical", -700, "Move"))
                 .Set("_tiltJoystick", Label(controls, "Tilt", "Tilt to look", 700))
                 .Set("_target", Label(controls, "Target", "+", 0))
                 .Set("_swipeControl", Swipe(controls, "LeftSwipe", -Screen.width / 4f))
                 .Set("_secondSwipeControl", Swipe(controls, "RightSwipe", Screen.width / 4f));
-
-            ControlModeIcons(hud.ControlModeButton);
-            Button(hud, "Gyro", hud.OnGyroClickHandler);
         }
 
         /// <summary>One icon per control mode, labelled with the mode's name; the button shows the current one.</summary>

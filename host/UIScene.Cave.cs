@@ -49,6 +49,7 @@ namespace Host
                 hud.ControlModeButton.ButtonSettings.Add(new ControlModeButtonSettings { Mode = mode, Icon = Add<Image>(hud.ControlModeButton, mode.ToString()) });
             Button(hud, "Exit", hud.OnExitBtnClick);
             Button(hud, "Gyro", hud.OnGyroClickHandler);
+            GameHost.Controls(hud);
             var quit = Element(hud, "CaveQuit");
             Button(quit, "Apply", hud.OnExitApplyBtnClick);
             Button(quit, "Cancel", hud.OnExitCancelBtnClick);

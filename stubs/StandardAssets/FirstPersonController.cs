@@ -1,5 +1,6 @@
-// Stand-in for Unity Standard Assets (UnityStandardAssets.Characters.FirstPerson.FirstPersonController, as extended by the game): the cave player's look control; walking is not simulated.
+// Stand-in for Unity Standard Assets (UnityStandardAssets.Characters.FirstPerson.FirstPersonController, as extended by the game): the cave player's look, and its walk by the "Horizontal"/"Vertical" virtual axes.
 using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
 
 namespace UnityStandardAssets.Characters.FirstPerson
 {
@@ -13,9 +14,13 @@ namespace UnityStandardAssets.Characters.FirstPerson
             ResetMouseLook();
         }
 
+        public float m_WalkSpeed = 3f;
+
         private void Update()
         {
             m_MouseLook.LookRotation(transform, PlayerCamera.transform);
+            var input = new Vector3(CrossPlatformInputManager.GetAxis("Horizontal"), 0f, CrossPlatformInputManager.GetAxis("Vertical"));
+            transform.position += transform.rotation * input * (m_WalkSpeed * Time.deltaTime);
         }
 
         /// <summary>The current body and camera rotations become the new look baseline.</summary>

@@ -59,10 +59,15 @@ public class ControlTests
         Assert.True(app.view.Game.Player.PlayerCamera.GetComponent<GvrHead>().enabled);
 
         var look = app.view.Game.Player.GetComponent<PlayerCharacterController>();
+        var camera = app.view.Game.Player.PlayerCamera;
         app.controller.Game.Player.FreezeControl();
+        Commands.Wait(0.6f);
         Assert.False(look.enabled);
+        Assert.Equal(75f, camera.fieldOfView, 1);
         app.controller.Game.Player.ReleaseControl();
+        Commands.Wait(0.6f);
         Assert.True(look.enabled);
+        Assert.Equal(60f, camera.fieldOfView, 1);
 
         app = StartLevel("QuestPage/Card1", freshPrefs: false);
         Assert.Equal(ControlMode.Gyro, app.model.Game.Player.ControlMode);
@@ -102,5 +107,25 @@ public class ControlTests
         player.transform.position = new Vector3(0, 3, 0);
         Commands.Wait(0.1f);
         Assert.False(probe.InWater);
+    }
+
+    [Fact]
+    public void InTheCaveTheGyroButtonReleasesTheControlThenThePadWalksAndTheSwipeTurns()
+    {
+        var app = Play.Start();
+        Play.Click("Cave");
+        Assert.True(Engine.RunUntil(() => Play.Panel<CaveHudPanel>() != null && Play.Panel<CaveHudPanel>().isVisible
+            && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
+        var player = app.view.Cave.Player.cachedTransform;
+        var start = player.position;
+        Assert.Null(Commands.Drag("DPad", new Vector2(0, 100), 1));
+        Assert.Equal(start, player.position);
+
+        Play.Click("CaveHud/Gyro");
+        Assert.Equal(ControlMode.Swipe, app.model.Game.Player.ControlMode);
+        Assert.Null(Commands.Drag("DPad", new Vector2(0, 100), 1));
+        Assert.True(player.position.z - start.z > 1f);
+        Assert.Null(Commands.Drag("CaveHud/Controls/LeftSwipe", new Vector2(40, 0)));
+        Assert.InRange(player.eulerAngles.y, 10f, 90f);
     }
 }
