@@ -57,6 +57,18 @@ public class ControlTests
         Assert.Equal(ControlMode.Gyro, app.model.Game.Player.ControlMode);
         Assert.True(controls.Find("Tilt").gameObject.activeSelf);
         Assert.True(app.view.Game.Player.PlayerCamera.GetComponent<GvrHead>().enabled);
+        SystemInfo.supportsGyroscope = true;
+        GvrViewer.Instance.HeadPose.Orientation = Quaternion.Euler(0, 20, 0);
+        try
+        {
+            Commands.Wait(2);
+            Assert.Equal(40f, app.view.Game.Player.PlayerCamera.transform.localEulerAngles.y, 0);
+        }
+        finally
+        {
+            SystemInfo.supportsGyroscope = false;
+            GvrViewer.Instance.HeadPose.Orientation = Quaternion.identity;
+        }
 
         var look = app.view.Game.Player.GetComponent<PlayerCharacterController>();
         var camera = app.view.Game.Player.PlayerCamera;
