@@ -34,6 +34,20 @@ public class ControlTests
 
         Assert.Null(Commands.Drag("Joystick", new Vector2(100, 0), 0.5f));
         Assert.InRange(player.eulerAngles.y, 5f, 90f);
+        var camera = app.view.Game.Player.PlayerCamera;
+        Assert.Equal(app.model.Game.Player.ItemsVisibleDistance, camera.layerCullDistances[LayerMask.NameToLayer("Items")]);
+    }
+
+    [Fact]
+    public void InArcadeTheLookOrbitsThePlayerRoundTheStart()
+    {
+        var app = StartLevel("ArcadePage/Card1");
+        var camera = app.view.Game.Player.PlayerCamera.transform;
+        Assert.Equal(new Vector3(0, 0, 2), camera.position);
+        Assert.Null(Commands.Drag("Joystick", new Vector2(100, 0), 1));
+        Assert.True(camera.position.x > 0.3f);
+        Assert.Equal(2f, camera.position.magnitude, 2);
+        Assert.False(Play.Panel<MainHUDPanel>().Contols.transform.Find("DPad").gameObject.activeSelf);
     }
 
     [Fact]
@@ -103,9 +117,15 @@ public class ControlTests
     }
 
     [Fact]
-    public void TheWaterTellsThePlayerWhenItEntersAndLeaves()
+    public void TheWaterTellsThePlayerWhenItEntersAndLeavesAndThePlayerStaysUpright()
     {
         var app = StartLevel("QuestPage/Card1");
+        app.controller.Game.Player.FreezeControl();
+        app.view.Game.Player.transform.rotation = Quaternion.Euler(30, 50, 0);
+        Commands.Wait(0.1f);
+        Assert.Equal(0f, app.view.Game.Player.transform.eulerAngles.x, 2);
+        Assert.Equal(50f, app.view.Game.Player.transform.eulerAngles.y, 2);
+
         var box = GameObject.Find("Water").GetComponent<BoxCollider>();
         Assert.True(box.isTrigger);
         Assert.Equal(new Vector3(60, 3, 60), box.size);
