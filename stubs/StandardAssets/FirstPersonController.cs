@@ -8,13 +8,12 @@ namespace UnityStandardAssets.Characters.FirstPerson
     {
         public Camera PlayerCamera;
         public MouseLook m_MouseLook = new MouseLook();
+        public float m_WalkSpeed = 3f;
 
         private void Start()
         {
             ResetMouseLook();
         }
-
-        public float m_WalkSpeed = 3f;
 
         private void Update()
         {
