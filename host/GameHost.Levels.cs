@@ -97,6 +97,7 @@ namespace Host
             BuildHudControlParts(canvas, panels);
             BuildHudBuffParts(canvas, panels);
             BuildHudRouletteParts(canvas, panels);
+            BuildHudTutorialParts(canvas, panels);
         }
 
         /// <summary>The main HUD, with the widgets it sets up when a game starts: the wanted item, buffs,

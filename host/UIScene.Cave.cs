@@ -74,6 +74,7 @@ namespace Host
             BuildCaveEntry(canvas, panels);
             var top = canvas.GetComponentInChildren<UITopWidget>(true);
             Button(top.OtherUITopElements, "Cave", top.OnCaveBtnHandler);
+            BuildCaveTutorial(canvas, panels);
         }
 
         /// <summary>One element's card: lock, price, requirement, description and the unlock button.</summary>
