@@ -4,7 +4,8 @@
 // entities. Built only while Configuration.General.IsTutorialActive is on.
 //   Game: the worlds menu shows -> LocationChange (until a world is changed or the menu is left), then, in the first
 //         quest level once the player is in it, CloseTooltipQuestBuff (two taps, or the level's end).
-//   Cave: the cave HUD shows after Game is complete -> CloseTooltip (two taps).
+//   Cave: once Game is complete -> CloseTooltip (two taps). Both run from then on; the cave UI's TutorialView shows them
+//         when the player enters the cave (it replays the begin of what already runs).
 //   Shop: the main menu shows after Cave is complete -> ShopEntry (until the shop shows), then ShopChangeCrystals (a swipe).
 using UnityEngine;
 using static Host.Inspector;
@@ -37,7 +38,7 @@ namespace Host
 
             var cave = Section(root.transform, TutorialSectionCode.Cave);
             var tooltip = Task(cave, TutorialTaskCode.CloseTooltip);
-            Begin(cave, Group(cave, TutorialConditionsGroup.GroupMode.All, Completed(cave, TutorialSectionCode.Game), Visible(cave, "CaveHud", true)));
+            Begin(cave, Completed(cave, TutorialSectionCode.Game));
             Complete(cave, Add<TaskCompleteTutorialCondition>(cave, "Complete").Set("TutorialTask", tooltip));
             Begin(tooltip, Running(tooltip, cave));
 
