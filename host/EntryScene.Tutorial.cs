@@ -3,7 +3,7 @@
 // another; each scene's TutorialView (UIScene.Tutorial.cs, GameHost.Tutorial.cs) shows them through the scene's task
 // entities. Built only while Configuration.General.IsTutorialActive is on.
 //   Game: the worlds menu shows -> LocationChange (until a world is changed or the menu is left), then, in the first
-//         quest level once the player is in it, CloseTooltipQuestBuff (two taps, or the level's end).
+//         quest level once the start countdown is over, CloseTooltipQuestBuff (two taps, or the level's end).
 //   Cave: once Game is complete -> CloseTooltip (two taps). Both run from then on; the cave UI's TutorialView shows them
 //         when the player enters the cave (it replays the begin of what already runs).
 //   Shop: the main menu shows after Cave is complete -> ShopEntry (until the shop shows), then ShopChangeCrystals (a swipe).
@@ -33,7 +33,7 @@ namespace Host
             var quest = Add<GameModeStartedTutorialCondition>(buff, "QuestStarted");
             quest.gameMode = GameModeModel.Code.Quest;
             Begin(buff, Group(buff, TutorialConditionsGroup.GroupMode.All,
-                Add<PreviousTaskCompleteTutorialCondition>(buff, "Previous"), quest, player));
+                Add<PreviousTaskCompleteTutorialCondition>(buff, "Previous"), quest, player, Visible(buff, "StartScreen", true)));
             Complete(buff, Add<AllObjectsActivatedTutorialCondition>(buff, "GameEnded").Set("code", TutorialTaskCode.CloseTooltipQuestBuff));
 
             var cave = Section(root.transform, TutorialSectionCode.Cave);

@@ -1,7 +1,7 @@
 // The tutorial's parts of the UI scene and the cave-UI scene (issue "Tutorial: guided sections and tasks"): the tutorial
 // tooltip (UITutorialTooltipWidget), the task entities that the tasks of EntryScene.Tutorial.cs drive here, and a
 // TutorialView whose section and task views call them, as the inspector wires their UnityEvents. The UI scene: the worlds
-// menu's LocationChange (touch locked, a tooltip; changing the world completes it), ShopEntry (a tutorial shop button in
+// menu's LocationChange (a tooltip; an arrow completes it, as leaving the menu does), ShopEntry (a tutorial shop button in
 // place of the real one, a tooltip) and ShopChangeCrystals (a hint over the shop that a PlayMaker FSM shows and hides
 // through TutorialTaskAction; a swipe completes it). The cave UI: CloseTooltip (screen, buttons, control, altar and touch
 // blocked, a tooltip that two taps close) and, for the whole Cave section, the portal locked.
@@ -29,8 +29,7 @@ namespace Host
             foreach (var name in new[] { "Next", "Previous" })
                 worlds.transform.Find(name).GetComponent<Button>().onClick.AddListener(location.CompleteTask);
             TaskView(root, TutorialTaskCode.LocationChange,
-                () => { location.LockLeanTouch(); tooltip.Show("Tutorial/Worlds/Main", "Tutorial/Worlds/Secondary"); },
-                () => { location.UnlockLeanTouch(); tooltip.Hide(); });
+                () => tooltip.Show("Tutorial/Worlds/Main", "Tutorial/Worlds/Secondary"), tooltip.Hide);
 
             var entry = Add<ShopEntryTutorialTaskEntity>(root.transform, "ShopEntry");
             entry.TutorialTaskCode = TutorialTaskCode.ShopEntry;
