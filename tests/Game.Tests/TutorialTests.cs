@@ -72,4 +72,120 @@ public class TutorialTests
         Assert.Equal("{\"CompletedSections\":[0,2,1],\"CompletedTasks\":[2,1,0,3,4]}", PlayerPrefs.GetString(DataModel.TUTORIAL));
         Assert.Empty(Engine.Exceptions);
     }
+
+    /// <summary>A start with Configuration.General.IsTutorialActive off, as a test sets it; the shipped value comes back after.</summary>
+    static void WithTutorialOff(System.Action<App> test)
+    {
+        var config = Resources.Load<Configuration>("Configuration");
+        config.General.IsTutorialActive = false;
+        try { test(Play.Start()); }
+        finally { config.General.IsTutorialActive = true; }
+    }
+
+    static T Add<T>(GameObject root) where T : Component => Inspector.Add<T>(root.transform);
+
+    [Fact]
+    public void WithTheTutorialOffNoneOfItRuns() => WithTutorialOff(app =>
+    {
+        Play.Click("Game");
+        Play.Frames(5);
+        Assert.Null(Task(app, TutorialTaskCode.LocationChange));
+        Assert.Null(Object.FindObjectOfType<TutorialView>());
+        Assert.Null(Tooltip());
+    });
+
+    [Fact]
+    public void ASectionRunsItsTasksInTurnThroughTheModelAndSavesWhatCompletes() => WithTutorialOff(app =>
+    {
+        var root = new GameObject("Test");
+        root.SetActive(false);
+        var section = Add<TutorialTasksSection>(root);
+        section.Code = TutorialSectionCode.Cave;
+        var first = Inspector.Add<TutorialTask>(section);
+        first.Code = TutorialTaskCode.CloseTooltip;
+        var second = Inspector.Add<TutorialTask>(section);
+        second.Code = TutorialTaskCode.ShopEntry;
+        var begin = Add<ProxyTutorialCondition>(root);
+        var firstDone = Add<ProxyTutorialCondition>(root);
+        section.Set("_beginCondition", begin).Set("_completeCondition", Add<AllSectionTasksCompleteTutorialCondition>(root).Set("Section", section));
+        first.Set("_beginCondition", Add<SectionIsRunningTutorialCondition>(root).Set("Section", section)).Set("_completeCondition", firstDone);
+        second.Set("_beginCondition", second.gameObject.AddComponent<PreviousTaskCompleteTutorialCondition>());
+        var events = new System.Collections.Generic.List<string>();
+        app.model.Tutorial.OnSectionBegin += s => events.Add("begin " + s.Code);
+        app.model.Tutorial.OnSectionComplete += s => events.Add("complete " + s.Code);
+        app.model.Tutorial.OnTaskBegin += t => events.Add("begin " + t.Code);
+        app.model.Tutorial.OnTaskComplete += t => events.Add("complete " + t.Code);
+        root.SetActive(true);
+        Play.Frames(1);
+
+        app.controller.Tutorial.CompleteTask(TutorialTaskCode.CloseTooltip, true);
+        Assert.False(section.IsRunning || first.IsRunning || first.IsComplete);
+        begin.CompleteCondition();
+        Assert.True(section.IsRunning && first.IsRunning && !second.IsRunning);
+        firstDone.CompleteCondition();
+        Assert.True(first.IsComplete && second.IsRunning);
+        app.controller.Tutorial.CompleteTask(TutorialTaskCode.ShopEntry, true);
+        Assert.True(section.IsComplete && !section.IsRunning);
+        app.controller.Tutorial.StartSection(TutorialSectionCode.Cave);
+        Assert.False(section.IsRunning);
+        Assert.Equal(new[] { "begin Cave", "begin CloseTooltip", "complete CloseTooltip", "begin ShopEntry", "complete ShopEntry", "complete Cave" }, events);
+        Assert.Equal("{\"CompletedSections\":[2],\"CompletedTasks\":[0,3]}", PlayerPrefs.GetString(DataModel.TUTORIAL));
+    });
+
+    [Fact]
+    public void ConditionsReportTheirChangesAndAnswerByTheirRules() => WithTutorialOff(app =>
+    {
+        var root = new GameObject("Test");
+        root.SetActive(false);
+        var a = Add<ProxyTutorialCondition>(root);
+        var b = Add<ProxyTutorialCondition>(root);
+        var all = Add<TutorialConditionsGroup>(root).Set("_tutorialConditions", new TutorialCondition[] { a, null, b });
+        var any = Add<TutorialConditionsGroup>(root).Set("_tutorialConditions", new TutorialCondition[] { a, b });
+        any.Mode = TutorialConditionsGroup.GroupMode.Any;
+        var target = new GameObject("Target");
+        target.SetActive(false);
+        var active = Add<ObjectIsActiveTutorialCondition>(root);
+        active.Target = target;
+        var task = Add<TutorialTask>(root);
+        task.Code = TutorialTaskCode.LocationChange;
+        var anyTask = Add<TasksCompleteTutorialCondition>(root).Set("_tutorialTasks", new[] { task, null });
+        anyTask.Mode = CheckMode.Any;
+        var widget = Add<UIWidget>(root);
+        var hidden = Add<UIWidgetVisibleTutorialCondition>(root);
+        hidden.Widget = widget;
+        hidden.Visible = false;
+        var menu = Add<DoozyElementVisibleTutorialCondition>(root);
+        menu.ElementName = "MainMenu";
+        var invalid = new TutorialCondition[] { Add<ObjectIsActiveTutorialCondition>(root), Add<TaskCompleteTutorialCondition>(root),
+            Add<TasksCompleteTutorialCondition>(root).Set("_tutorialTasks", new TutorialTask[] { null }) };
+        root.SetActive(true);
+        int updates = 0;
+        all.OnUpdate += () => updates++;
+        active.OnUpdate += () => updates++;
+
+        Assert.False(all.IsSatisfied() || any.IsSatisfied());
+        a.CompleteCondition();
+        Assert.True(any.IsSatisfied() && !all.IsSatisfied());
+        b.CompleteCondition();
+        Assert.True(all.IsSatisfied());
+        a.UncompleteCondition();
+        Assert.False(all.IsSatisfied());
+        target.SetActive(true);
+        Assert.True(active.IsSatisfied());
+        target.SetActive(false);
+        Assert.False(active.IsSatisfied());
+        Assert.Equal(5, updates);
+
+        Assert.All(invalid, c => Assert.False(c.IsSatisfied()));
+        Assert.False(anyTask.IsSatisfied());
+        task.CompleteTask();
+        Assert.True(anyTask.IsSatisfied());
+        Assert.False(hidden.IsSatisfied());
+        widget.Hide(0);
+        Assert.True(hidden.IsSatisfied());
+        Assert.True(menu.IsSatisfied());
+        Play.Click("Game");
+        Play.Frames(30);
+        Assert.False(menu.IsSatisfied());
+    });
 }
