@@ -1,10 +1,11 @@
 // The tutorial's parts of the UI scene and the cave-UI scene (issue "Tutorial: guided sections and tasks"): the tutorial
 // tooltip (UITutorialTooltipWidget), the task entities that the tasks of EntryScene.Tutorial.cs drive here, and a
 // TutorialView whose section and task views call them, as the inspector wires their UnityEvents. The UI scene: the worlds
-// menu's LocationChange (a tooltip; an arrow completes it, as leaving the menu does), ShopEntry (a tutorial shop button in
-// place of the real one, a tooltip) and ShopChangeCrystals (a hint over the shop that a PlayMaker FSM shows and hides
-// through TutorialTaskAction; a swipe completes it). The cave UI: CloseTooltip (screen, buttons, control, altar and touch
-// blocked, a tooltip that two taps close) and, for the whole Cave section, the portal locked.
+// menu's LocationChange (a tooltip; an arrow completes it, as leaving the menu does), while the Cave section runs a screen
+// whose button goes to the cave, ShopEntry (a tutorial shop button in place of the real one, a tooltip) and
+// ShopChangeCrystals (a hint over the shop that a PlayMaker FSM shows and hides through TutorialTaskAction; a swipe
+// completes it). The cave UI: CloseTooltip (screen, buttons, control, altar and touch blocked, a tooltip that two taps
+// close) and, for the whole Cave section, the portal locked.
 using HutongGames.PlayMaker;
 using UnityEngine;
 using UnityEngine.Events;
@@ -30,6 +31,18 @@ namespace Host
                 worlds.transform.Find(name).GetComponent<Button>().onClick.AddListener(location.CompleteTask);
             TaskView(root, TutorialTaskCode.LocationChange,
                 () => tooltip.Show("Tutorial/Worlds/Main", "Tutorial/Worlds/Secondary"), tooltip.Hide);
+
+            // While the Cave section runs, a screen here leads to the cave, where its task shows.
+            var cave = Add<CloseTooltipQuestBuffTutorialEntity>(root.transform, "CaveEntry");
+            cave.TutorialTaskCode = TutorialTaskCode.CloseTooltip;
+            cave.EntryCaveTaskScreen = Object("CaveEntryScreen", canvas.transform, true).GetComponent<RectTransform>();
+            cave.EntryCaveTaskScreen.gameObject.SetActive(false);
+            Add<Text>(cave.EntryCaveTaskScreen, "Hint").text = I2.Loc.ScriptLocalization.Get("Tutorial/Cave/Entry");
+            Button(cave.EntryCaveTaskScreen, "TutorialCave", cave.GoToCave);
+            var section = Add<TutorialSectionView>(root.transform, "CaveSection");
+            section.Code = TutorialSectionCode.Cave;
+            section.OnSectionBegin = Event(cave.ShowTaskScreen);
+            section.OnSectionComplete = Event(cave.HideTaskScreen);
 
             var entry = Add<ShopEntryTutorialTaskEntity>(root.transform, "ShopEntry");
             entry.TutorialTaskCode = TutorialTaskCode.ShopEntry;

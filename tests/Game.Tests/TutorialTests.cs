@@ -45,7 +45,7 @@ public class TutorialTests
 
         app = Play.Start(false);
         Assert.True(Section(app, TutorialSectionCode.Cave).IsRunning);
-        Play.Click("Cave");
+        Play.Click("TutorialCave");
         Until(() => Play.Panel<CaveHudPanel>() != null && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible);
         Assert.False(app.view.Cave.AltarView.MenuOpener.enabled || app.view.Cave.Portal.IsEnabled || LeanTouch.Instance.enabled);
         Play.Click("TutorialScreen");
