@@ -63,6 +63,7 @@ public class TutorialTests
         Play.Frames(2);
         Assert.True(GameObject.Find("ShopCrystalsScreen").activeSelf);
         Commands.Swipe(new Vector2(600, 300), new Vector2(100, 300));
+        Play.Frames(1);
         Assert.True(Section(app, TutorialSectionCode.Shop).IsComplete);
         Assert.Null(GameObject.Find("ShopCrystalsScreen"));
 
