@@ -189,4 +189,33 @@ public class TutorialTests
         Play.Frames(30);
         Assert.False(menu.IsSatisfied());
     });
+
+    [Fact]
+    public void GameConditionsHoldOnlyForTheModeStartedAndWaitForTheFoundItemsAndTheEnd() => WithTutorialOff(app =>
+    {
+        var root = new GameObject("Test");
+        root.SetActive(false);
+        var arcade = Add<GameModeStartedTutorialCondition>(root);
+        arcade.gameMode = GameModeModel.Code.Arcade;
+        var quest = Add<GameModeStartedTutorialCondition>(root);
+        quest.gameMode = GameModeModel.Code.Quest;
+        var found = Add<FirstObjectActivatedTutorialCondition>(root);
+        var task = Add<TutorialTask>(root);
+        task.Code = TutorialTaskCode.LocationChange;
+        var ended = Add<AllObjectsActivatedTutorialCondition>(root);
+        ended.code = TutorialTaskCode.LocationChange;
+        root.SetActive(true);
+        task.RunTask();
+
+        Play.Click("Game");
+        Play.Click("World1/Buttons/Play");
+        Commands.Wait(0.5f);
+        Play.Click("Alphabet/Buttons/Play");
+        Commands.Wait(0.5f);
+        Play.Click("ArcadePage/Card1");
+        Until(() => app.model.Game.IsPlaying);
+        Assert.True(arcade.IsSatisfied());
+        Assert.False(quest.IsSatisfied() || ended.IsSatisfied() || found.IsSatisfied());
+        Assert.True(task.IsRunning);
+    });
 }
