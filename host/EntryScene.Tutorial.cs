@@ -2,10 +2,10 @@
 // complete conditions. They live in _entry, so a section outlasts the scene changes it spans and one section can wait for
 // another; each scene's TutorialView (UIScene.Tutorial.cs, GameHost.Tutorial.cs) shows them through the scene's task
 // entities. Built only while Configuration.General.IsTutorialActive is on.
-//   Game: the worlds menu shows -> LocationChange (until a world is changed or the menu is left), then, in the first
+//   Game: the worlds menu shows -> LocationChange (until an arrow changes the world or the menu is left), then, in the first
 //         quest level once the start countdown is over, CloseTooltipQuestBuff (two taps, or the level's end).
-//   Cave: once Game is complete -> CloseTooltip (two taps). Both run from then on; the cave UI's TutorialView shows them
-//         when the player enters the cave (it replays the begin of what already runs).
+//   Cave: once Game is complete -> CloseTooltip (two taps). Both run from then on: the menu shows a way to the cave, and
+//         the cave UI's TutorialView shows them when the player enters (it replays the begin of what already runs).
 //   Shop: the main menu shows after Cave is complete -> ShopEntry (until the shop shows), then ShopChangeCrystals (a swipe).
 using UnityEngine;
 using static Host.Inspector;
