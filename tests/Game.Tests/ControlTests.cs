@@ -17,6 +17,8 @@ public class ControlTests
         Play.Click(card);
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
         Commands.Wait(3.5f);
+        // A first quest level shows the tutorial's buff tooltip: the player taps it away.
+        for (int i = 0; i < 2 && Commands.Click("TutorialScreen") == null; i++) Commands.Wait(0.5f);
         app.controller.Panels.OpenPanel<MainHUDPanel>();
         Commands.Wait(0.5f);
         return app;
