@@ -1,6 +1,7 @@
 // Stand-in for DoozyUI's UIElement: a named UI element that shows (activates) and hides (deactivates after its out animation).
 using System.Collections;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace DoozyUI
 {
@@ -15,6 +16,9 @@ namespace DoozyUI
         private Coroutine _hiding;
 
         public bool isVisible { get; private set; }
+
+        // Raised as the element starts to show (the inspector wires a panel's show to it).
+        public UnityEvent OnInAnimationsStart = new UnityEvent();
 
         // Animation settings: only drawn by Doozy, held here.
         public bool SetMoveAnimationsEnabled { get; set; }
@@ -39,6 +43,7 @@ namespace DoozyUI
             _hiding = null;
             isVisible = true;
             gameObject.SetActive(true);
+            OnInAnimationsStart.Invoke();
             UIManager.RaiseElementShow(this);
         }
 

@@ -1,0 +1,33 @@
+// _entry's part for playing a level (issue 8): the player's head is the main camera that taps and
+// picks are cast from, and the scene view's explosion of coins on a correct pick.
+using UnityEngine;
+using static Host.Inspector;
+
+namespace Host
+{
+    public static partial class EntryScene
+    {
+        static partial void BuildPlayParts(App app)
+        {
+            app.view.Game.Player.PlayerCamera.gameObject.tag = "MainCamera";
+
+            // The explosion is a prefab held inactive: each pick copies it at the item and emits coins.
+            var scene = app.view.Game.Scene;
+            var explosion = Object("ItemExplosion", scene.transform);
+            explosion.SetActive(false);
+            var effect = explosion.AddComponent<ObjectsExplosionEffect>();
+            effect.MinMovementVector = new Vector3(-2, 0, -2);
+            effect.MaxMovementVector = new Vector3(2, 3, 2);
+            effect.MinMovementDuration = 0.5f;
+            effect.MaxMovementDuration = 1f;
+            var coin = Object("ExplosionCoin", explosion.transform);
+            coin.SetActive(false);
+            var root = Object("Model", coin.transform);
+            var flame = Object("Effect", coin.transform);
+            flame.AddComponent<ParticleSystem>();
+            coin.AddComponent<ExplosionCoin>().Set("_root", root).Effect = flame;
+            effect.Prefab = coin;
+            scene.ExplosionEffect = explosion;
+        }
+    }
+}
