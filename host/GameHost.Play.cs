@@ -15,6 +15,9 @@ namespace Host
             // The main HUD is on screen from the HUD scene's start, under the start countdown.
             var hud = panels.GetComponentInChildren<MainHUDPanel>(true);
             hud.gameObject.SetActive(true);
+            // The countdown's number runs its coroutine on its own element, so that element stays
+            // active when hidden, ready for a restart's countdown.
+            panels.GetComponentInChildren<StartTimerPanel>(true).TimerView.GetComponent<UIElement>().disableWhenHidden = false;
             var cell = hud.ItemsPanel.GetComponentInChildren<UIItemCell>(true);
             cell.BurnEffect = Add<UIEffect>(cell, "Burn");
 

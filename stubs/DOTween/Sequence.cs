@@ -28,7 +28,8 @@ namespace DG.Tweening
             foreach (var item in _items.ToArray())
             {
                 if (!active) return;
-                if (time >= item.Key && item.Value.active) item.Value.Goto(time - item.Key);
+                // At the sequence's end every tween is at its end (the sum of durations may round below it).
+                if (time >= item.Key && item.Value.active) item.Value.Goto(time >= duration ? float.MaxValue : time - item.Key);
             }
         }
 

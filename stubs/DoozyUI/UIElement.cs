@@ -12,6 +12,9 @@ namespace DoozyUI
         // Seconds the out animation lasts before a hidden element is deactivated (real time, as UI animates while paused).
         public float outAnimationsTime = 0.5f;
 
+        // Whether a hidden element's object is deactivated (its scripts stop); off, it stays active.
+        public bool disableWhenHidden = true;
+
         private bool _justInit;
         private Coroutine _hiding;
 
@@ -54,7 +57,7 @@ namespace DoozyUI
             if (_hiding != null) StopCoroutine(_hiding);
             _hiding = null;
             isVisible = false;
-            if (instant) gameObject.SetActive(false);
+            if (instant) { if (disableWhenHidden) gameObject.SetActive(false); }
             else _hiding = StartCoroutine(DeactivateAfterOutAnimations());
             UIManager.RaiseElementHide(this);
         }
@@ -63,7 +66,7 @@ namespace DoozyUI
         {
             yield return new WaitForSecondsRealtime(outAnimationsTime);
             _hiding = null;
-            gameObject.SetActive(false);
+            if (disableWhenHidden) gameObject.SetActive(false);
         }
     }
 }

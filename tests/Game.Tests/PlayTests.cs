@@ -3,13 +3,9 @@ using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class PlayTests
 {
-    readonly ITestOutputHelper _out;
-    public PlayTests(ITestOutputHelper o) { _out = o; }
-
     /// <summary>From the main menu to the first arcade level of World1 with the alphabet, past the countdown.</summary>
     static App StartLevel(string card = "ArcadePage/Card1")
     {
@@ -56,27 +52,91 @@ public class PlayTests
         Assert.Equal(GameResult.Win, status.CurrentResult.Result);
         Assert.Equal(status.ChallengeItems.Count, status.FoundedItems.Count);
     }
-}
-public class PlayProbe
-{
-    readonly ITestOutputHelper _out;
-    public PlayProbe(ITestOutputHelper o) { _out = o; }
+
     [Fact]
-    public void ProbeWin()
+    public void AWinUnlocksTheNextLevelPaysTheCoinsOverTheBestShowsTheScalesAndNextStartsThatLevel()
     {
-        var app = Play.Start();
-        Play.Click("Game");
-        Play.Click("World1/Buttons/Play");
-        Commands.Wait(0.5f);
-        Play.Click("Alphabet/Buttons/Play");
-        Commands.Wait(0.5f);
-        Play.Click("ArcadePage/Card1");
+        var app = StartLevel();
+        var progress = app.model.Data.GameProgress;
+        var coins = app.model.Data.Currency.GetCoins();
+        Assert.Null(Commands.Key("W+G"));
+        var result = app.model.Game.Status.CurrentResult;
+        Assert.Equal(GameResult.Win, result.Result);
+        Assert.Equal(coins + result.TotalCoins, app.model.Data.Currency.GetCoins());
+        Assert.Equal(result.TotalCoins, progress.GetPrize(GameModeModel.Code.Arcade, Locations.World1, 1).coins);
+        Assert.True(progress.IsDifficultyUnlocked(GameModeModel.Code.Arcade, Locations.World1, 2));
+        Assert.Equal(0f, Time.timeScale);
+
+        var victory = Play.Panel<VictoryResultPanel>();
+        Assert.True(Engine.RunUntil(() => victory.isVisible, 600));
+        Assert.Equal("LEVEL 1", victory.TitleText.text);
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 1200));
+        Assert.Equal(result.TotalCoins.ToString(), victory.ScalesAnimation.CoinsCountText.text);
+        Assert.Equal("0", victory.ScalesAnimation.TimerText.text);
+
+        Play.Click("Victory/Next");
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
+        Assert.Equal(2, app.model.Game.Status.Difficulty.Number);
+        Assert.False(victory.isVisible);
+    }
+
+    [Fact]
+    public void WhenTheTimeRunsOutTheGameIsLostAndTheLosingPanelRestartsOrQuitsToTheMainMenu()
+    {
+        var app = StartLevel();
+        var timer = Play.Panel<MainHUDPanel>().TimerView;
+        var total = app.model.Game.Timer.TotalTime;
+        Assert.Equal(app.model.Data.Configuration.Time.GetTimerTimeByObject(app.model.Game.Status.Location, GameModeModel.Code.Arcade,
+            app.model.Game.Status.Difficulty) * app.model.Game.Status.ItemsCount, total);
+        Commands.Wait(10);
+        Assert.Equal(Mathf.CeilToInt(app.model.Game.Timer.CurrentTimerTime).ToString(), timer.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.InRange(app.model.Game.Timer.CurrentTimerTime, total - 12, total - 10);
+        Commands.Wait(total);
+        Assert.Equal(GameResult.Lose, app.model.Game.Status.CurrentResult.Result);
+        var losing = Play.Panel<LosingResultPanel>();
+        Assert.True(losing.isVisible);
+
+        Play.Click("Losing/Restart");
+        Play.Click("Restart/Apply");
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
+        Assert.False(losing.isVisible);
         Commands.Wait(4);
-        Commands.Key("W+G");
-        Commands.Wait(8);
-        _out.WriteLine(Commands.Screen());
-        Commands.Wait(12);
-        _out.WriteLine(Commands.Screen());
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void PauseStopsTheTimeResumeGoesOnRestartStartsTheLevelAgainAndQuitReturnsToTheMainMenu()
+    {
+        var app = StartLevel();
+        Play.Click("Pause");
+        var pause = Play.Panel<UIPausePanel>();
+        Assert.True(pause.isVisible);
+        Assert.True(app.model.Game.isPaused);
+        Assert.Equal(0f, Time.timeScale);
+        var left = app.model.Game.Timer.CurrentTimerTime;
+        Commands.Wait(2);
+        Assert.Equal(left, app.model.Game.Timer.CurrentTimerTime);
+        Play.Click("Resume");
+        Commands.Wait(1);
+        Assert.False(pause.isVisible);
+        Assert.True(app.model.Game.Timer.CurrentTimerTime < left);
+
+        var status = app.model.Game.Status;
+        Play.Click("Pause");
+        Play.Click("PauseMenu/Restart");
+        Play.Click("Restart/Apply");
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
+        Assert.NotSame(status, app.model.Game.Status);
+        Assert.Equal(GameResult.None, status.CurrentResult.Result);
+        Commands.Wait(4);
+        Assert.Equal(1f, Time.timeScale);
+
+        Play.Click("Pause");
+        Play.Click("PauseMenu/Exit");
+        Play.Click("Quit/Apply");
+        Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
+        Assert.Null(app.model.Game.Status);
+        Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName(GameHost.HudScene).isLoaded);
+        Assert.Equal(1f, Time.timeScale);
     }
 }

@@ -99,12 +99,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A fresh empty world: destroys every object (OnDisable/OnDestroy run, their errors ignored), forgets the
+        /// <summary>A fresh empty world: destroys every object, newest first (OnDisable/OnDestroy run, their errors ignored), forgets the
         /// scenes and their builders, and resets the clock and the quit flag.</summary>
         public static void Reset()
         {
             _resetting = true;
-            try { foreach (var go in LiveObjects().Where(g => g._transform._parent == null).ToList()) DestroyNow(go); }
+            // Newest first, as scenes unload after the ones they were loaded from: the App outlives the HUD's OnDisable.
+            try { foreach (var go in LiveObjects().Where(g => g._transform._parent == null).Reverse().ToList()) DestroyNow(go); }
             finally { _resetting = false; }
             foreach (var go in _objects) // what OnDisable/OnDestroy created meanwhile
             {
