@@ -1,5 +1,5 @@
 // _entry's part for playing a level (issue 8): the player's head is the main camera that taps and
-// picks are cast from, and the scene view's explosion of coins on a correct pick.
+// picks are cast from, the player's body that treasures notice, and the scene view's explosion of coins on a correct pick.
 using UnityEngine;
 using static Host.Inspector;
 
@@ -9,7 +9,11 @@ namespace Host
     {
         static partial void BuildPlayParts(App app)
         {
-            app.view.Game.Player.PlayerCamera.gameObject.tag = "MainCamera";
+            var player = app.view.Game.Player;
+            player.PlayerCamera.gameObject.tag = "MainCamera";
+            // The player's body: hidden treasures near it notice it (their check spheres are triggers).
+            player.gameObject.tag = "Player";
+            if (player.GetComponent<Collider>() == null) player.gameObject.AddComponent<SphereCollider>();
 
             // The explosion is a prefab held inactive: each pick copies it at the item and emits coins.
             var scene = app.view.Game.Scene;

@@ -21,11 +21,19 @@ public class PlayTests
         return app;
     }
 
-    /// <summary>The player turns to the item (the camera looks at it) and taps it.</summary>
+    /// <summary>The player turns to look at the point, as a swipe would turn it.</summary>
+    static void Turn(Vector3 point)
+    {
+        var controller = Object.FindObjectOfType<PlayerCharacterController>();
+        controller.cam.transform.LookAt(point);
+        controller.mouseLook.Init(controller.transform, controller.cam.transform);
+    }
+
+    /// <summary>The player turns to the item and taps it in the middle of the screen.</summary>
     static void TapItem(ItemView item)
     {
-        Camera.main.transform.LookAt(item.transform.position);
-        Assert.Null(Commands.Tap(item.name));
+        Turn(item.transform.position);
+        Commands.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
         Play.Frames(1);
     }
 
@@ -138,5 +146,36 @@ public class PlayTests
         Assert.Null(app.model.Game.Status);
         Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName(GameHost.HudScene).isLoaded);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void AHiddenTreasureShowsWhenThePlayerLooksAtItAndATapCollectsItForGood()
+    {
+        var app = StartLevel();
+        var coin = Object.FindObjectsOfType<GameTreasureItemView>().First();
+        var currency = app.model.Data.Currency;
+        System.Func<int> wealth = () => currency.GetCoins() + currency.GetCristals(CrystalTypes.Red)
+            + currency.GetCristals(CrystalTypes.Blue) + currency.GetCristals(CrystalTypes.Green);
+        Assert.False(coin.isVisible);
+        Turn(coin.transform.position + Vector3.up * 20);
+        Commands.Wait(4);
+        Assert.False(coin.isVisible);
+        Turn(coin.transform.position);
+        Commands.Wait(4);
+        Assert.True(coin.isVisible);
+
+        var before = wealth();
+        TapItem(coin);
+        Assert.Equal(before + (coin is CoinItemView ? 10 : 1), wealth());
+        Assert.False(coin.cachedCollider.enabled);
+        var treasures = app.model.Data.Treasures.GetDifficultyTreasuresData(GameModeModel.Code.Arcade, Locations.World1, 1);
+        Assert.DoesNotContain(coin.PointId, treasures.GetNotFoundedPoints().Select(p => p.id));
+        var left = treasures.GetNotFoundedPoints().Select(p => p.id).ToList();
+
+        Play.Click("Pause");
+        Play.Click("PauseMenu/Restart");
+        Play.Click("Restart/Apply");
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
+        Assert.Equal(left.OrderBy(i => i), Object.FindObjectsOfType<GameTreasureItemView>().Where(t => t != coin).Select(t => t.PointId).OrderBy(i => i));
     }
 }

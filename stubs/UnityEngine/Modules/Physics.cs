@@ -6,7 +6,8 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
+        [SerializeField] private bool m_IsTrigger;
+        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
 
         // Distance along a ray (unit direction) to where it enters this collider; null if it misses or starts inside.
         internal virtual float? Intersect(Vector3 origin, Vector3 direction) { return null; }
