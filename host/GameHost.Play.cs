@@ -39,6 +39,11 @@ namespace Host
             Confirmations(losing, losing.OnRestartButtonClick, losing.OnRestartApplyBtnClick, losing.OnRestartCancelBtnClick,
                 losing.OnExitBtnClick, losing.OnExitApplyBtnClick, losing.OnExitCancelBtnClick);
 
+            // The pointer to the next item, at the screen's edge when the item is out of sight.
+            var spot = Object("TargetSpot", canvas.transform, true).AddComponent<TargetSpot>();
+            spot.SpotTransform = Add<Image>(spot, "Spot").rectTransform;
+            spot.spotOffset = 20;
+
             var victory = UIScene.Panel<VictoryResultPanel>(panels, "Victory", TopWidgetElement.Other);
             victory.IsTopPanelShowing = false;
             victory.Set("_victoryPlaceholder", Element(canvas, "VictoryPlaceholder"));
@@ -132,8 +137,11 @@ namespace Host
             return element;
         }
 
+        /// <summary>The location's marker of the next item (a HUD indicator over it).</summary>
         static partial void BuildLocationPlayParts(Location location, GameModeModel.Code mode, Locations world)
         {
+            var marker = Add<TargetSpotView>(location, "TargetSpot");
+            marker.Hud = marker.gameObject.AddComponent<bl_HudManager>();
         }
     }
 }

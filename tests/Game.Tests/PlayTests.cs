@@ -40,7 +40,7 @@ public class PlayTests
     static ItemView Next(App app) => app.view.Game.Scene.InstantiatedByModel(app.model.Game.Status.NextFoundedItem);
 
     [Fact]
-    public void TappingTheItemsInOrderPaysCoinsMovesTheHudOnAndTheLastOneWins()
+    public void TappingTheItemsInOrderPaysCoinsMovesTheHudAndThePointerOnAndTheLastOneWins()
     {
         var app = StartLevel();
         var status = app.model.Game.Status;
@@ -55,6 +55,7 @@ public class PlayTests
         Assert.True(app.model.Data.Currency.GetCoins() > coins);
         Assert.Same(status.ChallengeItems[1], status.NextFoundedItem);
         Assert.Equal((status.ChallengeItems.Count - 1).ToString(), hud.ItemsPanel.FoundText.text);
+        Assert.Same(Next(app).transform, Object.FindObjectOfType<TargetSpot>().CurrentTarget);
         while (app.model.Game.IsPlaying)
             TapItem(Next(app));
         Assert.Equal(GameResult.Win, status.CurrentResult.Result);
