@@ -41,7 +41,7 @@ namespace Host
 
             // The pointer to the next item, at the screen's edge when the item is out of sight.
             var spot = Object("TargetSpot", canvas.transform, true).AddComponent<TargetSpot>();
-            spot.SpotTransform = Add<Image>(spot, "Spot").rectTransform;
+            spot.SpotTransform = Object("Spot", spot.transform, true).AddComponent<Image>().rectTransform;
             spot.spotOffset = 20;
 
             var victory = UIScene.Panel<VictoryResultPanel>(panels, "Victory", TopWidgetElement.Other);
