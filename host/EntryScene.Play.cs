@@ -15,6 +15,11 @@ namespace Host
             player.gameObject.tag = "Player";
             if (player.GetComponent<Collider>() == null) player.gameObject.AddComponent<SphereCollider>();
 
+            // The areas in front of the head where an item kept in view is picked (quest: within reach).
+            float reach = app.model.Data.Configuration.GameModes.Quest.ObjectPickDistance;
+            player.Set("_questPickCollider", PickArea(player.PlayerCamera, "QuestPick", reach))
+                .Set("_arcadePickCollider", PickArea(player.PlayerCamera, "ArcadePick", 100));
+
             // The explosion is a prefab held inactive: each pick copies it at the item and emits coins.
             var scene = app.view.Game.Scene;
             var explosion = Object("ItemExplosion", scene.transform);
@@ -32,6 +37,17 @@ namespace Host
             coin.AddComponent<ExplosionCoin>().Set("_root", root).Effect = flame;
             effect.Prefab = coin;
             scene.ExplosionEffect = explosion;
+        }
+
+        static ObjectsPickCollider PickArea(Camera head, string name, float depth)
+        {
+            var area = Add<ObjectsPickCollider>(head, name);
+            area.gameObject.layer = LayerMask.NameToLayer("PickCollider");
+            var box = area.gameObject.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.center = new Vector3(0, 0, depth / 2);
+            box.size = new Vector3(2, 2, depth);
+            return area;
         }
     }
 }

@@ -44,6 +44,15 @@ namespace Host
             spot.SpotTransform = Object("Spot", spot.transform, true).AddComponent<Image>().rectTransform;
             spot.spotOffset = 20;
 
+            // The sight in the middle of the screen: an item kept in it for a second is picked.
+            var pick = Object("PickSight", canvas.transform, true).AddComponent<ObjectsPickHandler>();
+            pick.PickObjectTime = 1;
+            pick.Target = Add<Image>(pick, "Target");
+            pick.Bg = Add<Image>(pick, "Bg");
+            pick.ScalableWidget = pick.GetComponent<RectTransform>();
+            pick.Scale = 1.3f;
+            pick.ScaleTime = 0.2f;
+
             var victory = UIScene.Panel<VictoryResultPanel>(panels, "Victory", TopWidgetElement.Other);
             victory.IsTopPanelShowing = false;
             victory.Set("_victoryPlaceholder", Element(canvas, "VictoryPlaceholder"));

@@ -179,4 +179,17 @@ public class PlayTests
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
         Assert.Equal(left.OrderBy(i => i), Object.FindObjectsOfType<GameTreasureItemView>().Where(t => t != coin).Select(t => t.PointId).OrderBy(i => i));
     }
+
+    [Fact]
+    public void KeepingTheNextItemInSightForASecondPicksIt()
+    {
+        var app = StartLevel();
+        var status = app.model.Game.Status;
+        var item = Next(app);
+        Turn(item.transform.position);
+        Commands.Wait(0.5f);
+        Assert.Empty(status.FoundedItems);
+        Commands.Wait(1);
+        Assert.Equal(new[] { item.Name }, status.FoundedItems.Select(i => i.GetIdentifier()));
+    }
 }
