@@ -15,6 +15,7 @@ public class PlayTests
         Commands.Wait(0.5f);
         Play.Click("Alphabet/Buttons/Play");
         Commands.Wait(0.5f);
+        Random.InitState(1); // a level with hidden treasures
         Play.Click(card);
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
         Commands.Wait(4);
