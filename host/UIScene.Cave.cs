@@ -49,14 +49,14 @@ namespace Host
                 hud.ControlModeButton.ButtonSettings.Add(new ControlModeButtonSettings { Mode = mode, Icon = Add<Image>(hud.ControlModeButton, mode.ToString()) });
             Button(hud, "Exit", hud.OnExitBtnClick);
             Button(hud, "Gyro", hud.OnGyroClickHandler);
+            GameHost.Controls(hud);
             var quit = Element(hud, "CaveQuit");
             Button(quit, "Apply", hud.OnExitApplyBtnClick);
             Button(quit, "Cancel", hud.OnExitCancelBtnClick);
             hud.Set("_quitUIElement", quit);
 
-            var menu = Panel<ContentCategoryPanel>(panels, "ContentCategory", TopWidgetElement.Other);
+            var menu = DragonsUI.Panels(panels);
             Button(menu, "Elements", menu.OnCaveElementsBtnHandler);
-            Button(menu, "Back", menu.OnBackBtnHandler);
 
             var elements = Panel<CaveElementsPanel>(panels, "CaveElements", TopWidgetElement.Other);
             Button(elements, "Back", elements.OnBackBtnHandler);
@@ -75,6 +75,7 @@ namespace Host
             BuildCaveEntry(canvas, panels);
             var top = canvas.GetComponentInChildren<UITopWidget>(true);
             Button(top.OtherUITopElements, "Cave", top.OnCaveBtnHandler);
+            BuildCaveTutorial(canvas, panels);
         }
 
         /// <summary>One element's card: lock, price, requirement, description and the unlock button.</summary>
