@@ -1,5 +1,5 @@
-// _entry's part for playing a level (issue 8): the player's head is the main camera that taps and
-// picks are cast from, the player's body that treasures notice, and the scene view's explosion of coins on a correct pick.
+// _entry's part for playing a level (issue 8): the player's body that treasures notice, the head's
+// pick areas, and the scene view's explosion of coins on a correct pick.
 using UnityEngine;
 using static Host.Inspector;
 
@@ -9,11 +9,10 @@ namespace Host
     {
         static partial void BuildPlayParts(App app)
         {
+            // The player's body (its collider, issue 9's): hidden treasures near it notice it (their check
+            // spheres are triggers).
             var player = app.view.Game.Player;
-            player.PlayerCamera.gameObject.tag = "MainCamera";
-            // The player's body: hidden treasures near it notice it (their check spheres are triggers).
             player.gameObject.tag = "Player";
-            if (player.GetComponent<Collider>() == null) player.gameObject.AddComponent<SphereCollider>();
 
             // The areas in front of the head where an item kept in view is picked (quest: within reach).
             float reach = app.model.Data.Configuration.GameModes.Quest.ObjectPickDistance;

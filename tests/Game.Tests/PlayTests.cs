@@ -15,19 +15,23 @@ public class PlayTests
         Commands.Wait(0.5f);
         Play.Click("Alphabet/Buttons/Play");
         Commands.Wait(0.5f);
-        Random.InitState(1); // a level with hidden treasures
+        Random.InitState(2); // a level with hidden treasures and its items above the water
         Play.Click(card);
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
         Commands.Wait(4);
         return app;
     }
 
-    /// <summary>The player turns to look at the point, as a swipe would turn it.</summary>
+    /// <summary>The player turns to look at the point, as the look joystick would turn it (in arcade it
+    /// looks out from the centre of the sphere it turns on).</summary>
     static void Turn(Vector3 point)
     {
         var controller = Object.FindObjectOfType<PlayerCharacterController>();
-        controller.cam.transform.LookAt(point);
+        var rotator = controller.GetComponent<TurnedAroundSphere>();
+        var from = rotator.enabled ? rotator.SphereCenter.position : controller.cam.transform.position;
+        controller.cam.transform.rotation = Quaternion.LookRotation(point - from);
         controller.mouseLook.Init(controller.transform, controller.cam.transform);
+        Play.Frames(1);
     }
 
     /// <summary>The player turns to the item and taps it in the middle of the screen.</summary>
@@ -57,7 +61,7 @@ public class PlayTests
         Assert.Same(status.ChallengeItems[1], status.NextFoundedItem);
         Assert.Equal((status.ChallengeItems.Count - 1).ToString(), hud.ItemsPanel.FoundText.text);
         Assert.Same(Next(app).transform, Object.FindObjectOfType<TargetSpot>().CurrentTarget);
-        while (app.model.Game.IsPlaying)
+        for (int i = 0; i < status.ChallengeItems.Count && app.model.Game.IsPlaying; i++)
             TapItem(Next(app));
         Assert.Equal(GameResult.Win, status.CurrentResult.Result);
         Assert.Equal(status.ChallengeItems.Count, status.FoundedItems.Count);
