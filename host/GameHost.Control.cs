@@ -16,9 +16,7 @@ namespace Host
     {
         static partial void BuildHudControlParts(Canvas canvas, Transform panels)
         {
-            // The main HUD starts visible, as the cave's does, under the countdown and start screen.
             var hud = panels.GetComponentInChildren<MainHUDPanel>(true);
-            hud.gameObject.SetActive(true);
             hud.Contols = Controls(hud);
             ControlModeIcons(hud.ControlModeButton);
             Button(hud, "Gyro", hud.OnGyroClickHandler);
