@@ -1,5 +1,6 @@
 // The roulette after a win and the gallery of won items (issue "Roulette after a win, and the gallery of won items").
 using System.Linq;
+using DoozyUI;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -29,7 +30,7 @@ public class RouletteTests
         Assert.Equal("ALPHABET", gallery.ElementsHeader.text);
         var cards = gallery.FruitsAndVegs.Cards.OrderBy(c => c.transform.GetSiblingIndex()).ToList();
         Assert.Equal(fruits.Length, cards.Count);
-        Assert.Equal(new[] { false, true, true, true }, cards.Select(c => c.IsLocked));
+        Assert.Equal(cards.Select((c, i) => i > 0), cards.Select(c => c.IsLocked));
         Assert.Same(fruits[2], cards[0].View);
         Assert.Equal(1f, cards[0].ItemImage.material.color.a);
         Assert.True(cards[1].ItemImage.material.color.a < 1);
@@ -72,5 +73,51 @@ public class RouletteTests
         Assert.Equal(7, cells.Count);
         Assert.Equal(3, cells.Count(c => c.IsEmpty));
         Assert.Empty(Rewards(app, RewardResource.RewardType.Skin));
+    }
+
+    static int Crystals(App app) => new[] { CrystalTypes.Red, CrystalTypes.Blue, CrystalTypes.Green }.Sum(app.model.Data.Currency.GetCristals);
+
+    static RouletteCellData Front(RouletteEngine wheel) => wheel.Panels.OrderBy(p => Mathf.Abs(p.RelativePos)).First().RouletteCellCached.Data;
+
+    [Fact]
+    public void AfterAWinTheWheelSpinsOnARewardedVideoStopsOnTheAimedCellAndItsRewardIsSaved()
+    {
+        var app = Play.Start();
+        Go("Game", "World1/Buttons/Play", "Alphabet/Buttons/Play", "ArcadePage/Card1");
+        Commands.Wait(4);
+        Assert.Null(Commands.Key("W+G"));
+        Commands.Wait(20);
+        Go("Victory/Wheel/Wheel");
+        var roulette = Play.Panel<RouletteMenuPanel>();
+        var wheel = roulette.Generator;
+        Assert.True(roulette.isVisible);
+        Assert.Equal(app.model.Data.Configuration.Roulette.ElementsCount, wheel.Panels.Count);
+        var currency = app.model.Data.Currency;
+        var coins = currency.GetCoins();
+        Go("Start");
+        Assert.Equal("nothing named Start", Commands.Click("Start"));
+        Assert.Equal(0, wheel.RotateSpeed);
+        Assert.Equal(coins, currency.GetCoins());
+
+        Go("Roulette/RouletteBack/Back", "Victory/Wheel/Wheel");
+        app.model.Platform.Ads.AdMob.IsRewardableAdsReady = true;
+        coins += app.model.Platform.Ads.GetRewardCoinsCount();
+        var crystals = Crystals(app);
+        Play.Click("Start");
+        Assert.Equal(coins, currency.GetCoins());
+        var back = roulette.transform.Find("RouletteBack").GetComponent<UIElement>();
+        Assert.False(back.isVisible);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Engine.RunUntil(() => back.isVisible, 6000));
+
+        Assert.Equal(0, wheel.RotateSpeed);
+        var won = Front(wheel).Data;
+        Assert.Equal(coins + ((won as CoinsRewardResource)?.Count ?? 0), currency.GetCoins());
+        Assert.Equal(crystals + ((won as CrystalsRewardResource)?.Count ?? 0), Crystals(app));
+        Assert.Equal(won is SkinRewardResource, app.model.Data.Dragons.IsSkinBought("mouse_dragon", "mouse_skin_2"));
+        Assert.Contains(currency.GetCoins().ToString(), PlayerPrefs.GetString("CURRENCY_DATA"));
+        Assert.False(Play.Panel<VictoryResultPanel>().WheelBtn.gameObject.activeSelf);
+        Go("Roulette/RouletteBack/Back");
+        Assert.True(Play.Panel<VictoryResultPanel>().isVisible);
     }
 }
