@@ -28,6 +28,7 @@ namespace Host
             BuildTutorialParts(app);
             BuildSettingsParts(app);
             BuildEffectParts(app);
+            BuildBuffParts(app);
         }
 
         // Each issue's additions to _entry, in a file of its own (EntryScene.<Part>.cs).
@@ -42,6 +43,7 @@ namespace Host
         static partial void BuildTutorialParts(App app);
         static partial void BuildSettingsParts(App app);
         static partial void BuildEffectParts(App app);
+        static partial void BuildBuffParts(App app);
 
         static void BuildModel(AppModel model)
         {

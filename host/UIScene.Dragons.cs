@@ -23,6 +23,8 @@ namespace Host
             Button(main, "Covers", () => main.app.controller.Panels.MoveOnToPanel(covers));
         }
 
+        static partial void BuildBuffUpgrade(DragonsMenuPanel menu);
+
         public static class DragonsUI
         {
             /// <summary>ContentCategoryPanel, DragonsMenuPanel and SkinsSelectionPanel under panels (the cave's UI
@@ -67,6 +69,7 @@ namespace Host
                     .Set("_particleSystem", effect).Set("_lockSprite", lockSprite)
                     .Set("_viewPositions", ViewPositions(preview).Select(p => new UIDragonPreviewWidget.ViewPositionFromDragon { Type = p.Item1, ViewPosition = p.Item2 }).ToArray());
                 menu.DragonParameters = Parameters(menu);
+                BuildBuffUpgrade(menu);
             }
 
             static UIDragonParametersWidget Parameters(Component parent)
@@ -165,7 +168,7 @@ namespace Host
             static (DragonType, Transform)[] ViewPositions(Component parent) =>
                 Enum.GetValues<DragonType>().Select(type => (type, (Transform)Rect<RectTransform>(parent, type + "View"))).ToArray();
 
-            static UIPriceWidget Price(Component parent)
+            internal static UIPriceWidget Price(Component parent)
             {
                 var price = Rect<UIPriceWidget>(parent, "Price");
                 RectTransform Slot(string name)
@@ -189,7 +192,7 @@ namespace Host
             }
 
             /// <summary>A new UI (RectTransform) child holding a T.</summary>
-            static T Rect<T>(Component parent, string name) where T : Component
+            internal static T Rect<T>(Component parent, string name) where T : Component
             {
                 var go = Inspector.Object(name, parent.transform, true);
                 return go.GetComponent<T>() ?? go.AddComponent<T>();
