@@ -86,6 +86,7 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
+        public bool isKinematic { get; set; }
         public Vector3 velocity { get; set; }
         public RigidbodyConstraints constraints { get; set; }
     }
