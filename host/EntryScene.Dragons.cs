@@ -1,6 +1,6 @@
 // The dragons' parts of _entry (issue "Dragons, dragon skins and item covers: browse, buy, select"):
-// each dragon's menu and game view for DragonsViewFactory (blank art), and the power-ups that the
-// dragons' buffs name.
+// each dragon's menu and game view for DragonsViewFactory (blank art); the power-ups that the
+// dragons' buffs name are the level's (EntryScene.Levels.cs).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -12,14 +12,6 @@ namespace Host
     {
         static partial void BuildDragonParts(App app)
         {
-            var powerUps = app.GetComponentInChildren<PowerUpsModel>(true);
-            Add<TimerFreezePowerUp>(powerUps);
-            Add<HiddenTooltipPowerUp>(powerUps);
-            Add<MoveSpeedPowerUp>(powerUps);
-            Add<CrystallsShowPowerUp>(powerUps);
-            Add<DoublePowerUp>(powerUps);
-            Add<HidePowerUp>(powerUps);
-
             // The views are prefabs: they wait under an inactive object, and Instantiate makes live copies.
             var factory = app.GetComponentInChildren<DragonsViewFactory>(true);
             var prefabs = Object("Prefabs", factory.transform);

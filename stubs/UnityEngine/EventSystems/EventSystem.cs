@@ -66,7 +66,10 @@ namespace UnityEngine.EventSystems
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> function) where T : IEventSystemHandler
         {
             var handlers = target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
-            foreach (var handler in handlers) function(handler, eventData);
+            // As Unity, a handler's exception is logged and the event goes on.
+            foreach (var handler in handlers)
+                try { function(handler, eventData); }
+                catch (System.Exception e) { Engine.Exceptions.Add(e); Debug.LogException(e); }
             return handlers.Count > 0;
         }
 
