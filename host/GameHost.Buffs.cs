@@ -27,6 +27,9 @@ namespace Host
                 button.SoundName = id.ToString();
                 return (BuffUIView)button;
             }).ToList();
+            // The HUD lowers its counters by a buff's cost itself (as it raises them on a pick-up), so
+            // its coins don't follow the purse on their own, like its crystals.
+            hud.CoinsWidget.AutoUpdate = false;
             Add<Text>(hud.NotEnoughCrystalsWidget, "Text").text = "NOT ENOUGH CRYSTALS";
         }
     }
