@@ -123,8 +123,11 @@ namespace Host
             crystals.BlueCrystallsRoot = crystals.BlueCrystalsCount.GetComponent<RectTransform>();
             crystals.GreenCrystallsRoot = crystals.GreenCrystalsCount.GetComponent<RectTransform>();
 
+            var upgradeEffect = Object("UpgradeEffect", top.transform, true);
+            upgradeEffect.SetActive(false);
             top.DragonProgress = Add<UIDragonProgressWidget>(top, "DragonProgress")
-                .Set("_progressFilling", Add<Image>(top, "Filling")).Set("_dragonIcon", Add<Image>(top, "DragonIcon"));
+                .Set("_progressFilling", Add<Image>(top, "Filling")).Set("_dragonIcon", Add<Image>(top, "DragonIcon"))
+                .Set("_dragonUpgradeEffect", upgradeEffect).Set("_upgradeAnimDuration", 1f);
             top.RewardedAdsButton = Add<UIRewardedAdsButton>(top, "RewardedAds");
             top.RewardedAdsButton.RewardText = Add<Text>(top.RewardedAdsButton, "Text");
         }

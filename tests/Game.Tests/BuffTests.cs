@@ -64,4 +64,80 @@ public class BuffTests
         Assert.True(timer.CanExecute());
         Assert.True(button.interactable);
     }
+
+    [Fact]
+    public void SpeedDoubleAndHideActOnTheGameWhileTheyRun()
+    {
+        var app = Level();
+        var game = app.model.Game;
+        foreach (var id in new[] { PowerUpId.Speed, PowerUpId.Double, PowerUpId.Hide })
+            app.controller.PowerUps.ExecutePowerUp(id);
+        var trash = UnityEngine.Object.FindObjectsOfType<TrashItemView>();
+        Wait(2);
+        Assert.Equal(1.5f, game.Player.speedMultiplier);
+        Assert.Equal(2f, game.Status.Multiplier);
+        Assert.NotEmpty(trash);
+        Assert.All(trash, t => Assert.False(t.isVisible));
+        Wait(8.5f);
+        Assert.Equal(1f, game.Player.speedMultiplier);
+        Assert.Equal(1f, game.Status.Multiplier);
+        Assert.All(trash, t => Assert.True(t.isVisible));
+    }
+
+    [Fact]
+    public void ABuffIsUpgradedInTheDragonsMenuWhenItCanBePaid()
+    {
+        var app = Play.Start();
+        var upgrades = new System.Collections.Generic.List<int>();
+        app.model.Game.Dragons.OnDragonUpgraded += (dragon, factor) => upgrades.Add(factor);
+        Play.Click("Cave");
+        Assert.True(Engine.RunUntil(() => Play.Panel<CaveHudPanel>() != null && Play.Panel<CaveHudPanel>().isVisible
+            && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
+        Assert.Null(Commands.Tap("Altar"));
+        Wait(1);
+        Play.Click("ContentCategory/Dragons");
+        Wait(1);
+        Play.Click("Buffs/Timer/Upgrade");
+        Wait(0.5f);
+        var widget = Play.Panel<DragonsMenuPanel>().BuffUpgradeWidget;
+        Assert.True(widget.IsShowing);
+        var screen = Commands.Screen();
+        Assert.Contains("BuffUpgrade/Stats/Duration/Old: 10", screen);
+        Assert.Contains("BuffUpgrade/Stats/Duration/New: 11", screen);
+        Assert.Contains("BuffUpgrade/Stats/Cooldown/New: 28", screen);
+        Assert.Contains("BuffUpgrade/Price/Coins/Count: 100", screen);
+
+        Play.Click("BuffUpgrade/Apply");
+        var timer = app.model.Game.PowerUps.GetById(PowerUpId.Timer);
+        Assert.Equal(1, app.model.Data.Buffs.GetBuffData(PowerUpId.Timer).upgrade);
+        Assert.Equal(0, app.model.Data.Currency.GetCoins());
+        Assert.Equal(app.model.Data.Buffs.GetValue(), PlayerPrefs.GetString("BUFFS_DATA"));
+        Assert.Equal((11f, 28f), (timer.Duration, timer.CooldownTime));
+        Assert.Equal(new[] { 1 }, upgrades);
+        Assert.False(widget.IsShowing);
+
+        // Without the money the dialog stays and nothing changes.
+        Wait(0.5f);
+        Play.Click("Buffs/Timer/Upgrade");
+        Wait(0.5f);
+        Play.Click("BuffUpgrade/Apply");
+        Assert.Equal(1, app.model.Data.Buffs.GetBuffData(PowerUpId.Timer).upgrade);
+        Assert.Equal(11f, timer.Duration);
+        Assert.True(widget.IsShowing);
+    }
+
+    [Fact]
+    public void AnUpgradePastTheTopLevelChangesNothing()
+    {
+        var app = Play.Start();
+        app.controller.Data.Currency.AddCoins(2000);
+        for (int i = 0; i < 5; i++)
+            app.controller.Data.PowerUps.UpdatePowerUp(PowerUpId.Speed);
+        var coins = app.model.Data.Currency.GetCoins();
+        Assert.Equal(100 + 2000 - 1500, coins);
+        Assert.Throws<ArgumentException>(() => app.controller.Data.PowerUps.UpdatePowerUp(PowerUpId.Speed));
+        Assert.Equal(5, app.model.Data.Buffs.GetBuffData(PowerUpId.Speed).upgrade);
+        Assert.Equal(coins, app.model.Data.Currency.GetCoins());
+        Assert.Equal(2f, app.model.Game.PowerUps.GetPowerUp<MoveSpeedPowerUp>().Multiplier);
+    }
 }
