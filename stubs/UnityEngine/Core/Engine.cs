@@ -104,7 +104,8 @@ namespace UnityEngine
         public static void Reset()
         {
             _resetting = true;
-            try { foreach (var go in LiveObjects().Where(g => g._transform._parent == null).ToList()) DestroyNow(go); }
+            // The latest scene's objects go first, as a scene unloads before _entry, so their OnDisable still finds the App.
+            try { foreach (var go in LiveObjects().Where(g => g._transform._parent == null).Reverse().ToList()) DestroyNow(go); }
             finally { _resetting = false; }
             foreach (var go in _objects) // what OnDisable/OnDestroy created meanwhile
             {
