@@ -28,8 +28,12 @@ namespace Host
                 return (BuffUIView)button;
             }).ToList();
             // The HUD lowers its counters by a buff's cost itself (as it raises them on a pick-up), so
-            // its coins don't follow the purse on their own, like its crystals.
+            // its coins don't follow the purse on their own, like its crystals, which blink as they change.
             hud.CoinsWidget.AutoUpdate = false;
+            var crystals = hud.CrystalsPanelAll;
+            crystals.RedCrystallsRoot = crystals.RedCrystalsCount.GetComponent<RectTransform>();
+            crystals.BlueCrystallsRoot = crystals.BlueCrystalsCount.GetComponent<RectTransform>();
+            crystals.GreenCrystallsRoot = crystals.GreenCrystalsCount.GetComponent<RectTransform>();
             Add<Text>(hud.NotEnoughCrystalsWidget, "Text").text = "NOT ENOUGH CRYSTALS";
         }
     }
