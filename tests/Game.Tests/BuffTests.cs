@@ -66,22 +66,27 @@ public class BuffTests
     }
 
     [Fact]
-    public void SpeedDoubleAndHideActOnTheGameWhileTheyRun()
+    public void SpeedDoubleHideAndTreasuresActOnTheGameWhileTheyRun()
     {
         var app = Level();
         var game = app.model.Game;
-        foreach (var id in new[] { PowerUpId.Speed, PowerUpId.Double, PowerUpId.Hide })
+        foreach (var id in new[] { PowerUpId.Speed, PowerUpId.Double, PowerUpId.Hide, PowerUpId.Treasures })
             app.controller.PowerUps.ExecutePowerUp(id);
         var trash = UnityEngine.Object.FindObjectsOfType<TrashItemView>();
+        var sight = app.view.Game.Player.PlayerCamera;
+        var treasures = LayerMask.NameToLayer("Treasures");
         Wait(2);
         Assert.Equal(1.5f, game.Player.speedMultiplier);
         Assert.Equal(2f, game.Status.Multiplier);
         Assert.NotEmpty(trash);
         Assert.All(trash, t => Assert.False(t.isVisible));
+        Assert.Equal(10f, sight.layerCullDistances[treasures]);
         Wait(8.5f);
         Assert.Equal(1f, game.Player.speedMultiplier);
         Assert.Equal(1f, game.Status.Multiplier);
         Assert.All(trash, t => Assert.True(t.isVisible));
+        Assert.NotEqual(10f, game.Player.ItemsVisibleDistance);
+        Assert.Equal(game.Player.ItemsVisibleDistance, sight.layerCullDistances[treasures]);
     }
 
     [Fact]
