@@ -72,6 +72,7 @@ namespace UnityEngine
                 Time._fixedTime += Time.fixedDeltaTime;
                 Time._inFixedStep = true;
                 Each("FixedUpdate");
+                Rigidbody.Simulate();
                 Contacts.Step();
                 foreach (var c in _coroutines.Where(c => c._waitFor is WaitForFixedUpdate).ToList()) Resume(c);
                 Time._inFixedStep = false;
@@ -99,12 +100,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A fresh empty world: destroys every object (OnDisable/OnDestroy run, their errors ignored), forgets the
+        /// <summary>A fresh empty world: destroys every object, the newest root first (OnDisable/OnDestroy run, their errors ignored), forgets the
         /// scenes and their builders, and resets the clock and the quit flag.</summary>
         public static void Reset()
         {
             _resetting = true;
-            // The latest scene's objects go first, as a scene unloads before _entry, so their OnDisable still finds the App.
             try { foreach (var go in LiveObjects().Where(g => g._transform._parent == null).Reverse().ToList()) DestroyNow(go); }
             finally { _resetting = false; }
             foreach (var go in _objects) // what OnDisable/OnDestroy created meanwhile
