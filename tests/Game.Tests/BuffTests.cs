@@ -9,7 +9,7 @@ public class BuffTests
 {
     static void Wait(float seconds) => Commands.Wait(seconds);
 
-    /// <summary>From the main menu into the first quest level of World1, until the dragon's buffs have cooled down from the start.</summary>
+    /// <summary>From the main menu into the first quest level of World1, until the dragon's buffs are available.</summary>
     static App Level()
     {
         var app = Play.Start();
@@ -20,6 +20,11 @@ public class BuffTests
         Wait(0.5f);
         Play.Click("QuestPage/Card1");
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
+        // A first quest level shows the tutorial's buff tooltip: the player taps it away.
+        Wait(4);
+        Play.Click("TutorialScreen");
+        Wait(0.5f);
+        Play.Click("TutorialScreen");
         Assert.True(Engine.RunUntil(() => app.model.Game.Dragons.SelectedDragon.Resource.GetBuffObjects().All(p => p.CanExecute()), 5000));
         return app;
     }
