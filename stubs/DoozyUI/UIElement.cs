@@ -1,6 +1,7 @@
 // Stand-in for DoozyUI's UIElement: a named UI element that shows (activates) and hides (deactivates after its out animation).
 using System.Collections;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace DoozyUI
 {
@@ -11,10 +12,16 @@ namespace DoozyUI
         // Seconds the out animation lasts before a hidden element is deactivated (real time, as UI animates while paused).
         public float outAnimationsTime = 0.5f;
 
+        // Whether a hidden element's object is deactivated (its scripts stop); off, it stays active.
+        public bool disableWhenHidden = true;
+
         private bool _justInit;
         private Coroutine _hiding;
 
         public bool isVisible { get; private set; }
+
+        // Raised as the element starts to show (the inspector wires a panel's show to it).
+        public UnityEvent OnInAnimationsStart = new UnityEvent();
 
         // Animation settings: only drawn by Doozy, held here.
         public bool SetMoveAnimationsEnabled { get; set; }
@@ -39,6 +46,7 @@ namespace DoozyUI
             _hiding = null;
             isVisible = true;
             gameObject.SetActive(true);
+            OnInAnimationsStart.Invoke();
             UIManager.RaiseElementShow(this);
         }
 
@@ -49,7 +57,7 @@ namespace DoozyUI
             if (_hiding != null) StopCoroutine(_hiding);
             _hiding = null;
             isVisible = false;
-            if (instant) gameObject.SetActive(false);
+            if (instant) { if (disableWhenHidden) gameObject.SetActive(false); }
             else _hiding = StartCoroutine(DeactivateAfterOutAnimations());
             UIManager.RaiseElementHide(this);
         }
@@ -58,7 +66,7 @@ namespace DoozyUI
         {
             yield return new WaitForSecondsRealtime(outAnimationsTime);
             _hiding = null;
-            gameObject.SetActive(false);
+            if (disableWhenHidden) gameObject.SetActive(false);
         }
     }
 }
