@@ -13,9 +13,7 @@ namespace Host
     {
         static partial void BuildHudBuffParts(Canvas canvas, Transform panels)
         {
-            // The main HUD, where the buttons are, is on screen from the HUD scene's start.
             var hud = panels.GetComponentInChildren<MainHUDPanel>(true);
-            hud.gameObject.SetActive(true);
             hud.BuffsView.Buttons = Enum.GetValues<PowerUpId>().Select(id =>
             {
                 var button = UIScene.BuffView<BuffButton>(hud.BuffsView, id);

@@ -71,27 +71,34 @@ public class BuffTests
     }
 
     [Fact]
-    public void SpeedDoubleHideAndTreasuresActOnTheGameWhileTheyRun()
+    public void EachBuffActsOnTheGameWhileItRuns()
     {
         var app = Level();
         var game = app.model.Game;
-        foreach (var id in new[] { PowerUpId.Speed, PowerUpId.Double, PowerUpId.Hide, PowerUpId.Treasures })
+        foreach (var id in new[] { PowerUpId.Speed, PowerUpId.Double, PowerUpId.Hide, PowerUpId.Treasures, PowerUpId.Objects })
             app.controller.PowerUps.ExecutePowerUp(id);
         var trash = UnityEngine.Object.FindObjectsOfType<TrashItemView>();
+        var treasures = UnityEngine.Object.FindObjectsOfType<GameTreasureItemView>();
+        var burn = Play.Panel<MainHUDPanel>().ItemsPanel.GetComponentInChildren<UIItemCell>().BurnEffect.gameObject;
         var sight = app.view.Game.Player.PlayerCamera;
-        var treasures = LayerMask.NameToLayer("Treasures");
-        Wait(2);
+        var treasuresLayer = LayerMask.NameToLayer("Treasures");
+        Wait(2.5f);
         Assert.Equal(1.5f, game.Player.speedMultiplier);
         Assert.Equal(2f, game.Status.Multiplier);
         Assert.NotEmpty(trash);
         Assert.All(trash, t => Assert.False(t.isVisible));
-        Assert.Equal(10f, sight.layerCullDistances[treasures]);
-        Wait(8.5f);
+        Assert.NotEmpty(treasures);
+        Assert.All(treasures, t => Assert.True(t.isVisible));
+        Assert.Equal(10f, sight.layerCullDistances[treasuresLayer]);
+        Assert.True(burn.activeSelf);
+        Wait(8);
         Assert.Equal(1f, game.Player.speedMultiplier);
         Assert.Equal(1f, game.Status.Multiplier);
         Assert.All(trash, t => Assert.True(t.isVisible));
+        Assert.All(treasures, t => Assert.False(t.isVisible));
         Assert.NotEqual(10f, game.Player.ItemsVisibleDistance);
-        Assert.Equal(game.Player.ItemsVisibleDistance, sight.layerCullDistances[treasures]);
+        Assert.Equal(game.Player.ItemsVisibleDistance, sight.layerCullDistances[treasuresLayer]);
+        Assert.False(burn.activeSelf);
     }
 
     [Fact]
