@@ -9,22 +9,10 @@ public class BuffTests
 {
     static void Wait(float seconds) => Commands.Wait(seconds);
 
-    /// <summary>From the main menu into the first quest level of World1, until the dragon's buffs are available.</summary>
+    /// <summary>The first quest level of World1, until the dragon's buffs are available.</summary>
     static App Level()
     {
-        var app = Play.Start();
-        Play.Click("Game");
-        Play.Click("World1/Buttons/Play");
-        Wait(0.5f);
-        Play.Click("Alphabet/Buttons/Play");
-        Wait(0.5f);
-        Play.Click("QuestPage/Card1");
-        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
-        // A first quest level shows the tutorial's buff tooltip: the player taps it away.
-        Wait(4);
-        Play.Click("TutorialScreen");
-        Wait(0.5f);
-        Play.Click("TutorialScreen");
+        var app = Play.Level("QuestPage/Card1");
         Assert.True(Engine.RunUntil(() => app.model.Game.Dragons.SelectedDragon.Resource.GetBuffObjects().All(p => p.CanExecute()), 5000));
         return app;
     }

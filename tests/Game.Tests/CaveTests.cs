@@ -5,13 +5,6 @@ using Xunit;
 
 public class CaveTests
 {
-    static App Enter(App app)
-    {
-        Play.Click("Cave");
-        Assert.True(Engine.RunUntil(() => Play.Panel<CaveHudPanel>() != null && Play.Panel<CaveHudPanel>().isVisible
-            && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
-        return app;
-    }
 
     static void Tap(string name) => Assert.Null(Commands.Tap(name));
 
@@ -20,7 +13,7 @@ public class CaveTests
     [Fact]
     public void EnterAndLeaveByTheExitAndByThePortal()
     {
-        var app = Enter(Play.Start());
+        var app = Play.EnterCave(Play.Start());
         Assert.True(app.model.Cave.IsInCave);
         var player = app.view.Cave.Player.cachedTransform;
         Assert.Equal(new Vector3(0, 1.5f, 0), player.position);
@@ -36,7 +29,7 @@ public class CaveTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("\"ExitByPortal\":false", PlayerPrefs.GetString("CAVE_DATA"));
 
-        Enter(app);
+        Play.EnterCave(app);
         player = app.view.Cave.Player.cachedTransform;
         Assert.Equal(new Vector3(2, 1.5f, 5), player.position);
         Assert.Equal(90f, player.eulerAngles.y, 3);
@@ -44,7 +37,7 @@ public class CaveTests
         player.position = app.view.Cave.Portal.transform.position;
         Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
         Assert.True(app.model.Data.Cave.GetExitByPortal());
-        Enter(app);
+        Play.EnterCave(app);
         Assert.Equal(new Vector3(0, 1.5f, 0), app.view.Cave.Player.cachedTransform.position);
         Assert.Empty(Engine.Exceptions);
     }
@@ -52,7 +45,7 @@ public class CaveTests
     [Fact]
     public void AnElementUnlocksWhenItsRequirementsAreMetAndItIsPaid()
     {
-        var app = Enter(Play.Start());
+        var app = Play.EnterCave(Play.Start());
         var coins = app.model.Data.Currency.GetCoins();
         Tap("Altar");
         Play.Frames(30);
@@ -81,7 +74,7 @@ public class CaveTests
     [Fact]
     public void TheDragonGoesToTheTappedAreasAlongTheirPathsAndBack()
     {
-        var app = Enter(Play.Start());
+        var app = Play.EnterCave(Play.Start());
         app.controller.Data.Currency.AddCoins(100);
         app.controller.Cave.UnlockElement(CaveElement.Food);
         app.controller.Cave.UnlockElement(CaveElement.Lair);
@@ -119,7 +112,7 @@ public class CaveTests
     [Fact]
     public void SignsTappedInOrderFinishTheQuestAndAWrongOneStartsItAgain()
     {
-        var app = Enter(Play.Start());
+        var app = Play.EnterCave(Play.Start());
         Tap("Sign1");
         Tap("Sign3");
         Assert.False(Find("Sign1").GetComponent<CaveQuestItem>().Checked);
@@ -137,7 +130,7 @@ public class CaveTests
     [Fact]
     public void ATooltipIsActivatedOnceByATapOrByWalkingIntoItsArea()
     {
-        var app = Enter(Play.Start());
+        var app = Play.EnterCave(Play.Start());
         Tap("AltarTooltip");
         Assert.True(app.model.Data.Cave.IsElementActivated(CaveInteractableElement.Altar));
         app.view.Cave.Player.cachedTransform.position = Find("ArenaArea").position;
@@ -148,7 +141,7 @@ public class CaveTests
         Play.Click("CaveHud/Exit");
         Play.Click("Apply");
         Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
-        Enter(app);
+        Play.EnterCave(app);
         Assert.False(app.view.Cave.AltarView.AltarTooltip.gameObject.activeSelf);
         Assert.False(app.view.Cave.Arena.DragonTooltip.gameObject.activeSelf);
         Assert.True(Find("PortalTooltip").gameObject.activeSelf);
@@ -157,7 +150,7 @@ public class CaveTests
     [Fact]
     public void AwardsAppearWhenTheirTimeHasComeAndPickingOneUpPaysIt()
     {
-        var app = Enter(Play.Start());
+        var app = Play.EnterCave(Play.Start());
         var cave = app.model.Data.Cave;
         var awards = System.Linq.Enumerable.ToList(cave.GetAwardsPointsIndexes());
         Assert.Equal(3, awards.Count);
@@ -181,13 +174,13 @@ public class CaveTests
         Play.Click("CaveHud/Exit");
         Play.Click("Apply");
         Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
-        Enter(app);
+        Play.EnterCave(app);
         Assert.Empty(Object.FindObjectsOfType<TreasureItemView>());
         cave.SetNextAwardSpawnTime(System.DateTime.Now.AddMinutes(-1));
         Play.Click("CaveHud/Exit");
         Play.Click("Apply");
         Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
-        Enter(app);
+        Play.EnterCave(app);
         Assert.Equal(3, Object.FindObjectsOfType<TreasureItemView>().Length);
     }
 }

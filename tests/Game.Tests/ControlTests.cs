@@ -5,29 +5,10 @@ using Xunit;
 
 public class ControlTests
 {
-    /// <summary>A level of World1 with the alphabet started, its main HUD open.</summary>
-    static App StartLevel(string card, bool freshPrefs = true)
-    {
-        var app = Play.Start(freshPrefs);
-        Play.Click("Game");
-        Play.Click("World1/Buttons/Play");
-        Commands.Wait(0.5f);
-        Play.Click("Alphabet/Buttons/Play");
-        Commands.Wait(0.5f);
-        Play.Click(card);
-        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
-        Commands.Wait(3.5f);
-        // A first quest level shows the tutorial's buff tooltip: the player taps it away.
-        for (int i = 0; i < 2 && Commands.Click("TutorialScreen") == null; i++) Commands.Wait(0.5f);
-        app.controller.Panels.OpenPanel<MainHUDPanel>();
-        Commands.Wait(0.5f);
-        return app;
-    }
-
     [Fact]
     public void ThePadMovesThePlayerAlongItsLookAndTheJoystickTurnsIt()
     {
-        var app = StartLevel("QuestPage/Card1");
+        var app = Play.Level("QuestPage/Card1");
         var player = app.view.Game.Player.transform;
         var start = player.position;
         Assert.Null(Commands.Drag("DPad", new Vector2(0, 100), 1));
@@ -43,7 +24,7 @@ public class ControlTests
     [Fact]
     public void InArcadeTheLookOrbitsThePlayerRoundTheStart()
     {
-        var app = StartLevel("ArcadePage/Card1");
+        var app = Play.Level("ArcadePage/Card1");
         var camera = app.view.Game.Player.PlayerCamera.transform;
         Assert.Equal(new Vector3(0, 0, 2), camera.position);
         Assert.Null(Commands.Drag("Joystick", new Vector2(100, 0), 1));
@@ -55,7 +36,7 @@ public class ControlTests
     [Fact]
     public void TheGyroButtonStepsThroughTheModesWhichAreSavedAndFreezingStopsTheControl()
     {
-        var app = StartLevel("QuestPage/Card1");
+        var app = Play.Level("QuestPage/Card1");
         var controls = Play.Panel<MainHUDPanel>().Contols.transform;
         Assert.True(controls.Find("Joystick").gameObject.activeSelf);
         Play.Click("MainHUD/Gyro");
@@ -97,14 +78,14 @@ public class ControlTests
         Assert.True(look.enabled);
         Assert.Equal(60f, camera.fieldOfView, 1);
 
-        app = StartLevel("QuestPage/Card1", freshPrefs: false);
+        app = Play.Level("QuestPage/Card1", freshPrefs: false);
         Assert.Equal(ControlMode.Gyro, app.model.Game.Player.ControlMode);
     }
 
     [Fact]
     public void ATapOnTheLanternPlacedAtTheSpawnPointLightsIt()
     {
-        StartLevel("QuestPage/Card1");
+        Play.Level("QuestPage/Card1");
         var lantern = GameObject.Find("Lantern").transform;
         Assert.Equal(GameObject.Find("SpawnPoint").transform.position, lantern.position);
         Assert.Null(Commands.Tap("Lantern"));
@@ -121,7 +102,7 @@ public class ControlTests
     [Fact]
     public void TheWaterTellsThePlayerWhenItEntersAndLeavesAndThePlayerStaysUpright()
     {
-        var app = StartLevel("QuestPage/Card1");
+        var app = Play.Level("QuestPage/Card1");
         app.controller.Game.Player.FreezeControl();
         app.view.Game.Player.transform.rotation = Quaternion.Euler(30, 50, 0);
         Commands.Wait(0.1f);

@@ -19,9 +19,7 @@ public class DragonTests
     /// <summary>Into the cave and the altar's menu, where the dragons are.</summary>
     static void Altar(App app)
     {
-        Play.Click("Cave");
-        Assert.True(Engine.RunUntil(() => Play.Panel<CaveHudPanel>() != null && Play.Panel<CaveHudPanel>().isVisible
-            && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
+        Play.EnterCave(app);
         Assert.Null(Commands.Tap("Altar"));
         Commands.Wait(1);
     }

@@ -9,19 +9,6 @@ public class LevelTests
 {
     static void Wait(float seconds) => Commands.Wait(seconds);
 
-    /// <summary>From the main menu to the levels of World1 with the alphabet.</summary>
-    static App ToLevels()
-    {
-        var app = Play.Start();
-        Play.Click("Game");
-        Play.Click("World1/Buttons/Play");
-        Wait(0.5f);
-        Play.Click("Alphabet/Buttons/Play");
-        Wait(0.5f);
-        Assert.True(Play.Panel<LevelsMenuPanel>().isVisible);
-        return app;
-    }
-
     [Fact]
     public void ALockedWorldIsBoughtOnlyWhenItCanBePaidAndAnUnlockedWorldLeadsToTheItemSets()
     {
@@ -94,7 +81,7 @@ public class LevelTests
     [Fact]
     public void ALevelLoadsItsLocationAndHudSpawnsTheChallengeAndStartsTheGame()
     {
-        var app = ToLevels();
+        var app = Play.ToLevels();
         Play.Click("QuestPage/Card2");
         Wait(1);
         Assert.Null(app.model.Game.Status);
@@ -120,7 +107,7 @@ public class LevelTests
     [Fact]
     public void TheCountdownPausesTheGameForThreeSecondsThenResumesAndShowsTheStartScreen()
     {
-        var app = ToLevels();
+        var app = Play.ToLevels();
         Play.Click("ArcadePage/Card1");
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
         var timer = Play.Panel<StartTimerPanel>();

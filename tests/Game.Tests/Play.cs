@@ -33,4 +33,39 @@ public static class Play
     public static void Click(string name) => Assert.Null(Commands.Click(name));
 
     public static void Frames(int count) => Engine.Run(count);
+
+    /// <summary>From the main menu to the levels of World1 with the alphabet.</summary>
+    public static App ToLevels(bool freshPrefs = true)
+    {
+        var app = Start(freshPrefs);
+        Click("Game");
+        Click("World1/Buttons/Play");
+        Commands.Wait(0.5f);
+        Click("Alphabet/Buttons/Play");
+        Commands.Wait(0.5f);
+        Assert.True(Panel<LevelsMenuPanel>().isVisible);
+        return app;
+    }
+
+    /// <summary>The level of that card started and its countdown over; a first quest level's tutorial
+    /// tooltip is tapped away. A fixed seed gives a level with hidden treasures and its items above the water.</summary>
+    public static App Level(string card, bool freshPrefs = true)
+    {
+        var app = ToLevels(freshPrefs);
+        Random.InitState(2);
+        Click(card);
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
+        Commands.Wait(4);
+        for (int i = 0; i < 2 && Commands.Click("TutorialScreen") == null; i++) Commands.Wait(0.5f);
+        return app;
+    }
+
+    /// <summary>Into the cave, its HUD shown.</summary>
+    public static App EnterCave(App app)
+    {
+        Click("Cave");
+        Assert.True(Engine.RunUntil(() => Panel<CaveHudPanel>() != null && Panel<CaveHudPanel>().isVisible
+            && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
+        return app;
+    }
 }

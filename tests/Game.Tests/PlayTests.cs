@@ -6,22 +6,6 @@ using Xunit;
 
 public class PlayTests
 {
-    /// <summary>From the main menu to the first arcade level of World1 with the alphabet, past the countdown.</summary>
-    static App StartLevel(string card = "ArcadePage/Card1")
-    {
-        var app = Play.Start();
-        Play.Click("Game");
-        Play.Click("World1/Buttons/Play");
-        Commands.Wait(0.5f);
-        Play.Click("Alphabet/Buttons/Play");
-        Commands.Wait(0.5f);
-        Random.InitState(2); // a level with hidden treasures and its items above the water
-        Play.Click(card);
-        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
-        Commands.Wait(4);
-        return app;
-    }
-
     /// <summary>The player turns to look at the point, as the look joystick would turn it (in arcade it
     /// looks out from the centre of the sphere it turns on).</summary>
     static void Turn(Vector3 point)
@@ -47,7 +31,7 @@ public class PlayTests
     [Fact]
     public void TappingTheItemsInOrderPaysCoinsMovesTheHudAndThePointerOnAndTheLastOneWins()
     {
-        var app = StartLevel();
+        var app = Play.Level("ArcadePage/Card1");
         var status = app.model.Game.Status;
         var hud = Play.Panel<MainHUDPanel>();
         var coins = app.model.Data.Currency.GetCoins();
@@ -70,7 +54,7 @@ public class PlayTests
     [Fact]
     public void AWinUnlocksTheNextLevelPaysTheCoinsOverTheBestShowsTheScalesAndNextStartsThatLevel()
     {
-        var app = StartLevel();
+        var app = Play.Level("ArcadePage/Card1");
         var progress = app.model.Data.GameProgress;
         var coins = app.model.Data.Currency.GetCoins();
         Assert.Null(Commands.Key("W+G"));
@@ -97,7 +81,7 @@ public class PlayTests
     [Fact]
     public void WhenTheTimeRunsOutTheGameIsLostAndTheLosingPanelRestartsOrQuitsToTheMainMenu()
     {
-        var app = StartLevel();
+        var app = Play.Level("ArcadePage/Card1");
         var timer = Play.Panel<MainHUDPanel>().TimerView;
         var total = app.model.Game.Timer.TotalTime;
         Assert.Equal(app.model.Data.Configuration.Time.GetTimerTimeByObject(app.model.Game.Status.Location, GameModeModel.Code.Arcade,
@@ -121,7 +105,7 @@ public class PlayTests
     [Fact]
     public void PauseStopsTheTimeResumeGoesOnRestartStartsTheLevelAgainAndQuitReturnsToTheMainMenu()
     {
-        var app = StartLevel();
+        var app = Play.Level("ArcadePage/Card1");
         Play.Click("Pause");
         var pause = Play.Panel<UIPausePanel>();
         Assert.True(pause.isVisible);
@@ -157,7 +141,7 @@ public class PlayTests
     [Fact]
     public void AHiddenTreasureShowsWhenThePlayerLooksAtItAndATapCollectsItForGood()
     {
-        var app = StartLevel();
+        var app = Play.Level("ArcadePage/Card1");
         var coin = Object.FindObjectsOfType<GameTreasureItemView>().First();
         var currency = app.model.Data.Currency;
         System.Func<int> wealth = () => currency.GetCoins() + currency.GetCristals(CrystalTypes.Red)
@@ -188,7 +172,7 @@ public class PlayTests
     [Fact]
     public void KeepingTheNextItemInSightForASecondPicksIt()
     {
-        var app = StartLevel();
+        var app = Play.Level("ArcadePage/Card1");
         var status = app.model.Game.Status;
         var item = Next(app);
         Turn(item.transform.position);

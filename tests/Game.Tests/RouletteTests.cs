@@ -82,9 +82,7 @@ public class RouletteTests
     [Fact]
     public void AfterAWinTheWheelSpinsOnARewardedVideoStopsOnTheAimedCellAndItsRewardIsSaved()
     {
-        var app = Play.Start();
-        Go("Game", "World1/Buttons/Play", "Alphabet/Buttons/Play", "ArcadePage/Card1");
-        Commands.Wait(4);
+        var app = Play.Level("ArcadePage/Card1");
         Assert.Null(Commands.Key("W+G"));
         Commands.Wait(20);
         Go("Victory/Wheel/Wheel");
