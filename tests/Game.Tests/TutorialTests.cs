@@ -212,10 +212,37 @@ public class TutorialTests
         Commands.Wait(0.5f);
         Play.Click("Alphabet/Buttons/Play");
         Commands.Wait(0.5f);
+        Random.InitState(2); // a level whose items are above the water
         Play.Click("ArcadePage/Card1");
         Until(() => app.model.Game.IsPlaying);
         Assert.True(arcade.IsSatisfied());
         Assert.False(quest.IsSatisfied() || ended.IsSatisfied() || found.IsSatisfied());
         Assert.True(task.IsRunning);
+
+        // The player turns to the wanted item and taps it, twice: each find generates the next item. The condition came
+        // after the level's first item, so only the second find makes more than one that it counted.
+        Commands.Wait(4);
+        var controller = Object.FindObjectOfType<PlayerCharacterController>();
+        for (int i = 1; i <= 2; i++)
+        {
+            Assert.False(found.IsSatisfied());
+            var item = app.view.Game.Scene.InstantiatedByModel(app.model.Game.Status.NextFoundedItem);
+            controller.cam.transform.rotation = Quaternion.LookRotation(item.transform.position - controller.GetComponent<TurnedAroundSphere>().SphereCenter.position);
+            controller.mouseLook.Init(controller.transform, controller.cam.transform);
+            Play.Frames(1);
+            Commands.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+            Play.Frames(1);
+            Assert.Equal(i, app.model.Game.Status.FoundedItems.Count);
+        }
+        Assert.True(found.IsSatisfied() && !ended.IsSatisfied());
+
+        Commands.Key("W+G");
+        Assert.True(ended.IsSatisfied() && task.IsComplete);
+        Assert.False(arcade.IsSatisfied() || found.IsSatisfied());
+        Commands.Wait(6);
+        Play.Click("Victory/Next");
+        Until(() => app.model.Game.IsPlaying);
+        Assert.True(arcade.IsSatisfied());
+        Assert.False(ended.IsSatisfied() || found.IsSatisfied());
     });
 }
