@@ -22,6 +22,7 @@ public static class Play
         {
             PlayerPrefs.FilePath = PlayerPrefs.FilePath;
         }
+        Random.InitState(1); // each test's world plays the same
         var app = GameHost.Start();
         Assert.True(Engine.RunUntil(() => Panel<MainMenuPanel>() != null && Panel<MainMenuPanel>().isVisible, 300));
         return app;
