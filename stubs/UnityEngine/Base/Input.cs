@@ -35,6 +35,11 @@ namespace UnityEngine
         /// <summary>Stand-in only: sets a named axis ("Horizontal", "Vertical"), -1..1; unset axes read 0.</summary>
         public static void SetAxis(string axisName, float value) { _axes[axisName] = value; }
 
+        internal static void Reset()
+        {
+            _held.Clear(); _downFrame.Clear(); _upFrame.Clear(); _axes.Clear();
+        }
+
         public static bool GetKey(KeyCode key) { return _held.Contains(key); }
 
         public static bool GetKeyDown(KeyCode key)

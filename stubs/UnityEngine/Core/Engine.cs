@@ -101,7 +101,7 @@ namespace UnityEngine
         }
 
         /// <summary>A fresh empty world: destroys every object, the newest root first (OnDisable/OnDestroy run, their errors ignored), forgets the
-        /// scenes and their builders, and resets the clock and the quit flag.</summary>
+        /// scenes and their builders, and resets the clock, the keys, the fingers on the screen and the quit flag.</summary>
         public static void Reset()
         {
             _resetting = true;
@@ -117,6 +117,8 @@ namespace UnityEngine
             _suspend = 0;
             SceneManager.ResetAll();
             Time.Reset();
+            Input.Reset();
+            Lean.Touch.LeanTouch.Fingers.Clear();
             IsQuitRequested = false;
         }
 
