@@ -85,6 +85,8 @@ namespace Host
             return error == null ? found[0] : null;
         }
 
+        static IEnumerable<GameObject> Objects() => UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject);
+
         static PointerEventData Pointer(Vector2 position) => new PointerEventData(EventSystem.current) { position = position };
 
         /// <summary>Presses the named button as a touch on it does: pointer down, up, click.</summary>
@@ -108,7 +110,7 @@ namespace Host
         /// <summary>A tap at the screen point of the named world object under the main camera.</summary>
         public static string Tap(string name)
         {
-            var target = Find(UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject), name, out var error);
+            var target = Find(Objects(), name, out var error);
             if (target == null) return error;
             if (Camera.main == null) return "no main camera";
             Tap(Camera.main.WorldToScreenPoint(target.transform.position));
@@ -120,7 +122,7 @@ namespace Host
         /// <summary>Pointer down on the named UI object, a drag by delta pixels, held for that many seconds (else a frame), pointer up.</summary>
         public static string Drag(string name, Vector2 delta, float seconds = 0f)
         {
-            var target = Find(UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject), name, out var error);
+            var target = Find(Objects(), name, out var error);
             if (target == null) return error;
             Vector2 start = target.transform.position;
             var data = Pointer(start);

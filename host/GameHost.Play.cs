@@ -26,7 +26,7 @@ namespace Host
             var pause = UIScene.Panel<UIPausePanel>(panels, "PauseMenu", TopWidgetElement.Other);
             pause.IsTopPanelShowing = false;
             pause.UIElement.OnInAnimationsStart.AddListener(pause.OnPanelShow);
-            pause.Set("_placeholderElement", Element(canvas, "PausePlaceholder"));
+            pause.Set("_placeholderElement", UIScene.Element(canvas, "PausePlaceholder"));
             var resume = Button(pause, "Resume", pause.OnResumeBtnClick);
             resume.onClick.AddListener(pause.Hide);
             Button(pause, "Settings", pause.OnSettingsBtnClick);
@@ -55,7 +55,7 @@ namespace Host
 
             var victory = UIScene.Panel<VictoryResultPanel>(panels, "Victory", TopWidgetElement.Other);
             victory.IsTopPanelShowing = false;
-            victory.Set("_victoryPlaceholder", Element(canvas, "VictoryPlaceholder"));
+            victory.Set("_victoryPlaceholder", UIScene.Element(canvas, "VictoryPlaceholder"));
             victory.TitleText = Add<Text>(victory, "Title");
             Confirmations(victory, victory.OnRestartButtonClick, victory.OnRestartApplyBtnClick, victory.OnRestartCancelBtnClick,
                 victory.OnExitBtnClick, victory.OnExitApplyBtnClick, victory.OnExitCancelBtnClick);
@@ -66,7 +66,7 @@ namespace Host
             victory.RewardCell = RewardCell(victory, "Reward");
             victory.CenterImage = Add<Image>(victory, "Center").gameObject.AddComponent<Dissolve>();
             victory.ScalesAnimation = Scales(victory);
-            victory.WheelBtnElement = Element(victory, "Wheel");
+            victory.WheelBtnElement = UIScene.Element(victory, "Wheel");
             victory.WheelBtn = Add<UIButton>(victory.WheelBtnElement, "Wheel");
             victory.WheelBtn.OnClick.AddListener(victory.OnRouletteBtnClick);
         }
@@ -129,22 +129,15 @@ namespace Host
         {
             Button(panel, "Restart", restart);
             Button(panel, "Exit", exit);
-            var restartElement = Element(panel, "Restart");
+            var restartElement = UIScene.Element(panel, "Restart");
             Button(restartElement, "Apply", restartApply);
             Button(restartElement, "Cancel", restartCancel);
-            var quitElement = Element(panel, "Quit");
+            var quitElement = UIScene.Element(panel, "Quit");
             Button(quitElement, "Apply", exitApply);
             Button(quitElement, "Cancel", exitCancel);
             panel.Set("_restartUIElement", restartElement).Set("_quitUIElement", quitElement);
         }
 
-        static UIElement Element(Component parent, string name)
-        {
-            var element = Add<UIElement>(parent, name);
-            element.gameObject.SetActive(false);
-            element.elementName = name;
-            return element;
-        }
 
         /// <summary>The location's marker of the next item (a HUD indicator over it).</summary>
         static partial void BuildLocationPlayParts(Location location, GameModeModel.Code mode, Locations world)

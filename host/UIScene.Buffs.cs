@@ -6,7 +6,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Host.Inspector;
-using static Host.UIScene.DragonsUI;
 
 namespace Host
 {

@@ -52,11 +52,11 @@ namespace Host
                 var preview = menu.PreviewWidget = Rect<UIDragonPreviewWidget>(menu, "Preview");
                 var buttons = Rect<UIElement>(preview, "DragonButtons");
                 buttons.elementName = "DragonButtons";
-                preview.ApplyButton = DoozyButton(buttons, "Apply", menu.OnDragonSelectBtnHandler);
+                preview.ApplyButton = UIButton(buttons, "Apply", menu.OnDragonSelectBtnHandler);
                 preview.Buttons = new[] {
-                    new UIDragonPreviewWidget.ButtonFromState { State = UIDragonPreviewWidget.ButtonState.Buy, Button = DoozyButton(buttons, "Buy", menu.OnDragonBuyBtnHandler) },
+                    new UIDragonPreviewWidget.ButtonFromState { State = UIDragonPreviewWidget.ButtonState.Buy, Button = UIButton(buttons, "Buy", menu.OnDragonBuyBtnHandler) },
                     new UIDragonPreviewWidget.ButtonFromState { State = UIDragonPreviewWidget.ButtonState.Apply, Button = preview.ApplyButton },
-                    new UIDragonPreviewWidget.ButtonFromState { State = UIDragonPreviewWidget.ButtonState.Skins, Button = DoozyButton(buttons, "Skins", menu.OnSkinsBtnHandler) } };
+                    new UIDragonPreviewWidget.ButtonFromState { State = UIDragonPreviewWidget.ButtonState.Skins, Button = UIButton(buttons, "Skins", menu.OnSkinsBtnHandler) } };
                 preview.DragonPrice = Price(preview);
                 preview.EffectDelayPercent = 0.5f;
                 var effect = Rect<ParticleSystem>(preview, "UnlockEffect");
@@ -119,11 +119,11 @@ namespace Host
                 skin.ButtonsWidget = Rect<UIElement>(skin, "SkinButtons");
                 skin.ButtonsWidget.elementName = "SkinButtons";
                 skin.BuyWidget = Rect<RectTransform>(skin.ButtonsWidget, "BuyWidget").gameObject;
-                skin.SelectButton = DoozyButton(skin.ButtonsWidget, "Select", skin.Apply);
+                skin.SelectButton = UIButton(skin.ButtonsWidget, "Select", skin.Apply);
                 skin.PriceWidget = Price(skin);
                 // The lock shows while the skin isn't bought; it holds the buy button, which then refreshes the grid.
                 skin.LockSprite = Rect<Dissolve>(skin, "Lock");
-                DoozyButton(skin.LockSprite, "Buy", skin.Buy).OnClick.AddListener(grid.UpdateElements);
+                UIButton(skin.LockSprite, "Buy", skin.Buy).OnClick.AddListener(grid.UpdateElements);
                 skin.UnlockEffect = Rect<ParticleSystem>(skin, "UnlockEffect");
                 skin.EffectDelayPercent = 0.5f;
                 skin.Set("_viewPositions", ViewPositions(skin).Select(p => new SkinsSelectionElement.ViewPositionFromDragon { Type = p.Item1, ViewPosition = p.Item2 }).ToArray());
@@ -142,8 +142,8 @@ namespace Host
                 Rect<UIDragScrollRect>(cover, "Drag");
                 cover.ButtonsWidget = Rect<UIElement>(cover, "CoverButtons");
                 cover.ButtonsWidget.elementName = "CoverButtons";
-                cover.BuyWidget = DoozyButton(cover.ButtonsWidget, "Buy", cover.Buy).gameObject;
-                cover.SelectButton = DoozyButton(cover.ButtonsWidget, "Select", cover.Apply);
+                cover.BuyWidget = UIButton(cover.ButtonsWidget, "Buy", cover.Buy).gameObject;
+                cover.SelectButton = UIButton(cover.ButtonsWidget, "Select", cover.Apply);
                 cover.PriceWidget = Price(cover);
                 cover.LockSprite = Rect<Dissolve>(cover, "Lock");
                 cover.EffectPlace = Rect<RectTransform>(cover, "EffectPlace");
@@ -165,36 +165,6 @@ namespace Host
             /// <summary>A place for each dragon type's view.</summary>
             static (DragonType, Transform)[] ViewPositions(Component parent) =>
                 Enum.GetValues<DragonType>().Select(type => (type, (Transform)Rect<RectTransform>(parent, type + "View"))).ToArray();
-
-            internal static UIPriceWidget Price(Component parent)
-            {
-                var price = Rect<UIPriceWidget>(parent, "Price");
-                RectTransform Slot(string name)
-                {
-                    var slot = Rect<RectTransform>(price, name);
-                    Rect<Text>(slot, "Text");
-                    return slot;
-                }
-                price.RedCrystallsWidget = Slot("Red");
-                price.BlueCrystallsWidget = Slot("Blue");
-                price.GreenCrystallsWidget = Slot("Green");
-                price.CoinsWidget = Slot("Coins");
-                return price;
-            }
-
-            static UIButton DoozyButton(Component parent, string name, UnityAction onClick)
-            {
-                var button = Rect<UIButton>(parent, name);
-                button.OnClick.AddListener(onClick);
-                return button;
-            }
-
-            /// <summary>A new UI (RectTransform) child holding a T.</summary>
-            internal static T Rect<T>(Component parent, string name) where T : Component
-            {
-                var go = Inspector.Object(name, parent.transform, true);
-                return go.GetComponent<T>() ?? go.AddComponent<T>();
-            }
         }
     }
 }

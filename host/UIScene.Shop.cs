@@ -34,11 +34,6 @@ namespace Host
             top.RewardedAdsButton.gameObject.AddComponent<Button>().onClick.AddListener(top.RewardedAdsButton.ShowAds);
         }
 
-        static T Rect<T>(Component parent, string name) where T : Component
-        {
-            return Object(name, parent.transform, true).AddComponent<T>();
-        }
-
         /// <summary>The pages stand side by side; the scrolling moves the row to the current one.</summary>
         static RectTransform Page(Component page, int index)
         {

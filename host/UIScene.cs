@@ -66,7 +66,14 @@ namespace Host
             return panel;
         }
 
-        static UIElement Element(Component parent, string name)
+        /// <summary>A new UI (RectTransform) child holding a T.</summary>
+        internal static T Rect<T>(Component parent, string name) where T : Component
+        {
+            var go = Object(name, parent.transform, true);
+            return go.GetComponent<T>() ?? go.AddComponent<T>();
+        }
+
+        internal static UIElement Element(Component parent, string name)
         {
             var element = Add<UIElement>(parent, name);
             element.gameObject.SetActive(false);

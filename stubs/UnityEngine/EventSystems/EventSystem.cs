@@ -79,13 +79,6 @@ namespace UnityEngine.EventSystems
                 if (Execute(t.gameObject, eventData, function)) return t.gameObject;
             return null;
         }
-
-        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-        {
-            for (var t = root.transform; t != null; t = t.parent)
-                if (t.GetComponents<T>().Any(h => !(h is Behaviour b) || b.isActiveAndEnabled)) return t.gameObject;
-            return null;
-        }
     }
 
     public enum EventTriggerType
