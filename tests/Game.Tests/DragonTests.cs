@@ -6,16 +6,6 @@ using Xunit;
 
 public class DragonTests
 {
-    /// <summary>Clicks each button in turn, as a player waiting for each panel to come.</summary>
-    static void Go(params string[] buttons)
-    {
-        foreach (var button in buttons)
-        {
-            Play.Click(button);
-            Commands.Wait(1);
-        }
-    }
-
     /// <summary>Into the cave and the altar's menu, where the dragons are.</summary>
     static void Altar(App app)
     {
@@ -31,7 +21,7 @@ public class DragonTests
     {
         var app = Play.Start();
         Altar(app);
-        Go("ContentCategory/Dragons", "DragonsMenu/Next");
+        Play.Go("ContentCategory/Dragons", "DragonsMenu/Next");
         var menu = Play.Panel<DragonsMenuPanel>();
         var tiger = menu.ChoosedDragon;
         Assert.Equal(DragonType.Tiger, tiger.GetDragonType());
@@ -41,11 +31,11 @@ public class DragonTests
         Assert.NotNull(menu.PreviewWidget.transform.Find("TigerView").GetComponentInChildren<DragonView>());
 
         var coins = Coins(app);
-        Go("Buy");
+        Play.Go("Buy");
         Assert.False(app.model.Game.Dragons.IsBought(DragonType.Tiger));
         Assert.Equal(coins, Coins(app));
         app.controller.Data.Currency.AddCoins(tiger.GetCost().Coins);
-        Go("Buy", "Apply");
+        Play.Go("Buy", "Apply");
         Assert.Equal(coins, Coins(app));
         Assert.Contains("tiger_dragon", PlayerPrefs.GetString("DRAGONS_DATA"));
         var dragons = app.model.Game.Dragons;
@@ -57,9 +47,9 @@ public class DragonTests
 
         Commands.Swipe(new Vector2(500, 300), new Vector2(100, 300));
         Assert.Equal(DragonType.Water, menu.ChoosedDragon.GetDragonType());
-        Go("DragonsMenu/Back");
+        Play.Go("DragonsMenu/Back");
         Assert.True(Play.Panel<ContentCategoryPanel>().isVisible);
-        Go("ContentCategory/Back");
+        Play.Go("ContentCategory/Back");
         Assert.True(Play.Panel<CaveHudPanel>().isVisible);
     }
 
@@ -68,13 +58,13 @@ public class DragonTests
     {
         var app = Play.Start();
         Altar(app);
-        Go("ContentCategory/Dragons", "Skins");
+        Play.Go("ContentCategory/Dragons", "Skins");
         var coins = Coins(app);
-        Go("Lock/Buy", "SkinsSelection/Next", "Select");
+        Play.Go("Lock/Buy", "SkinsSelection/Next", "Select");
         Assert.Equal(coins - app.model.Data.Configuration.Dragons.GetSkinCost(DragonType.Mouse, 2).Coins, Coins(app));
         var skin = app.model.Game.Dragons.SelectedDragon.SkinResource;
         Assert.Equal("mouse_skin_2", skin.GetIdentifier());
-        Go("SkinsSelection/Back");
+        Play.Go("SkinsSelection/Back");
         var view = Play.Panel<DragonsMenuPanel>().PreviewWidget.GetComponentInChildren<DragonView>();
         Assert.Same(skin.GetMaterial(), view.transform.Find("Body").GetComponent<Renderer>().sharedMaterial);
 
@@ -90,12 +80,12 @@ public class DragonTests
         var covers = app.model.Data.Covers;
         Assert.True(covers.IsBought("1"));
         Assert.Equal("1", app.model.Game.Covers.CurrentCover.Resource.GetIdentifier());
-        Go("Covers", "CoversSelection/Next", "Buy", "Select");
+        Play.Go("Covers", "CoversSelection/Next", "Buy", "Select");
         Assert.True(covers.IsBought("2"));
         Assert.Equal(0, Coins(app));
         Assert.Equal("2", app.model.Game.Covers.CurrentCover.Resource.GetIdentifier());
         Assert.Equal(covers.GetValue(), PlayerPrefs.GetString("COVERS_DATA"));
-        Go("CoversSelection/Next", "Buy");
+        Play.Go("CoversSelection/Next", "Buy");
         Assert.False(covers.IsBought("3"));
 
         var item = Object.Instantiate(Resources.Load<ItemSpriteView>("Views/ItemSprite"));

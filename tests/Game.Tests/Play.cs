@@ -35,6 +35,16 @@ public static class Play
 
     public static void Frames(int count) => Engine.Run(count);
 
+    /// <summary>Clicks each button in turn, as a player waiting for each panel to come.</summary>
+    public static void Go(params string[] buttons)
+    {
+        foreach (var button in buttons)
+        {
+            Click(button);
+            Commands.Wait(1);
+        }
+    }
+
     /// <summary>From the main menu to the levels of World1 with the alphabet.</summary>
     public static App ToLevels(bool freshPrefs = true)
     {

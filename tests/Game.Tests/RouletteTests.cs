@@ -7,15 +7,6 @@ using Xunit;
 
 public class RouletteTests
 {
-    static void Go(params string[] buttons)
-    {
-        foreach (var button in buttons)
-        {
-            Play.Click(button);
-            Commands.Wait(1);
-        }
-    }
-
     static IItemResource[] Items(App app, ItemType type) => app.model.Game.ItemsModelByType(type).GetItems().ToArray();
 
     [Fact]
@@ -24,7 +15,7 @@ public class RouletteTests
         var app = Play.Start();
         var fruits = Items(app, ItemType.Fruits);
         app.controller.Data.Gallery.UnlockItem(fruits[2]);
-        Go("Gallery");
+        Play.Go("Gallery");
         var gallery = Play.Panel<GalleryMenuPanel>();
         Assert.True(gallery.isVisible);
         Assert.Equal("ALPHABET", gallery.ElementsHeader.text);
@@ -35,19 +26,19 @@ public class RouletteTests
         Assert.Equal(1f, cards[0].ItemImage.material.color.a);
         Assert.True(cards[1].ItemImage.material.color.a < 1);
         Assert.False(gallery.Cars.gameObject.activeSelf);
-        Go("Gallery/Next");
+        Play.Go("Gallery/Next");
         Assert.Equal("FRUITS", gallery.ElementsHeader.text);
-        Go("Gallery/Next");
+        Play.Go("Gallery/Next");
         Assert.Equal("FRUITS", gallery.ElementsHeader.text);
 
         foreach (var fruit in fruits.Where(f => !app.model.Data.Gallery.IsItemUnlocked(f)))
             app.controller.Data.Gallery.UnlockItem(fruit);
-        Go("Gallery/Back", "Cave");
+        Play.Go("Gallery/Back", "Cave");
         var cave = Object.FindObjectOfType<CaveGalleryPanel>();
         Assert.Equal(1f, cave.Alphabet.ShowableText.alpha);
         Assert.True(cave.Gifts.QuestionGift.gameObject.activeSelf);
         Assert.True(cave.FruitsAndVegs.Cards.All(c => !c.IsLocked));
-        Go("NextSet");
+        Play.Go("NextSet");
         Assert.Equal(0f, cave.Alphabet.ShowableText.alpha);
         Assert.Equal(1f, cave.FruitsAndVegs.ShowableText.alpha);
         Assert.False(cave.Gifts.QuestionGift.gameObject.activeSelf);
@@ -85,19 +76,19 @@ public class RouletteTests
         var app = Play.Level("ArcadePage/Card1");
         Assert.Null(Commands.Key("W+G"));
         Commands.Wait(20);
-        Go("Victory/Wheel/Wheel");
+        Play.Go("Victory/Wheel/Wheel");
         var roulette = Play.Panel<RouletteMenuPanel>();
         var wheel = roulette.Generator;
         Assert.True(roulette.isVisible);
         Assert.Equal(app.model.Data.Configuration.Roulette.ElementsCount, wheel.Panels.Count);
         var currency = app.model.Data.Currency;
         var coins = currency.GetCoins();
-        Go("Start");
+        Play.Go("Start");
         Assert.Equal("nothing named Start", Commands.Click("Start"));
         Assert.Equal(0, wheel.RotateSpeed);
         Assert.Equal(coins, currency.GetCoins());
 
-        Go("Roulette/RouletteBack/Back", "Victory/Wheel/Wheel");
+        Play.Go("Roulette/RouletteBack/Back", "Victory/Wheel/Wheel");
         app.model.Platform.Ads.AdMob.IsRewardableAdsReady = true;
         coins += app.model.Platform.Ads.GetRewardCoinsCount();
         var crystals = Crystals(app);
@@ -115,7 +106,7 @@ public class RouletteTests
         Assert.Equal(won is SkinRewardResource, app.model.Data.Dragons.IsSkinBought("mouse_dragon", "mouse_skin_2"));
         Assert.Contains(currency.GetCoins().ToString(), PlayerPrefs.GetString("CURRENCY_DATA"));
         Assert.False(Play.Panel<VictoryResultPanel>().WheelBtn.gameObject.activeSelf);
-        Go("Roulette/RouletteBack/Back");
+        Play.Go("Roulette/RouletteBack/Back");
         Assert.True(Play.Panel<VictoryResultPanel>().isVisible);
     }
 }
