@@ -17,7 +17,6 @@ public class UILevelsWidget : View<App>
     public int CardsInLine = 3;
 
     private List<UIDifficultyCard> _cards = new List<UIDifficultyCard>();
-    private Vector2 _registeredClickPosition;
 
     /// <summary>
     /// Empty default handler lets this be invoked without a null check.
@@ -63,7 +62,6 @@ public class UILevelsWidget : View<App>
 
     public void OnFingerDownHandler(LeanFinger obj)
     {
-        _registeredClickPosition = obj.StartScreenPosition;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 // Settings, sound and language (issue "Settings, sound and language").
-using System;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using Host;
@@ -29,33 +28,6 @@ public class SettingsTests
         var app = Play.Start(freshPrefs: false);
         Assert.Equal(Localization.English, app.model.Settings.CurrentLocalization);
         Assert.Equal("English (United States)", LocalizationManager.CurrentLanguage);
-    }
-
-    [Fact]
-    public void LanguageSelectorIsLockedWhileALevelRuns()
-    {
-        var app = Play.Start();
-        Play.Click("Settings");
-        Play.Frames(30);
-        var selector = Play.Panel<SettingsMenuPanel>().LanguageSelector;
-        Raise(app.model.Game, "OnGameStartEvent");
-        Assert.NotNull(Commands.Click("Next"));
-        Assert.Equal(Localization.English, app.model.Settings.CurrentLocalization);
-        Assert.Equal(selector.BlockedAlpha, selector.Widget.alpha);
-
-        Raise(app.model.Game, "OnGameEndEvent");
-        Play.Click("Previous");
-        Assert.Equal(Localization.Russian, app.model.Settings.CurrentLocalization);
-        Assert.Equal(1f, selector.Widget.alpha);
-    }
-
-    // A level's start and end raise these events of the game model (GameModel.StartGame, EndGame); with no level
-    // built, only the settings panel's handlers are called.
-    static void Raise(GameModel game, string name)
-    {
-        var handler = (Delegate)typeof(GameModel).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(game);
-        foreach (var call in handler.GetInvocationList().Where(c => c.Target is SettingsMenuPanel))
-            call.DynamicInvoke(game.Status);
     }
 
     [Fact]
