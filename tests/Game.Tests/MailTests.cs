@@ -74,7 +74,8 @@ public class MailTests
         Play.Click("TopMain/Support");
         Fill(player + "@example.com", "Hello");
         Assert.True(Until(() => error != null));
-        Assert.IsType<SmtpException>(error);
+        // the server was reached and, the login refused, took no mail from a client it had not authenticated
+        Assert.EndsWith("The server response was: 5.7.0 Authentication required", Assert.IsType<SmtpException>(error).Message);
         Assert.Empty(Mails(player));
     }
 }
