@@ -13,6 +13,10 @@ namespace Host
             var settings = panels.Find("Settings").GetComponent<SettingsMenuPanel>();
             settings.LanguageSelector.BlockedAlpha = 0.5f;
             settings.gameObject.AddComponent<SettingsView>();
+            // As in a Unity scene, the panel is live as the scene loads: its Start puts the saved volumes through
+            // the sliders to Master Audio before the player opens it. DoozyUI hides it once it has started.
+            settings.gameObject.SetActive(true);
+            settings.Invoke(nameof(PanelView.Hide), 0);
 
             var vr = Add<UIVRSelector>(settings);
             vr.IsVRActiveText = Add<Text>(vr, "VR");

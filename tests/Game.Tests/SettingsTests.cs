@@ -44,11 +44,11 @@ public class SettingsTests
 
         MasterAudio.MasterVolumeLevel = MasterAudio.PlaylistMasterVolume = 1;
         app = Play.Start(freshPrefs: false);
+        Assert.Equal(0.35f, MasterAudio.MasterVolumeLevel, 3);
+        Assert.Equal(0.2f, MasterAudio.PlaylistMasterVolume, 3);
         Play.Click("Settings");
         Play.Frames(30);
         Assert.Equal(35, Play.Panel<SettingsMenuPanel>().SoundSelector.SoundSlider.value, 3);
-        Assert.Equal(0.35f, MasterAudio.MasterVolumeLevel, 3);
-        Assert.Equal(0.2f, MasterAudio.PlaylistMasterVolume, 3);
     }
 
     [Fact]
