@@ -19,6 +19,8 @@ namespace Host
             Button(shop, "Back", shop.OnBackBtnHandler);
             Button(shop, "Next", shop.OnNextBtnHandler);
             Button(shop, "Previous", shop.OnPrevBtnHandler);
+            shop.UIElement.OnInAnimationsStart.AddListener(shop.OnShowingHandler);
+            shop.UIElement.OnOutAnimationsStart.AddListener(shop.OnHiddingHandler);
             shop.Scrolling = Rect<UIElementsScrolling>(shop, "Pages");
             shop.Scrolling.ScrollingElements = new[] {
                 Page(BuildExchange(Rect<UICrystallsExchangeWidget>(shop.Scrolling, "Crystals")), 0),

@@ -23,6 +23,9 @@ namespace DoozyUI
         // Raised as the element starts to show (the inspector wires a panel's show to it).
         public UnityEvent OnInAnimationsStart = new UnityEvent();
 
+        // Raised as the element starts to hide.
+        public UnityEvent OnOutAnimationsStart = new UnityEvent();
+
         // Animation settings: only drawn by Doozy, held here.
         public bool SetMoveAnimationsEnabled { get; set; }
 
@@ -57,6 +60,7 @@ namespace DoozyUI
             if (_hiding != null) StopCoroutine(_hiding);
             _hiding = null;
             isVisible = false;
+            OnOutAnimationsStart.Invoke();
             if (instant) { if (disableWhenHidden) gameObject.SetActive(false); }
             else _hiding = StartCoroutine(DeactivateAfterOutAnimations());
             UIManager.RaiseElementHide(this);

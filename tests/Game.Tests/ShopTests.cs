@@ -113,6 +113,22 @@ public class ShopTests
     }
 
     [Fact]
+    public void SwipesTurnTheShopsPagesOnlyWhileItShows()
+    {
+        StartInShop();
+        var scrolling = Play.Panel<ShopMenuPanel>().Scrolling;
+        Host.Commands.Swipe(new Vector2(600, 300), new Vector2(100, 300));
+        Assert.Equal(1, scrolling.CurrentIndex);
+        Host.Commands.Swipe(new Vector2(100, 300), new Vector2(600, 300));
+        Assert.Equal(0, scrolling.CurrentIndex);
+
+        Play.Click("Back");
+        Play.Frames(30);
+        Host.Commands.Swipe(new Vector2(600, 300), new Vector2(100, 300));
+        Assert.Equal(0, scrolling.CurrentIndex);
+    }
+
+    [Fact]
     public void RemoveAdsIsGrantedOnlyWhenPaidIsSavedAndComesBackByRestore()
     {
         var app = StartInShop();
