@@ -57,7 +57,7 @@ namespace Host
                     new UIDragonPreviewWidget.ButtonFromState { State = UIDragonPreviewWidget.ButtonState.Buy, Button = UIButton(buttons, "Buy", menu.OnDragonBuyBtnHandler) },
                     new UIDragonPreviewWidget.ButtonFromState { State = UIDragonPreviewWidget.ButtonState.Apply, Button = preview.ApplyButton },
                     new UIDragonPreviewWidget.ButtonFromState { State = UIDragonPreviewWidget.ButtonState.Skins, Button = UIButton(buttons, "Skins", menu.OnSkinsBtnHandler) } };
-                preview.DragonPrice = Price(preview);
+                preview.DragonPrice = Price(preview.GetActionButton(UIDragonPreviewWidget.ButtonState.Buy));
                 preview.EffectDelayPercent = 0.5f;
                 var effect = Rect<ParticleSystem>(preview, "UnlockEffect");
                 effect.duration = 1f;
@@ -120,9 +120,9 @@ namespace Host
                 skin.ButtonsWidget.elementName = "SkinButtons";
                 skin.BuyWidget = Rect<RectTransform>(skin.ButtonsWidget, "BuyWidget").gameObject;
                 skin.SelectButton = UIButton(skin.ButtonsWidget, "Select", skin.Apply);
-                skin.PriceWidget = Price(skin);
-                // The lock shows while the skin isn't bought; it holds the buy button, which then refreshes the grid.
+                // The lock shows while the skin isn't bought; it holds the price and the buy button, which then refreshes the grid.
                 skin.LockSprite = Rect<Dissolve>(skin, "Lock");
+                skin.PriceWidget = Price(skin.LockSprite);
                 UIButton(skin.LockSprite, "Buy", skin.Buy).OnClick.AddListener(grid.UpdateElements);
                 skin.UnlockEffect = Rect<ParticleSystem>(skin, "UnlockEffect");
                 skin.EffectDelayPercent = 0.5f;
@@ -144,7 +144,7 @@ namespace Host
                 cover.ButtonsWidget.elementName = "CoverButtons";
                 cover.BuyWidget = UIButton(cover.ButtonsWidget, "Buy", cover.Buy).gameObject;
                 cover.SelectButton = UIButton(cover.ButtonsWidget, "Select", cover.Apply);
-                cover.PriceWidget = Price(cover);
+                cover.PriceWidget = Price(cover.BuyWidget.transform);
                 cover.LockSprite = Rect<Dissolve>(cover, "Lock");
                 cover.EffectPlace = Rect<RectTransform>(cover, "EffectPlace");
                 return panel;

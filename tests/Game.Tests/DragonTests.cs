@@ -16,6 +16,9 @@ public class DragonTests
 
     static int Coins(App app) => app.model.Data.Currency.GetCoins();
 
+    /// <summary>The price widgets that show in the panel.</summary>
+    static UIPriceWidget[] Prices<T>() where T : PanelView => Play.Panel<T>().GetComponentsInChildren<UIPriceWidget>();
+
     [Fact]
     public void DragonsMenuBrowsesBuysWhenPaidAndSelectsTheDragonThatALevelUses()
     {
@@ -29,6 +32,7 @@ public class DragonTests
         Assert.Equal(tiger.GetStats().Speed, speed.Indicators.Count(i => i.sprite == speed.ActiveSprite));
         Assert.Equal(tiger.GetCost().Coins.ToString(), menu.PreviewWidget.DragonPrice.CoinsWidget.GetComponentInChildren<UnityEngine.UI.Text>().text);
         Assert.NotNull(menu.PreviewWidget.transform.Find("TigerView").GetComponentInChildren<DragonView>());
+        Assert.True(menu.PreviewWidget.DragonPrice.gameObject.activeInHierarchy);
 
         var coins = Coins(app);
         Play.Go("Buy");
@@ -37,6 +41,7 @@ public class DragonTests
         app.controller.Data.Currency.AddCoins(tiger.GetCost().Coins);
         Play.Go("Buy", "Apply");
         Assert.Equal(coins, Coins(app));
+        Assert.False(menu.PreviewWidget.DragonPrice.gameObject.activeInHierarchy);
         Assert.Contains("tiger_dragon", PlayerPrefs.GetString("DRAGONS_DATA"));
         var dragons = app.model.Game.Dragons;
         Assert.Same(tiger, dragons.SelectedDragon.Resource);
@@ -59,8 +64,10 @@ public class DragonTests
         var app = Play.Start();
         Altar(app);
         Play.Go("ContentCategory/Dragons", "Skins");
+        Assert.Single(Prices<SkinsSelectionPanel>());
         var coins = Coins(app);
         Play.Go("Lock/Buy", "SkinsSelection/Next", "Select");
+        Assert.Empty(Prices<SkinsSelectionPanel>());
         Assert.Equal(coins - app.model.Data.Configuration.Dragons.GetSkinCost(DragonType.Mouse, 2).Coins, Coins(app));
         var skin = app.model.Game.Dragons.SelectedDragon.SkinResource;
         Assert.Equal("mouse_skin_2", skin.GetIdentifier());
@@ -85,8 +92,10 @@ public class DragonTests
         Assert.Equal(0, Coins(app));
         Assert.Equal("2", app.model.Game.Covers.CurrentCover.Resource.GetIdentifier());
         Assert.Equal(covers.GetValue(), PlayerPrefs.GetString("COVERS_DATA"));
+        Assert.Empty(Prices<CoversSelectionPanel>());
         Play.Go("CoversSelection/Next", "Buy");
         Assert.False(covers.IsBought("3"));
+        Assert.Single(Prices<CoversSelectionPanel>());
 
         var item = Object.Instantiate(Resources.Load<ItemSpriteView>("Views/ItemSprite"));
         item.InitializeCover();
