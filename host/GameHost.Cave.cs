@@ -37,6 +37,17 @@ namespace Host
             look.PlayerCamera = head;
             player.PortalSpawnPoint = spawn;
             player.Set("_firstPersonController", look).Set("_head", head.gameObject.AddComponent<GvrHead>());
+            // The scene's event on CaveModel.OnCaveLoaded (once per load): control, frozen since CavePlayerView.Start, is
+            // released, unless the cave tutorial's tooltip (the CloseTooltip task) holds it until it is closed.
+            var app = UnityEngine.Object.FindObjectOfType<App>();
+            System.Action release = null;
+            release = () =>
+            {
+                app.model.Cave.OnCaveLoaded -= release;
+                var tooltip = app.model.Tutorial.GetTaskEntity(TutorialTaskCode.CloseTooltip);
+                if (tooltip == null || !tooltip.IsRunning) app.controller.Game.Player.ReleaseControl();
+            };
+            app.model.Cave.OnCaveLoaded += release;
 
             var portal = At(Add<CaveExitAreaCollisionTrigger>(cave, "Portal"), 0, 1.5f, -3);
             var portalBox = portal.gameObject.AddComponent<BoxCollider>();

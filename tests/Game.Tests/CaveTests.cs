@@ -183,4 +183,27 @@ public class CaveTests
         Play.EnterCave(app);
         Assert.Equal(3, Object.FindObjectsOfType<TreasureItemView>().Length);
     }
+
+    [Fact]
+    public void ControlIsReleasedOnceTheCaveHasLoadedWhileTheTutorialTooltipHoldsIt()
+    {
+        var app = Play.EnterCave(Play.Start());
+        var head = app.view.Cave.Player.PlayerCamera.transform;
+        var start = head.position;
+        Assert.Null(Commands.Drag("DPad", new Vector2(0, 100), 1));
+        Assert.True(head.position.z > start.z + 0.5f);
+
+        Play.Click("CaveHud/Exit");
+        Play.Click("Apply");
+        Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
+        app.controller.Tutorial.StartSection(TutorialSectionCode.Cave);
+        Play.Frames(2);
+        Play.Click("TutorialCave");
+        Assert.True(Engine.RunUntil(() => Play.Panel<CaveHudPanel>() != null && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
+        Play.Frames(30);
+        Assert.False(app.model.Game.Player.IsControlEnabled);
+        Play.Click("TutorialScreen");
+        Play.Click("TutorialScreen");
+        Assert.True(app.model.Game.Player.IsControlEnabled);
+    }
 }

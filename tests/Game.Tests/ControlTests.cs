@@ -133,8 +133,6 @@ public class ControlTests
             && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
         var player = app.view.Cave.Player.cachedTransform;
         var start = player.position;
-        Assert.Null(Commands.Drag("DPad", new Vector2(0, 100), 1));
-        Assert.Equal(start, player.position);
 
         Play.Click("CaveHud/Gyro");
         Assert.Equal(ControlMode.Swipe, app.model.Game.Player.ControlMode);
