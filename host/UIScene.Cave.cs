@@ -33,8 +33,9 @@ namespace Host
             hud.Coins.BlinkTime = 0.3f;
             hud.Coins.IncomePosition = hud.Coins.CoinsText.transform;
             hud.Coins.RandomEases = Eases();
+            // As in the level HUD, a pick-up's flight raises the counters, so they don't follow the purse on their own too.
+            hud.Coins.AutoUpdate = false;
             var crystals = hud.Crystals = Add<UIMenuCrystalsIndicator>(hud, "Crystals");
-            crystals.AutoUpdate = true;
             crystals.MoveDuration = 0.5f;
             crystals.BlinkTime = 0.3f;
             crystals.RedCrystalsCount = Currency(crystals, "Red");

@@ -163,6 +163,9 @@ public class CaveTests
             Tap("Point" + (award.id + 1));
             int after = award.type == CrystalTypes.Coin ? app.model.Data.Currency.GetCoins() : app.model.Data.Currency.GetCristals(award.type);
             Assert.Equal(before + (award.type == CrystalTypes.Coin ? 10 : 1), after);
+            Play.Frames(60);
+            var hud = Play.Panel<CaveHudPanel>();
+            Assert.Equal(after, award.type == CrystalTypes.Coin ? hud.Coins.CoinsText.CurrentValue : hud.Crystals.GetCrystalsCount(award.type));
         }
         Assert.Empty(cave.GetAwardsPointsIndexes());
         Assert.Contains("\"spawnPointsIndexes\":[]", PlayerPrefs.GetString("CAVE_DATA"));
