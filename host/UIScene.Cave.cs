@@ -73,7 +73,11 @@ namespace Host
             widget.Scrolling.ScrollingElements = System.Array.ConvertAll(widget.Elements, e => e.GetComponent<RectTransform>());
 
             BuildCaveGallery(canvas);
-            BuildTopWidget(Add<UITopWidget>(canvas, "TopBar"));
+            var bar = Add<UITopWidget>(canvas, "TopBar");
+            BuildTopWidget(bar);
+            // The cave HUD hides the top bar, and nothing fills its counters until a panel shows it: they start from the purse.
+            bar.CoinsText.CurrentValue = UnityEngine.Object.FindObjectOfType<App>().model.Data.Currency.GetCoins();
+            bar.CrystalsWidget.UpdateAllCrystalsWithoutAnimation();
             BuildCaveEntry(canvas, panels);
             var top = canvas.GetComponentInChildren<UITopWidget>(true);
             Button(top.OtherUITopElements, "Cave", top.OnCaveBtnHandler);

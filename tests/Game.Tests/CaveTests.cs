@@ -15,6 +15,9 @@ public class CaveTests
     {
         var app = Play.EnterCave(Play.Start());
         Assert.True(app.model.Cave.IsInCave);
+        var top = Object.FindObjectOfType<UITopWidget>();
+        Assert.Equal(app.model.Data.Currency.GetCoins(), top.CoinsText.CurrentValue);
+        Assert.Equal(app.model.Data.Currency.GetCristals(CrystalTypes.Red), top.CrystalsWidget.RedCrystalsCount.CurrentValue);
         var player = app.view.Cave.Player.cachedTransform;
         Assert.Equal(new Vector3(0, 1.5f, 0), player.position);
 
