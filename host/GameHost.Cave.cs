@@ -192,13 +192,15 @@ namespace Host
             sign.FadeOutTime = sign.FadeInTime = 0.2f;
         }
 
-        /// <summary>The cave dragon: its view, animator and state machine, the navigation that eases it toward its
-        /// target, and one behaviour per area.</summary>
+        /// <summary>The cave dragon: its view, animator, body and eyes (that take a skin's materials) and state machine, the
+        /// navigation that eases it toward its target, and one behaviour per area.</summary>
         static CaveDragonView Dragon(Transform parent)
         {
             var dragon = Add<CaveDragonView>(parent, "Dragon");
             var fsm = dragon.gameObject.AddComponent<PlayMakerFSM>();
             dragon.Set("_dragonAnimator", dragon.gameObject.AddComponent<Animator>()).Set("_dragonFsm", fsm)
+                .Set("_bodyRenderers", new Renderer[] { Add<MeshRenderer>(dragon, "Body") })
+                .Set("_eyesRenderers", new Renderer[] { Add<MeshRenderer>(dragon, "Eyes") })
                 .Set("_upgrades", new System.Collections.Generic.List<CaveDragonView.CaveDragonUpgradeInfo>
                 {
                     new CaveDragonView.CaveDragonUpgradeInfo { Scale = 1, WaterLine = 0.3f },

@@ -212,4 +212,20 @@ public class CaveTests
         Play.Click("TutorialScreen");
         Assert.True(app.model.Game.Player.IsControlEnabled);
     }
+
+    [Fact]
+    public void TheCaveDragonWearsTheSelectedSkin()
+    {
+        var app = Play.EnterCave(Play.Start());
+        var dragons = app.controller.Data.Dragons;
+        app.controller.Data.Currency.AddCoins(app.model.Game.Dragons.GetById("tiger_dragon").GetCost().Coins);
+        dragons.BuyDragon("tiger_dragon");
+        dragons.SelectDragon("tiger_dragon");
+        dragons.UnlockSkin("tiger_dragon", "tiger_skin_2");
+        dragons.SelectSkin("tiger_dragon", "tiger_skin_2");
+        Play.Frames(5);
+        var dragon = app.view.Cave.Arena.Dragon.transform;
+        Assert.Equal("tiger_skin_2_body", dragon.Find("Body").GetComponent<Renderer>().sharedMaterial.name);
+        Assert.Equal("tiger_skin_2_eyes", dragon.Find("Eyes").GetComponent<Renderer>().sharedMaterial.name);
+    }
 }
