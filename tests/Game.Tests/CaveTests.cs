@@ -228,4 +228,26 @@ public class CaveTests
         Assert.Equal("tiger_skin_2_body", dragon.Find("Body").GetComponent<Renderer>().sharedMaterial.name);
         Assert.Equal("tiger_skin_2_eyes", dragon.Find("Eyes").GetComponent<Renderer>().sharedMaterial.name);
     }
+
+    [Fact]
+    public void TheElementsPanelNamesAndDescribesTheElementsInEnglishAndRussian()
+    {
+        var app = Play.EnterCave(Play.Start());
+        Tap("Altar");
+        Play.Frames(30);
+        Play.Click("Elements");
+        Play.Frames(30);
+        Assert.Equal("FOOD", Find("ElementsWidget").Find("Name").GetComponent<UnityEngine.UI.Text>().text);
+        var lair = Find("Scrolling").Find("Lair").GetComponent<UICaveSelectElement>();
+        Assert.Equal("REQUIRES FOOD", lair.RequiresAreaName.text);
+        Assert.DoesNotContain("/", lair.Description.text);
+
+        app.controller.Settings.SetLocalization(Localization.Russian);
+        Play.Click("CaveElements/Back");
+        Play.Frames(30);
+        Play.Click("Elements");
+        Play.Frames(30);
+        Assert.Equal("ТРЕБУЕТСЯ ЕДА", lair.RequiresAreaName.text);
+        Assert.DoesNotContain("/", lair.Description.text);
+    }
 }
