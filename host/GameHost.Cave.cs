@@ -37,6 +37,17 @@ namespace Host
             look.PlayerCamera = head;
             player.PortalSpawnPoint = spawn;
             player.Set("_firstPersonController", look).Set("_head", head.gameObject.AddComponent<GvrHead>());
+            // The scene's event on CaveModel.OnCaveLoaded (once per load): control, frozen since CavePlayerView.Start, is
+            // released, unless the cave tutorial's tooltip (the CloseTooltip task) holds it until it is closed.
+            var app = UnityEngine.Object.FindObjectOfType<App>();
+            System.Action release = null;
+            release = () =>
+            {
+                app.model.Cave.OnCaveLoaded -= release;
+                var tooltip = app.model.Tutorial.GetTaskEntity(TutorialTaskCode.CloseTooltip);
+                if (tooltip == null || !tooltip.IsRunning) app.controller.Game.Player.ReleaseControl();
+            };
+            app.model.Cave.OnCaveLoaded += release;
 
             var portal = At(Add<CaveExitAreaCollisionTrigger>(cave, "Portal"), 0, 1.5f, -3);
             var portalBox = portal.gameObject.AddComponent<BoxCollider>();
@@ -181,13 +192,15 @@ namespace Host
             sign.FadeOutTime = sign.FadeInTime = 0.2f;
         }
 
-        /// <summary>The cave dragon: its view, animator and state machine, the navigation that eases it toward its
-        /// target, and one behaviour per area.</summary>
+        /// <summary>The cave dragon: its view, animator, body and eyes (that take a skin's materials) and state machine, the
+        /// navigation that eases it toward its target, and one behaviour per area.</summary>
         static CaveDragonView Dragon(Transform parent)
         {
             var dragon = Add<CaveDragonView>(parent, "Dragon");
             var fsm = dragon.gameObject.AddComponent<PlayMakerFSM>();
             dragon.Set("_dragonAnimator", dragon.gameObject.AddComponent<Animator>()).Set("_dragonFsm", fsm)
+                .Set("_bodyRenderers", new Renderer[] { Add<MeshRenderer>(dragon, "Body") })
+                .Set("_eyesRenderers", new Renderer[] { Add<MeshRenderer>(dragon, "Eyes") })
                 .Set("_upgrades", new System.Collections.Generic.List<CaveDragonView.CaveDragonUpgradeInfo>
                 {
                     new CaveDragonView.CaveDragonUpgradeInfo { Scale = 1, WaterLine = 0.3f },

@@ -33,8 +33,9 @@ namespace Host
             hud.Coins.BlinkTime = 0.3f;
             hud.Coins.IncomePosition = hud.Coins.CoinsText.transform;
             hud.Coins.RandomEases = Eases();
+            // As in the level HUD, a pick-up's flight raises the counters, so they don't follow the purse on their own too.
+            hud.Coins.AutoUpdate = false;
             var crystals = hud.Crystals = Add<UIMenuCrystalsIndicator>(hud, "Crystals");
-            crystals.AutoUpdate = true;
             crystals.MoveDuration = 0.5f;
             crystals.BlinkTime = 0.3f;
             crystals.RedCrystalsCount = Currency(crystals, "Red");
@@ -72,7 +73,11 @@ namespace Host
             widget.Scrolling.ScrollingElements = System.Array.ConvertAll(widget.Elements, e => e.GetComponent<RectTransform>());
 
             BuildCaveGallery(canvas);
-            BuildTopWidget(Add<UITopWidget>(canvas, "TopBar"));
+            var bar = Add<UITopWidget>(canvas, "TopBar");
+            BuildTopWidget(bar);
+            // The cave HUD hides the top bar, and nothing fills its counters until a panel shows it: they start from the purse.
+            bar.CoinsText.CurrentValue = UnityEngine.Object.FindObjectOfType<App>().model.Data.Currency.GetCoins();
+            bar.CrystalsWidget.UpdateAllCrystalsWithoutAnimation();
             BuildCaveEntry(canvas, panels);
             var top = canvas.GetComponentInChildren<UITopWidget>(true);
             Button(top.OtherUITopElements, "Cave", top.OnCaveBtnHandler);

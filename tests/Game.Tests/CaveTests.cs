@@ -15,6 +15,9 @@ public class CaveTests
     {
         var app = Play.EnterCave(Play.Start());
         Assert.True(app.model.Cave.IsInCave);
+        var top = Object.FindObjectOfType<UITopWidget>();
+        Assert.Equal(app.model.Data.Currency.GetCoins(), top.CoinsText.CurrentValue);
+        Assert.Equal(app.model.Data.Currency.GetCristals(CrystalTypes.Red), top.CrystalsWidget.RedCrystalsCount.CurrentValue);
         var player = app.view.Cave.Player.cachedTransform;
         Assert.Equal(new Vector3(0, 1.5f, 0), player.position);
 
@@ -163,6 +166,9 @@ public class CaveTests
             Tap("Point" + (award.id + 1));
             int after = award.type == CrystalTypes.Coin ? app.model.Data.Currency.GetCoins() : app.model.Data.Currency.GetCristals(award.type);
             Assert.Equal(before + (award.type == CrystalTypes.Coin ? 10 : 1), after);
+            Play.Frames(60);
+            var hud = Play.Panel<CaveHudPanel>();
+            Assert.Equal(after, award.type == CrystalTypes.Coin ? hud.Coins.CoinsText.CurrentValue : hud.Crystals.GetCrystalsCount(award.type));
         }
         Assert.Empty(cave.GetAwardsPointsIndexes());
         Assert.Contains("\"spawnPointsIndexes\":[]", PlayerPrefs.GetString("CAVE_DATA"));
@@ -182,5 +188,66 @@ public class CaveTests
         Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
         Play.EnterCave(app);
         Assert.Equal(3, Object.FindObjectsOfType<TreasureItemView>().Length);
+    }
+
+    [Fact]
+    public void ControlIsReleasedOnceTheCaveHasLoadedWhileTheTutorialTooltipHoldsIt()
+    {
+        var app = Play.EnterCave(Play.Start());
+        var head = app.view.Cave.Player.PlayerCamera.transform;
+        var start = head.position;
+        Assert.Null(Commands.Drag("DPad", new Vector2(0, 100), 1));
+        Assert.True(head.position.z > start.z + 0.5f);
+
+        Play.Click("CaveHud/Exit");
+        Play.Click("Apply");
+        Assert.True(Engine.RunUntil(() => Play.Panel<MainMenuPanel>() != null && Play.Panel<MainMenuPanel>().isVisible, 300));
+        app.controller.Tutorial.StartSection(TutorialSectionCode.Cave);
+        Play.Frames(2);
+        Play.Click("TutorialCave");
+        Assert.True(Engine.RunUntil(() => Play.Panel<CaveHudPanel>() != null && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible, 300));
+        Play.Frames(30);
+        Assert.False(app.model.Game.Player.IsControlEnabled);
+        Play.Click("TutorialScreen");
+        Play.Click("TutorialScreen");
+        Assert.True(app.model.Game.Player.IsControlEnabled);
+    }
+
+    [Fact]
+    public void TheCaveDragonWearsTheSelectedSkin()
+    {
+        var app = Play.EnterCave(Play.Start());
+        var dragons = app.controller.Data.Dragons;
+        app.controller.Data.Currency.AddCoins(app.model.Game.Dragons.GetById("tiger_dragon").GetCost().Coins);
+        dragons.BuyDragon("tiger_dragon");
+        dragons.SelectDragon("tiger_dragon");
+        dragons.UnlockSkin("tiger_dragon", "tiger_skin_2");
+        dragons.SelectSkin("tiger_dragon", "tiger_skin_2");
+        Play.Frames(5);
+        var dragon = app.view.Cave.Arena.Dragon.transform;
+        Assert.Equal("tiger_skin_2_body", dragon.Find("Body").GetComponent<Renderer>().sharedMaterial.name);
+        Assert.Equal("tiger_skin_2_eyes", dragon.Find("Eyes").GetComponent<Renderer>().sharedMaterial.name);
+    }
+
+    [Fact]
+    public void TheElementsPanelNamesAndDescribesTheElementsInEnglishAndRussian()
+    {
+        var app = Play.EnterCave(Play.Start());
+        Tap("Altar");
+        Play.Frames(30);
+        Play.Click("Elements");
+        Play.Frames(30);
+        Assert.Equal("FOOD", Find("ElementsWidget").Find("Name").GetComponent<UnityEngine.UI.Text>().text);
+        var lair = Find("Scrolling").Find("Lair").GetComponent<UICaveSelectElement>();
+        Assert.Equal("REQUIRES FOOD", lair.RequiresAreaName.text);
+        Assert.DoesNotContain("/", lair.Description.text);
+
+        app.controller.Settings.SetLocalization(Localization.Russian);
+        Play.Click("CaveElements/Back");
+        Play.Frames(30);
+        Play.Click("Elements");
+        Play.Frames(30);
+        Assert.Equal("ТРЕБУЕТСЯ ЕДА", lair.RequiresAreaName.text);
+        Assert.DoesNotContain("/", lair.Description.text);
     }
 }
