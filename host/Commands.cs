@@ -23,21 +23,25 @@ namespace Host
             var words = line.Trim().Split((char[])null, line.TrimStart().StartsWith("set ") ? 3 : int.MaxValue, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return true;
             string error = null;
-            switch (words[0] + "/" + words.Length)
+            try
             {
-                case "quit/1": return false;
-                case "screen/1": output.Write(Screen()); break;
-                case "click/2": error = Click(words[1]); break;
-                case "tap/2": error = Tap(words[1]); break;
-                case "tap/3": Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
-                case "swipe/5": Swipe(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
-                case "drag/4": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3]))); break;
-                case "drag/5": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3])), Number(words[4])); break;
-                case "set/3": error = Set(words[1], words[2].Trim()); break;
-                case "key/2": error = Key(words[1]); break;
-                case "wait/2": Wait(Number(words[1])); break;
-                default: error = "unknown command: " + line.Trim(); break;
+                switch (words[0] + "/" + words.Length)
+                {
+                    case "quit/1": return false;
+                    case "screen/1": output.Write(Screen()); break;
+                    case "click/2": error = Click(words[1]); break;
+                    case "tap/2": error = Tap(words[1]); break;
+                    case "tap/3": Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
+                    case "swipe/5": Swipe(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
+                    case "drag/4": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3]))); break;
+                    case "drag/5": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3])), Number(words[4])); break;
+                    case "set/3": error = Set(words[1], words[2].Trim()); break;
+                    case "key/2": error = Key(words[1]); break;
+                    case "wait/2": Wait(Number(words[1])); break;
+                    default: error = "unknown command: " + line.Trim(); break;
+                }
             }
+            catch (FormatException) { error = "unknown command: " + line.Trim(); } // a word where a number goes
             if (error != null) output.WriteLine(error);
             return true;
         }

@@ -13,11 +13,12 @@ namespace Host
         public static int Main(string[] args)
         {
             var app = GameHost.Start();
-            if (args.Length > 0)
+            if (args.Length > 0 && int.TryParse(args[0], out var frames))
             {
-                GameHost.Run(int.Parse(args[0]));
+                GameHost.Run(frames);
                 return 0;
             }
+            if (args.Length > 0) Console.WriteLine("unknown command: " + args[0]);
             GameHost.Boot(app);
             string line;
             while (!UnityEngine.Engine.IsQuitRequested && (line = Console.ReadLine()) != null && Commands.Execute(line, Console.Out))
