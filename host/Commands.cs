@@ -31,7 +31,7 @@ namespace Host
                     case "screen/1": output.Write(Screen()); break;
                     case "click/2": error = Click(words[1]); break;
                     case "tap/2": error = Tap(words[1]); break;
-                    case "tap/3": Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
+                    case "tap/3": error = Tap(new Vector2(Number(words[1]), Number(words[2]))); break;
                     case "swipe/5": Swipe(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4]))); break;
                     case "drag/4": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3]))); break;
                     case "drag/5": error = Drag(words[1], new Vector2(Number(words[2]), Number(words[3])), Number(words[4])); break;
@@ -93,22 +93,47 @@ namespace Host
 
         static PointerEventData Pointer(Vector2 position) => new PointerEventData(EventSystem.current) { position = position };
 
-        /// <summary>Presses the named button as a touch on it does: pointer down, up, click.</summary>
+        /// <summary>The topmost raycast target at the point, by the EventSystem's raycast; null when there is none or it is one of
+        /// target's parents, drawn under it (the host's buttons have no graphic of their own).</summary>
+        static GameObject Over(Vector2 point, GameObject target = null)
+        {
+            var hits = new List<RaycastResult>();
+            EventSystem.current?.RaycastAll(Pointer(point), hits); // none in a world without one, as in Unity
+            var top = hits.Select(h => h.gameObject).FirstOrDefault();
+            return top == null || target != null && target.transform.IsChildOf(top.transform) ? null : top;
+        }
+
+        /// <summary>Pointer down, up and click, as a touch on the object does.</summary>
+        static void Press(GameObject target, PointerEventData data)
+        {
+            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(target, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+            ExecuteEvents.Execute<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick((PointerEventData)d));
+        }
+
+        /// <summary>Presses the named button as a touch on it does, unless a raycast target drawn over it takes the touch.</summary>
         public static string Click(string name)
         {
             var target = Find(Clickables(), name, out var error);
             if (target == null) return error;
-            var data = Pointer(target.transform.position);
-            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown((PointerEventData)d));
-            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(target, data, (h, d) => h.OnPointerUp((PointerEventData)d));
-            ExecuteEvents.Execute<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick((PointerEventData)d));
-            return null;
+            var block = Over(target.transform.position, target);
+            Press(block ?? target, Pointer(target.transform.position));
+            return block == null ? null : name + " is under " + Path(block.transform);
         }
 
-        public static void Tap(Vector2 screenPoint)
+        /// <summary>A tap at a screen point; a UI raycast target there (the canvas's points are from the screen's centre) takes it.</summary>
+        public static string Tap(Vector2 screenPoint)
         {
+            var point = screenPoint - new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height) / 2;
+            var block = Over(point);
+            if (block != null)
+            {
+                Press(block, Pointer(point));
+                return "the tap is under " + Path(block.transform);
+            }
             Contacts.MouseDown(screenPoint);
             LeanTouch.SimulateTap(screenPoint);
+            return null;
         }
 
         /// <summary>A tap at the screen point of the named world object under the main camera.</summary>
@@ -117,8 +142,7 @@ namespace Host
             var target = Find(Objects(), name, out var error);
             if (target == null) return error;
             if (Camera.main == null) return "no main camera";
-            Tap(Camera.main.WorldToScreenPoint(target.transform.position));
-            return null;
+            return Tap(Camera.main.WorldToScreenPoint(target.transform.position));
         }
 
         public static void Swipe(Vector2 from, Vector2 to) => LeanTouch.SimulateSwipe(from, to);

@@ -28,8 +28,7 @@ namespace Host
             entity.TutorialTooltipWidget = tooltip;
             entity.MainTextLocalizationKey = "Tutorial/Buffs/Main";
             entity.SecondaryTextLocalizationKey = "Tutorial/Buffs/Secondary";
-            entity.ButtonsBlock = Object("ButtonsBlock", canvas.transform, true).GetComponent<RectTransform>();
-            entity.ButtonsBlock.gameObject.SetActive(false);
+            entity.ButtonsBlock = UIScene.Block(canvas, "ButtonsBlock");
             Button(entity.ButtonsBlock, "TutorialScreen", entity.OnScreenClick);
             UIScene.TaskView(root, TutorialTaskCode.CloseTooltipQuestBuff,
                 () => { entity.FreezeControl(); entity.DisableTimer(); entity.ActivateButtonsBlock(); entity.ShowTooltipWidget(); },

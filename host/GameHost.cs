@@ -16,6 +16,7 @@ namespace Host
             RegisterLevelScenes();
             RegisterCaveScenes();
             SceneManager.LoadScene(EntryScene.Name);
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>(); // as the first scene holds one
             return Object.FindObjectOfType<App>();
         }
 

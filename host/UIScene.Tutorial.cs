@@ -96,10 +96,8 @@ namespace Host
             entity.TutorialTooltipWidget = tooltip;
             entity.MainTextLocalizationKey = "Tutorial/Cave/Main";
             entity.SecondaryTextLocalizationKey = "Tutorial/Cave/Secondary";
-            entity.ButtonsBlock = Object("ButtonsBlock", canvas.transform, true).GetComponent<RectTransform>();
-            entity.ButtonsBlock.gameObject.SetActive(false);
-            entity.ScreenBlock = Object("ScreenBlock", canvas.transform, true).GetComponent<RectTransform>();
-            entity.ScreenBlock.gameObject.SetActive(false);
+            entity.ButtonsBlock = Block(canvas, "ButtonsBlock");
+            entity.ScreenBlock = Block(canvas, "ScreenBlock");
             Button(entity.ScreenBlock, "TutorialScreen", entity.OnScreenClick);
 
             var section = Add<TutorialSectionView>(root.transform, "CaveSection");
@@ -137,6 +135,17 @@ namespace Host
             var e = new UnityEvent();
             if (action != null) e.AddListener(action);
             return e;
+        }
+
+        /// <summary>A block (hidden at start): a see-through raycast target over the whole screen, drawn over what the canvas
+        /// holds before it, so a touch on a button under it reaches the block.</summary>
+        internal static RectTransform Block(Canvas canvas, string name)
+        {
+            var image = Rect<Image>(canvas, name);
+            image.raycastTarget = true;
+            image.rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);
+            image.gameObject.SetActive(false);
+            return image.rectTransform;
         }
 
         /// <summary>The tooltip: a fading background holding the dragon and the bubble with its two labels (hidden at start).</summary>

@@ -36,6 +36,9 @@ public class TutorialTests
         Play.Frames(5);
         Assert.False(app.model.Game.Player.IsControlEnabled);
         Assert.True(app.model.Game.Timer.IsStopped && Tooltip().IsShowed);
+        Assert.Equal("Pause is under HUD Canvas/ButtonsBlock", Commands.Click("Pause"));
+        Play.Frames(1);
+        Assert.DoesNotContain("panel  PauseMenu", Commands.Screen());
         Play.Click("TutorialScreen");
         Assert.True(Task(app, TutorialTaskCode.CloseTooltipQuestBuff).IsRunning);
         Play.Click("TutorialScreen");
@@ -48,6 +51,10 @@ public class TutorialTests
         Play.Click("TutorialCave");
         Until(() => Play.Panel<CaveHudPanel>() != null && !app.controller.Panels.PreloadPanel.PanelWidget.isVisible);
         Assert.False(app.view.Cave.AltarView.MenuOpener.enabled || app.view.Cave.Portal.IsEnabled || LeanTouch.Instance.enabled);
+        Assert.NotNull(Commands.Click("CaveHud/Exit"));
+        Assert.NotNull(Commands.Click("CaveHud/Gyro"));
+        Play.Frames(1);
+        Assert.False(app.model.Game.Player.IsControlEnabled || Commands.Screen().Contains("panel  CaveQuit"));
         Play.Click("TutorialScreen");
         Play.Click("TutorialScreen");
         Assert.True(Section(app, TutorialSectionCode.Cave).IsComplete);

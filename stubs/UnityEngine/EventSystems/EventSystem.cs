@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems (EventSystem, event data, handler interfaces, EventTrigger): a host or test raises the pointer events by calling the handlers.
+// Stand-in for UnityEngine.EventSystems (EventSystem, event data, handler interfaces, EventTrigger): a host or test raises the pointer events by calling the handlers, at the raycast target that RaycastAll finds topmost.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +31,23 @@ namespace UnityEngine.EventSystems
 
         // No graphic raycasting here, so the pointer is never over a UI object.
         public bool IsPointerOverGameObject() { return false; }
+
+        // As Unity's graphic raycasters over the canvases: the active raycast-target graphics whose rect holds the pointer's
+        // position, topmost first (a canvas of higher sortingOrder over a lower, then what is drawn later, later in the
+        // hierarchy and a child after its parent, over what is drawn earlier).
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            var canvases = FindObjectsOfType<Canvas>().Where(c => c.transform.parent?.GetComponentInParent<Canvas>() == null);
+            raycastResults.AddRange(canvases.OrderBy(c => c.sortingOrder).SelectMany(c => c.GetComponentsInChildren<UI.Graphic>())
+                .Where(g => g.raycastTarget && g.isActiveAndEnabled && g.rectTransform != null
+                    && g.rectTransform.rect.Contains(eventData.position - (Vector2)g.transform.position))
+                .Reverse().Select(g => new RaycastResult { gameObject = g.gameObject }));
+        }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
     }
 
     public class BaseEventData

@@ -10,6 +10,9 @@ namespace UnityEngine.UI
 
         public Color color { get; set; } = Color.white;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
+        // Off unless a scene sets it (Unity's default is on): nothing is laid out here, so rects overlap at the canvas's
+        // centre and only what a scene marks, such as a block over the buttons, takes touches.
+        public bool raycastTarget { get; set; }
 
         // Without its own material a graphic draws with the shared default UI material, as in Unity.
         public Material material
