@@ -31,6 +31,7 @@ namespace Host
             var coin = Object("ExplosionCoin", explosion.transform);
             coin.SetActive(false);
             var root = Object("Model", coin.transform);
+            root.AddComponent<VisCircle.PowerUpAnimation>(); // its spin quickens as it flies to the HUD's coins
             var flame = Object("Effect", coin.transform);
             flame.AddComponent<ParticleSystem>();
             coin.AddComponent<ExplosionCoin>().Set("_root", root).Effect = flame;

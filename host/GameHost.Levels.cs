@@ -129,7 +129,15 @@ namespace Host
             var coins = hud.CoinsWidget = Add<UICoinsWidget>(hud, "Coins");
             coins.CoinsText = UIScene.Currency(coins, "CoinsText");
             coins.ScalableObject = coins.CoinsText.GetComponent<RectTransform>();
+            // Picked-up coins and crystals fly to their counters, as in the cave's HUD.
+            coins.MoveDuration = 0.5f;
+            coins.BlinkTime = 0.3f;
+            coins.IncomePosition = coins.CoinsText.transform;
+            coins.RandomEases = UIScene.Eases();
             var crystals = hud.CrystalsPanelAll = Add<UIMenuCrystalsIndicator>(hud, "Crystals");
+            crystals.MoveDuration = 0.5f;
+            crystals.BlinkTime = 0.3f;
+            crystals.RandomEases = UIScene.Eases();
             crystals.RedCrystalsCount = UIScene.Currency(crystals, "Red");
             crystals.BlueCrystalsCount = UIScene.Currency(crystals, "Blue");
             crystals.GreenCrystalsCount = UIScene.Currency(crystals, "Green");

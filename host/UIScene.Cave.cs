@@ -104,7 +104,7 @@ namespace Host
             return element;
         }
 
-        static System.Collections.Generic.List<AnimationCurve> Eases() => new System.Collections.Generic.List<AnimationCurve>
+        internal static System.Collections.Generic.List<AnimationCurve> Eases() => new System.Collections.Generic.List<AnimationCurve>
         {
             AnimationCurve.Linear(0, 0, 1, 1), new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 0.8f), new Keyframe(1, 1)),
         };

@@ -59,11 +59,11 @@ public static class Play
     }
 
     /// <summary>The level of that card started and its countdown over; a first quest level's tutorial
-    /// tooltip is tapped away. A fixed seed gives a level with hidden treasures and its items above the water.</summary>
-    public static App Level(string card, bool freshPrefs = true)
+    /// tooltip is tapped away. The seed fixes the level; the default one's has hidden treasures and its items above the water.</summary>
+    public static App Level(string card, bool freshPrefs = true, int seed = 2)
     {
         var app = ToLevels(freshPrefs);
-        Random.InitState(2);
+        Random.InitState(seed);
         Click(card);
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
         Commands.Wait(4);

@@ -31,7 +31,7 @@ public class PlayTests
     [Fact]
     public void TappingTheItemsInOrderPaysCoinsMovesTheHudAndThePointerOnAndTheLastOneWins()
     {
-        var app = Play.Level("ArcadePage/Card1");
+        var app = Play.Level("ArcadePage/Card1", seed: 1); // with a coin and a crystal hidden
         var status = app.model.Game.Status;
         var hud = Play.Panel<MainHUDPanel>();
         var coins = app.model.Data.Currency.GetCoins();
@@ -45,10 +45,25 @@ public class PlayTests
         Assert.Same(status.ChallengeItems[1], status.NextFoundedItem);
         Assert.Equal((status.ChallengeItems.Count - 1).ToString(), hud.ItemsPanel.FoundText.text);
         Assert.Same(Next(app).transform, Object.FindObjectOfType<TargetSpot>().CurrentTarget);
+        foreach (var treasure in Object.FindObjectsOfType<GameTreasureItemView>())
+        {
+            Turn(treasure.transform.position);
+            Commands.Wait(4);
+            TapItem(treasure);
+        }
         for (int i = 0; i < status.ChallengeItems.Count && app.model.Game.IsPlaying; i++)
             TapItem(Next(app));
         Assert.Equal(GameResult.Win, status.CurrentResult.Result);
         Assert.Equal(status.ChallengeItems.Count, status.FoundedItems.Count);
+
+        // The coins and crystals collected on the way have flown to the HUD's counters; then the victory's scales run.
+        var victory = Play.Panel<VictoryResultPanel>();
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 1800));
+        Assert.Equal("0", victory.ScalesAnimation.TimerText.text);
+        Assert.Equal(app.model.Data.Currency.GetCoins() - status.CurrentResult.TotalCoins, hud.CoinsWidget.CoinsText.CurrentValue);
+        foreach (var type in new[] { CrystalTypes.Red, CrystalTypes.Blue, CrystalTypes.Green })
+            Assert.Equal(app.model.Data.Currency.GetCristals(type), hud.CrystalsPanelAll.GetCrystalsCount(type));
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
