@@ -33,10 +33,11 @@ public class LevelsMenuPanel : PanelView
 
     public override void Initialize()
     {
-        // Subscribes on every Initialize call; repeated calls add duplicate handlers.
+        app.model.Game.OnGameStartEvent -= OnGameStartHandler;
         app.model.Game.OnGameStartEvent += OnGameStartHandler;
 
 
+		LevelsWidget.OnLevelSelected -= OnCardClickedHandler;
 		LevelsWidget.OnLevelSelected += OnCardClickedHandler;
 		LevelsWidget.InstantiateLevels (app.model.Game.Scene.Locations.GetDiffModelsByMode (GameModeModel.Code.Arcade), app.model.Game.Scene.Locations.GetDiffModelsByMode (GameModeModel.Code.Quest));
     }

@@ -86,8 +86,14 @@ public class LevelTests
         Wait(1);
         Assert.Null(app.model.Game.Status);
 
+        // Back to the item sets and in again, twice: the level still loads once.
+        Play.Go("Levels/Back", "Alphabet/Buttons/Play", "Levels/Back", "Alphabet/Buttons/Play");
+        int starts = 0;
+        app.model.Game.OnGameStartEvent += status => starts++;
         Play.Click("ArcadePage/Card1");
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
+        Wait(1);
+        Assert.Equal(1, starts);
         Assert.False(SceneManager.GetSceneByName(UIScene.Name).isLoaded);
         Assert.True(SceneManager.GetSceneByName(GameHost.HudScene).isLoaded);
         Assert.True(SceneManager.GetSceneByName(GameHost.LocationScene(GameModeModel.Code.Arcade, Locations.World1)).isLoaded);
