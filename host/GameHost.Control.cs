@@ -105,7 +105,8 @@ namespace Host
             lantern.OnInteract.AddListener(() => light.SetActive(!light.activeSelf));
 
             var water = Add<DetectWaterCollisions>(location, "Water");
-            water.transform.position = new Vector3(0, -1, 0);
+            // In arcade the items lie all round the start (up to 80 away): the water lies below them all.
+            water.transform.position = new Vector3(0, mode == GameModeModel.Code.Arcade ? -81 : -1, 0);
             water.GetComponent<BoxCollider>().size = new Vector3(60, 1, 60);
         }
     }

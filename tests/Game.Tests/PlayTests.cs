@@ -185,9 +185,9 @@ public class PlayTests
     }
 
     [Fact]
-    public void KeepingTheNextItemInSightForASecondPicksIt()
+    public void KeepingTheNextItemInSightForASecondPicksItEvenBelowTheStart()
     {
-        var app = Play.Level("ArcadePage/Card1");
+        var app = Play.Level("ArcadePage/Card1", seed: 1); // its items lie below the start
         var status = app.model.Game.Status;
         var item = Next(app);
         Turn(item.transform.position);
@@ -195,5 +195,12 @@ public class PlayTests
         Assert.Empty(status.FoundedItems);
         Commands.Wait(1);
         Assert.Equal(new[] { item.Name }, status.FoundedItems.Select(i => i.GetIdentifier()));
+        while (app.model.Game.IsPlaying)
+        {
+            item = Next(app);
+            Turn(item.transform.position);
+            Commands.Wait(1.5f);
+            Assert.Contains(item.Name, status.FoundedItems.Select(i => i.GetIdentifier()));
+        }
     }
 }
