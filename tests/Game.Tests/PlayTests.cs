@@ -154,10 +154,11 @@ public class PlayTests
     }
 
     [Fact]
-    public void AHiddenTreasureShowsWhenThePlayerLooksAtItAndATapCollectsItForGood()
+    public void AHiddenTreasureShowsWhenThePlayerLooksAtItLetsATapOnTheLanternThroughAndATapCollectsItForGood()
     {
-        var app = Play.Level("ArcadePage/Card1");
-        var coin = Object.FindObjectsOfType<GameTreasureItemView>().First();
+        var app = Play.Level("ArcadePage/Card1", seed: 8);
+        var lantern = GameObject.Find("Lantern").transform;
+        var coin = Object.FindObjectsOfType<GameTreasureItemView>().OrderBy(t => Vector3.Distance(t.transform.position, lantern.position)).First();
         var currency = app.model.Data.Currency;
         System.Func<int> wealth = () => currency.GetCoins() + currency.GetCristals(CrystalTypes.Red)
             + currency.GetCristals(CrystalTypes.Blue) + currency.GetCristals(CrystalTypes.Green);
@@ -168,6 +169,10 @@ public class PlayTests
         Turn(coin.transform.position);
         Commands.Wait(4);
         Assert.True(coin.isVisible);
+        Turn(lantern.position); // the treasure's shape stands round the lantern
+        Assert.Null(Commands.Tap("Lantern"));
+        Commands.Wait(0.1f);
+        Assert.True(lantern.Find("Light").gameObject.activeSelf);
 
         var before = wealth();
         TapItem(coin);

@@ -5,7 +5,7 @@
 //   Prefab:  {"type":"GameObject","name":"Red","components":[{"type":"DragonResource","fields":{...}}],
 //             "children":[{"type":"GameObject","name":"Model","components":[...],"children":[...]}]}
 //            ("type" may be left out in a prefab's children; "Transform"/"RectTransform" in "components" picks the
-//            transform kind and takes no fields.)
+//            transform kind and takes no fields; "layer" names an object's layer.)
 //   Art placeholder (blank): {"type":"Sprite","name":"A"}  (any UnityEngine.Object type with a parameterless constructor)
 //   "type" is a type name (short or namespace-qualified, nested types as Outer+Inner) found in any loaded assembly.
 //   "name" defaults to the file name. "fields" holds field values by JsonUtility's rules (JsonUtility.cs; enums as
@@ -129,6 +129,7 @@ namespace UnityEngine
         private static GameObject BuildGameObject(JsonElement json, string name, List<KeyValuePair<Component, JsonElement>> fills)
         {
             var go = new GameObject(name);
+            if (json.TryGetProperty("layer", out JsonElement layer)) go.layer = LayerMask.NameToLayer(layer.GetString());
             if (json.TryGetProperty("components", out JsonElement components))
                 foreach (JsonElement c in components.EnumerateArray())
                 {

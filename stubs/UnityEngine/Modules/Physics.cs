@@ -67,7 +67,8 @@ namespace UnityEngine
     // No mesh data here: the placeholder mesh is a unit cube.
     public class MeshCollider : Collider
     {
-        public bool convex { get; set; }
+        [SerializeField] private bool m_Convex;
+        public bool convex { get { return m_Convex; } set { m_Convex = value; } }
 
         internal override float? Intersect(Vector3 origin, Vector3 direction) { return IntersectBox(origin, direction, Vector3.zero, Vector3.one); }
     }
