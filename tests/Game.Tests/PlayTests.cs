@@ -31,7 +31,7 @@ public class PlayTests
     [Fact]
     public void TappingTheItemsInOrderPaysCoinsMovesTheHudAndThePointerOnAndTheLastOneWins()
     {
-        var app = Play.Level("ArcadePage/Card1");
+        var app = Play.Level("ArcadePage/Card1", seed: 1); // with a coin and a crystal hidden
         var status = app.model.Game.Status;
         var hud = Play.Panel<MainHUDPanel>();
         var coins = app.model.Data.Currency.GetCoins();
@@ -45,10 +45,25 @@ public class PlayTests
         Assert.Same(status.ChallengeItems[1], status.NextFoundedItem);
         Assert.Equal((status.ChallengeItems.Count - 1).ToString(), hud.ItemsPanel.FoundText.text);
         Assert.Same(Next(app).transform, Object.FindObjectOfType<TargetSpot>().CurrentTarget);
+        foreach (var treasure in Object.FindObjectsOfType<GameTreasureItemView>())
+        {
+            Turn(treasure.transform.position);
+            Commands.Wait(4);
+            TapItem(treasure);
+        }
         for (int i = 0; i < status.ChallengeItems.Count && app.model.Game.IsPlaying; i++)
             TapItem(Next(app));
         Assert.Equal(GameResult.Win, status.CurrentResult.Result);
         Assert.Equal(status.ChallengeItems.Count, status.FoundedItems.Count);
+
+        // The coins and crystals collected on the way have flown to the HUD's counters; then the victory's scales run.
+        var victory = Play.Panel<VictoryResultPanel>();
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 1800));
+        Assert.Equal("0", victory.ScalesAnimation.TimerText.text);
+        Assert.Equal(app.model.Data.Currency.GetCoins() - status.CurrentResult.TotalCoins, hud.CoinsWidget.CoinsText.CurrentValue);
+        foreach (var type in new[] { CrystalTypes.Red, CrystalTypes.Blue, CrystalTypes.Green })
+            Assert.Equal(app.model.Data.Currency.GetCristals(type), hud.CrystalsPanelAll.GetCrystalsCount(type));
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -139,10 +154,11 @@ public class PlayTests
     }
 
     [Fact]
-    public void AHiddenTreasureShowsWhenThePlayerLooksAtItAndATapCollectsItForGood()
+    public void AHiddenTreasureShowsWhenThePlayerLooksAtItLetsATapOnTheLanternThroughAndATapCollectsItForGood()
     {
-        var app = Play.Level("ArcadePage/Card1");
-        var coin = Object.FindObjectsOfType<GameTreasureItemView>().First();
+        var app = Play.Level("ArcadePage/Card1", seed: 8);
+        var lantern = GameObject.Find("Lantern").transform;
+        var coin = Object.FindObjectsOfType<GameTreasureItemView>().OrderBy(t => Vector3.Distance(t.transform.position, lantern.position)).First();
         var currency = app.model.Data.Currency;
         System.Func<int> wealth = () => currency.GetCoins() + currency.GetCristals(CrystalTypes.Red)
             + currency.GetCristals(CrystalTypes.Blue) + currency.GetCristals(CrystalTypes.Green);
@@ -153,6 +169,10 @@ public class PlayTests
         Turn(coin.transform.position);
         Commands.Wait(4);
         Assert.True(coin.isVisible);
+        Turn(lantern.position); // the treasure's shape stands round the lantern
+        Assert.Null(Commands.Tap("Lantern"));
+        Commands.Wait(0.1f);
+        Assert.True(lantern.Find("Light").gameObject.activeSelf);
 
         var before = wealth();
         TapItem(coin);
@@ -170,9 +190,9 @@ public class PlayTests
     }
 
     [Fact]
-    public void KeepingTheNextItemInSightForASecondPicksIt()
+    public void KeepingTheNextItemInSightForASecondPicksItEvenBelowTheStart()
     {
-        var app = Play.Level("ArcadePage/Card1");
+        var app = Play.Level("ArcadePage/Card1", seed: 1); // its items lie below the start
         var status = app.model.Game.Status;
         var item = Next(app);
         Turn(item.transform.position);
@@ -180,5 +200,12 @@ public class PlayTests
         Assert.Empty(status.FoundedItems);
         Commands.Wait(1);
         Assert.Equal(new[] { item.Name }, status.FoundedItems.Select(i => i.GetIdentifier()));
+        while (app.model.Game.IsPlaying)
+        {
+            item = Next(app);
+            Turn(item.transform.position);
+            Commands.Wait(1.5f);
+            Assert.Contains(item.Name, status.FoundedItems.Select(i => i.GetIdentifier()));
+        }
     }
 }
