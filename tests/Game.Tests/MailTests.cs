@@ -1,5 +1,5 @@
 // Support mail (issue "Support mail: send a message from the support dialog"). Needs the mail
-// server on this machine that .ci/run starts (.ci/mailserver.py); it keeps each mail in the
+// server on this machine that the test command .ci/test starts (.ci/mailserver.py); it keeps each mail in the
 // Maildir SUPPORT_MAILDIR, which the test reads.
 using System;
 using System.Diagnostics;
