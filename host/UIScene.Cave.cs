@@ -79,8 +79,7 @@ namespace Host
             bar.CoinsText.CurrentValue = UnityEngine.Object.FindObjectOfType<App>().model.Data.Currency.GetCoins();
             bar.CrystalsWidget.UpdateAllCrystalsWithoutAnimation();
             BuildCaveEntry(canvas, panels);
-            var top = canvas.GetComponentInChildren<UITopWidget>(true);
-            Button(top.OtherUITopElements, "Cave", top.OnCaveBtnHandler);
+            Button(bar.OtherUITopElements, "Cave", bar.OnCaveBtnHandler);
             BuildCaveTutorial(canvas, panels);
         }
 
