@@ -85,6 +85,7 @@ namespace Host
         {
             var slider = Add<Slider>(parent, "Slider");
             slider.maxValue = 100;
+            slider.value = 100;
             slider.onValueChanged.AddListener(onValueChanged);
             return slider;
         }

@@ -37,15 +37,15 @@ public class SettingsTests
         Play.Click("Settings");
         Play.Frames(30);
         Assert.Null(Commands.Set("UISoundSelector/Slider", "35"));
-        Assert.Null(Commands.Set("UIMusicSelector/Slider", "20"));
+        Assert.Null(Commands.Set("UIMusicSelector/Slider", "0"));
         Assert.Equal(0.35f, MasterAudio.MasterVolumeLevel, 3);
-        Assert.Equal(0.2f, MasterAudio.PlaylistMasterVolume, 3);
+        Assert.Equal(0f, MasterAudio.PlaylistMasterVolume, 3);
         Assert.Contains("0.35", PlayerPrefs.GetString(DataModel.SETTINGS));
 
         MasterAudio.MasterVolumeLevel = MasterAudio.PlaylistMasterVolume = 1;
         app = Play.Start(freshPrefs: false);
         Assert.Equal(0.35f, MasterAudio.MasterVolumeLevel, 3);
-        Assert.Equal(0.2f, MasterAudio.PlaylistMasterVolume, 3);
+        Assert.Equal(0f, MasterAudio.PlaylistMasterVolume, 3);
         Play.Click("Settings");
         Play.Frames(30);
         Assert.Equal(35, Play.Panel<SettingsMenuPanel>().SoundSelector.SoundSlider.value, 3);
