@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Mail;
 using System.Net.Security;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -66,7 +67,7 @@ public class SmtpMailModel: thelab.mvc.Model<App>
     /// SendCompleted can fire off the main thread, so callbacks are queued here and run from
     /// Update, where Unity calls are allowed.
     /// </summary>
-    private Queue<Action> ExecuteInMainThread = new Queue<Action>();
+    private ConcurrentQueue<Action> ExecuteInMainThread = new ConcurrentQueue<Action>();
 
     public event Action OnWarningEmail = () => Debug.Log("OnWarningEmail");
     public event Action OnInvalidEmail = () => Debug.Log("OnInvalidEmail: entered email is invalid");
@@ -187,10 +188,11 @@ public class SmtpMailModel: thelab.mvc.Model<App>
 
     void Update()
     {
-        if (ExecuteInMainThread.Count > 0)
+        Action action;
+        if (ExecuteInMainThread.TryDequeue(out action))
         {
             // At most one queued callback runs per frame, so a backlog drains over several frames.
-            ExecuteInMainThread.Dequeue().Invoke();
+            action.Invoke();
         }
     }
 }
