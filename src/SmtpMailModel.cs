@@ -117,6 +117,7 @@ public class SmtpMailModel: thelab.mvc.Model<App>
 
     IEnumerator sendMessage(string mailTo, string message)
     {
+        string path = null;
         if (_isScreenshotCapture)
         {
             // A random name lowers the chance of overwriting an earlier capture. Names can still
@@ -128,7 +129,7 @@ public class SmtpMailModel: thelab.mvc.Model<App>
             // before the existence check.
             yield return new WaitForSeconds(1);
 
-            string path = Application.persistentDataPath + "/" + fileName;
+            path = Application.persistentDataPath + "/" + fileName;
             if (!File.Exists(path))
             {
                 WWW loadImage = new WWW("jar:file://" + Application.persistentDataPath + "!/assets/" + fileName);
@@ -148,6 +149,8 @@ public class SmtpMailModel: thelab.mvc.Model<App>
         mail.Subject = _messageSubject;
         mail.IsBodyHtml = true;
         mail.Body = message;
+        if (path != null)
+            mail.Attachments.Add(new Attachment(path));
 
         var smtpServer = new SmtpClient(SMTP_Server, SMTP_Port);
         smtpServer.UseDefaultCredentials = false;

@@ -64,6 +64,20 @@ public class MailTests
     }
 
     [Fact]
+    public void AScreenshotCaptureIsAttachedToTheMail()
+    {
+        var app = Play.Start();
+        var sent = false;
+        app.model.Data.Mail.OnSendDone += () => sent = true;
+        app.model.Data.Mail.Set("_isScreenshotCapture", true);
+        var player = "player" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Play.Click("TopMain/Support");
+        Fill(player + "@example.com", player + " sends a screenshot");
+        Assert.True(Until(() => sent));
+        Assert.Matches("name=[0-9]+\\.png", Assert.Single(Mails(player)));
+    }
+
+    [Fact]
     public void AMailTheServerRefusesIsReportedAsAnError()
     {
         var app = Play.Start();
