@@ -133,8 +133,8 @@ public class SmtpMailModel: thelab.mvc.Model<App>
             if (!File.Exists(path))
             {
                 WWW loadImage = new WWW("jar:file://" + Application.persistentDataPath + "!/assets/" + fileName);
-                // This loop blocks the main thread until the load finishes.
-                while (!loadImage.isDone) { }
+                // The loop waits a frame at a time until the load finishes.
+                while (!loadImage.isDone) yield return null;
                 File.WriteAllBytes(path, loadImage.bytes);
             }
 
