@@ -186,6 +186,7 @@ public class SmtpMailModel: thelab.mvc.Model<App>
         catch (Exception e)
         {
             Debug.LogException(e);
+            OnSendError(e);
         }
     }
 
