@@ -177,6 +177,8 @@ public class SmtpMailModel: thelab.mvc.Model<App>
                         ExecuteInMainThread.Enqueue(() => OnSendError(args.Error));
 #pragma warning restore 0168, 219
                     }
+                    mail.Dispose();
+                    smtpServer.Dispose();
                 });
             string userstate = "message_" + UnityEngine.Random.Range(0, 9999);
             // Only errors thrown while starting the send reach the catch below. Failures during
