@@ -60,7 +60,7 @@ public class UISupportWidget : PanelView
             fadeDuration = field.colors.fadeDuration,
             normalColor = color,
             highlightedColor = color,
-            pressedColor = field.colors.disabledColor
+            pressedColor = field.colors.pressedColor
         };
     }
 
