@@ -39,7 +39,7 @@ public class UISupportWidget : PanelView
 
     private bool IsEmailValid
     {
-        get { return app.model.Data.Mail.IsValidEmailAddress(_emailInput.text); }
+        get { return app.model.Data.Mail.IsValidEmailAddress(_emailInput.text.ToLower()); }
     }
 
     private bool IsBodyValid

@@ -52,6 +52,8 @@ public class MailTests
         Fill(player + "@example.com", "");
         Assert.Contains("Support/Message =   colour 1 0 0", Commands.Screen());
         Assert.DoesNotContain("Email = " + player + "@example.com  colour", Commands.Screen());
+        Fill(player + "@Example.com", "");
+        Assert.DoesNotContain("@Example.com  colour", Commands.Screen());
         Assert.True(Play.Panel<UISupportWidget>().UIElement.isVisible);
 
         Fill(player + "@example.com", player + " can't find the dragon");
