@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Mail;
 using System.Net.Security;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -66,7 +67,7 @@ public class SmtpMailModel: thelab.mvc.Model<App>
     /// SendCompleted can fire off the main thread, so callbacks are queued here and run from
     /// Update, where Unity calls are allowed.
     /// </summary>
-    private Queue<Action> ExecuteInMainThread = new Queue<Action>();
+    private ConcurrentQueue<Action> ExecuteInMainThread = new ConcurrentQueue<Action>();
 
     public event Action OnWarningEmail = () => Debug.Log("OnWarningEmail");
     public event Action OnInvalidEmail = () => Debug.Log("OnInvalidEmail: entered email is invalid");
@@ -116,6 +117,7 @@ public class SmtpMailModel: thelab.mvc.Model<App>
 
     IEnumerator sendMessage(string mailTo, string message)
     {
+        string path = null;
         if (_isScreenshotCapture)
         {
             // A random name lowers the chance of overwriting an earlier capture. Names can still
@@ -127,12 +129,12 @@ public class SmtpMailModel: thelab.mvc.Model<App>
             // before the existence check.
             yield return new WaitForSeconds(1);
 
-            string path = Application.persistentDataPath + "/" + fileName;
+            path = Application.persistentDataPath + "/" + fileName;
             if (!File.Exists(path))
             {
                 WWW loadImage = new WWW("jar:file://" + Application.persistentDataPath + "!/assets/" + fileName);
-                // This loop blocks the main thread until the load finishes.
-                while (!loadImage.isDone) { }
+                // The loop waits a frame at a time until the load finishes.
+                while (!loadImage.isDone) yield return null;
                 File.WriteAllBytes(path, loadImage.bytes);
             }
 
@@ -147,6 +149,8 @@ public class SmtpMailModel: thelab.mvc.Model<App>
         mail.Subject = _messageSubject;
         mail.IsBodyHtml = true;
         mail.Body = message;
+        if (path != null)
+            mail.Attachments.Add(new Attachment(path));
 
         var smtpServer = new SmtpClient(SMTP_Server, SMTP_Port);
         smtpServer.UseDefaultCredentials = false;
@@ -173,6 +177,8 @@ public class SmtpMailModel: thelab.mvc.Model<App>
                         ExecuteInMainThread.Enqueue(() => OnSendError(args.Error));
 #pragma warning restore 0168, 219
                     }
+                    mail.Dispose();
+                    smtpServer.Dispose();
                 });
             string userstate = "message_" + UnityEngine.Random.Range(0, 9999);
             // Only errors thrown while starting the send reach the catch below. Failures during
@@ -182,15 +188,17 @@ public class SmtpMailModel: thelab.mvc.Model<App>
         catch (Exception e)
         {
             Debug.LogException(e);
+            OnSendError(e);
         }
     }
 
     void Update()
     {
-        if (ExecuteInMainThread.Count > 0)
+        Action action;
+        if (ExecuteInMainThread.TryDequeue(out action))
         {
             // At most one queued callback runs per frame, so a backlog drains over several frames.
-            ExecuteInMainThread.Dequeue().Invoke();
+            action.Invoke();
         }
     }
 }

@@ -39,7 +39,7 @@ public class UISupportWidget : PanelView
 
     private bool IsEmailValid
     {
-        get { return app.model.Data.Mail.IsValidEmailAddress(_emailInput.text); }
+        get { return app.model.Data.Mail.IsValidEmailAddress(_emailInput.text.ToLower()); }
     }
 
     private bool IsBodyValid
@@ -60,7 +60,7 @@ public class UISupportWidget : PanelView
             fadeDuration = field.colors.fadeDuration,
             normalColor = color,
             highlightedColor = color,
-            pressedColor = field.colors.disabledColor
+            pressedColor = field.colors.pressedColor
         };
     }
 

@@ -52,6 +52,8 @@ public class MailTests
         Fill(player + "@example.com", "");
         Assert.Contains("Support/Message =   colour 1 0 0", Commands.Screen());
         Assert.DoesNotContain("Email = " + player + "@example.com  colour", Commands.Screen());
+        Fill(player + "@Example.com", "");
+        Assert.DoesNotContain("@Example.com  colour", Commands.Screen());
         Assert.True(Play.Panel<UISupportWidget>().UIElement.isVisible);
 
         Fill(player + "@example.com", player + " can't find the dragon");
@@ -61,6 +63,20 @@ public class MailTests
         Assert.Contains("X-RcptTo: feedback@mail.example.com", mail);
         Assert.Contains("Subject: Dragons: support", mail);
         Assert.Matches(player + " can't find the dragon<br>Device Name: .*<br>From: " + player + "@example.com", mail.Replace("\n", ""));
+    }
+
+    [Fact]
+    public void AScreenshotCaptureIsAttachedToTheMail()
+    {
+        var app = Play.Start();
+        var sent = false;
+        app.model.Data.Mail.OnSendDone += () => sent = true;
+        app.model.Data.Mail.Set("_isScreenshotCapture", true);
+        var player = "player" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Play.Click("TopMain/Support");
+        Fill(player + "@example.com", player + " sends a screenshot");
+        Assert.True(Until(() => sent));
+        Assert.Matches("name=[0-9]+\\.png", Assert.Single(Mails(player)));
     }
 
     [Fact]
