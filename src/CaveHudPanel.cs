@@ -105,9 +105,9 @@ public class CaveHudPanel : PanelView
 
         int layerMask = 1 << LayerMask.NameToLayer("CaveInteractable");
         
-        // Only the first collider hit counts. If it has no ICaveInteractable, the tap does
-        // nothing, even if an interactable lies behind it.
-        if (Physics.Raycast(ray, out hit)) {
+        // Only colliders on the CaveInteractable layer are hit, so a nearer wall, floor or pickup
+        // does not take the tap. If the first one hit has no ICaveInteractable, the tap does nothing.
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask)) {
             ICaveInteractable caveInteractable = hit.collider.gameObject.GetInterface<ICaveInteractable>();
             if (caveInteractable == null) {
                 return;

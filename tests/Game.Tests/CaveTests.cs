@@ -116,6 +116,8 @@ public class CaveTests
     public void SignsTappedInOrderFinishTheQuestAndAWrongOneStartsItAgain()
     {
         var app = Play.EnterCave(Play.Start());
+        // A collider on another layer in front of Sign1 (as a wall or pickup) does not take its taps.
+        new GameObject("Wall").AddComponent<BoxCollider>().transform.position = Vector3.Lerp(Camera.main.transform.position, Find("Sign1").position, 0.9f);
         Tap("Sign1");
         Tap("Sign3");
         Assert.False(Find("Sign1").GetComponent<CaveQuestItem>().Checked);
