@@ -19,6 +19,17 @@ public class ControlTests
         Assert.InRange(player.eulerAngles.y, 5f, 90f);
         var camera = app.view.Game.Player.PlayerCamera;
         Assert.Equal(app.model.Game.Player.ItemsVisibleDistance, camera.layerCullDistances[LayerMask.NameToLayer("Items")]);
+
+        // The pad hidden while held (as the HUD hides its controls) leaves its axes at rest: the player stops.
+        var pad = Play.Panel<MainHUDPanel>().Contols.transform.Find("DPad");
+        pad.GetComponent<UnityStandardAssets.CrossPlatformInput.Joystick>().OnPointerDown(
+            new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = (Vector2)pad.position + new Vector2(0, 100) });
+        Commands.Wait(0.5f);
+        pad.gameObject.SetActive(false);
+        Commands.Wait(1f);
+        var stop = player.position;
+        Commands.Wait(0.5f);
+        Assert.True(Vector3.Distance(stop, player.position) < 0.01f);
     }
 
     [Fact]

@@ -170,6 +170,11 @@ namespace UnityStandardAssets.CrossPlatformInput
             Toggle.position = m_StartPos; // Reset the joystick back to starting position
             dragDelta = Vector2.zero;
             value = m_StartPos;
+            // Update no longer runs to ease the axes back, so they are zeroed here.
+            if (m_UseX)
+                m_HorizontalVirtualAxis.Update(0);
+            if (m_UseY)
+                m_VerticalVirtualAxis.Update(0);
         }
 
 
