@@ -85,6 +85,10 @@ public class FragmentumDissolve : MonoBehaviour
     /// </summary>
     public void Reset()
     {
+        // A running tween would write the value again and raise its event, undoing the reset.
+        if (_fragmentumTweener != null)
+            _fragmentumTweener.Kill();
+
         fragmentumValue = 0;
         cachedMeshRenderer.enabled = true;
     }

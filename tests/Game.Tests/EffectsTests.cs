@@ -92,6 +92,13 @@ public class EffectsTests
         Assert.True(dissolved);
         group.Reset();
         Assert.True(original.activeSelf && !copy.gameObject.activeSelf && copy.fragmentumValue == 0f);
+        // A reset during a dissolve holds: the cut tween neither writes the value again nor reports its end.
+        dissolved = false;
+        group.Dissolve(1f);
+        Commands.Wait(0.5f);
+        group.Reset();
+        Commands.Wait(0.6f);
+        Assert.True(!dissolved && copy.fragmentumValue == 0f);
         Assert.Empty(Engine.Exceptions);
     }
 
