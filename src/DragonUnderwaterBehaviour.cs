@@ -38,6 +38,10 @@ public class DragonUnderwaterBehaviour : StateMachineBehaviour
         if(!dragon)
             return;
 
+        // A dive still waiting out its interval is dropped, so it cannot sink the dragon after the rise.
+        if(_sequence != null)
+            _sequence.Kill();
+
         if(_tweener != null)
             _tweener.Kill();
 

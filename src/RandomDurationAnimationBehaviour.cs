@@ -12,12 +12,21 @@ public class RandomDurationAnimationBehaviour : StateMachineBehaviour
     
     public string ExitTrigger;
 
+    private Job _exitJob;
+
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex, AnimatorControllerPlayable controller)
     {
         base.OnStateEnter(animator, stateInfo, layerIndex, controller);
         
         // The delay is counted from entry. When it ends, the trigger is set.
-        SuperInvoke.Run(() => { ExitState(animator); }, UnityEngine.Random.Range(MinDuration, MaxDuration));
+        _exitJob = SuperInvoke.Run(() => { ExitState(animator); }, UnityEngine.Random.Range(MinDuration, MaxDuration));
+    }
+
+    public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        // Left by another path before the delay ended: the trigger is no longer wanted.
+        if (_exitJob != null)
+            _exitJob.Kill();
     }
 
     private void ExitState(Animator animator)

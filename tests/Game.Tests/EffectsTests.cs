@@ -117,7 +117,8 @@ public class EffectsTests
             new RandomDurationAnimationBehaviour { MinDuration = 0.5f, MaxDuration = 0.5f, ExitTrigger = "Tired" });
         dragon.AddStateMachine("Water", new RandomStateMachineBehaviour { ParameterName = "Swim", NodesCount = 2 },
             new CaveDragonPositionFixerStateMachineBehaviuor(), new RandomCountStateBehaviour());
-        dragon.AddState("Water.Dive", new DragonUnderwaterBehaviour { TransitionInterval = 0f, TransitionDuration = 0.5f });
+        var dive = new DragonUnderwaterBehaviour { TransitionInterval = 0f, TransitionDuration = 0.5f };
+        dragon.AddState("Water.Dive", dive);
         dragon.AddState("Water.Jump", new DragonWaterjumpBehaviour { TransitionDuration = 0.5f });
         dragon.AddTransition("Idle", "Walk", "Go", true);
         dragon.AddTransition("Walk", "Water.Dive", "Tired", true);
@@ -147,6 +148,16 @@ public class EffectsTests
         Commands.Wait(0.6f);
         Assert.Equal(0f, root.localPosition.y, 2);
         Assert.Equal(1 - swim, dragon.GetInteger("Swim"));
+
+        // States left early: Walk sets no Tired later, and a dive still in its interval does not sink the dragon.
+        dragon.Play("Walk");
+        dragon.Play("Idle");
+        dive.TransitionInterval = 0.5f;
+        dragon.Play("Water.Dive");
+        dragon.Play("Idle");
+        Commands.Wait(1.2f);
+        Assert.False(dragon.GetBool("Tired"));
+        Assert.Equal(0f, root.localPosition.y, 2);
         Assert.Empty(Engine.Exceptions);
     }
 
