@@ -105,6 +105,8 @@ public class UnscaledTimeParticle : MonoBehaviour
 
     private IEnumerator SimulateCoroutine()
     {
+        // Cleared on each start, so Update does not step the system during a new delay.
+        _isSimulateDelayEnded = false;
         ParticleSystemCached.Stop(true);
 
         yield return new WaitForSecondsRealtime(Delay);

@@ -178,6 +178,11 @@ public class EffectsTests
         Commands.Wait(1f);
         Assert.True(unscaled.Delay == 0.5f && sparks.startDelay == 0f && !sparks.loop && shell.loop && shell.isPlaying);
         Assert.Equal(0.5f, sparks.time, 1);
+        // Enabled again, as a pooled effect is, it waits out its delay once more before it is stepped.
+        sparks.gameObject.SetActive(false);
+        sparks.gameObject.SetActive(true);
+        Commands.Wait(0.3f);
+        Assert.Equal(0f, sparks.time);
 
         var scaler = Make<ParticlesLocalScaler>("Cover");
         var child = Make<ParticleSystem>("Glow", default(Vector3), scaler.transform);
