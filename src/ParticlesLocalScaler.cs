@@ -27,6 +27,9 @@ public class ParticlesLocalScaler : MonoBehaviour
     public float UIScale;
     public float Duration;
 
+    // The scale the renderer scales were last multiplied by; it starts at 1, their own values.
+    private float _appliedScale = 1f;
+
     private void Start()
     {
         if (_activateLocalScaleDefault) { ActivateLocalScale(); }
@@ -43,18 +46,21 @@ public class ParticlesLocalScaler : MonoBehaviour
     public void SetLocalScale(float scale)
     {
         ActivateLocalScale();
+        var factor = scale / _appliedScale;
+        _appliedScale = scale;
 
         foreach (var item in ParticlesCached)
         {
-            // The transform scale is set outright, but the renderer scales are multiplied. Calling
-            // this with 2 twice gives a localScale of 2 but a lengthScale four times the original.
+            // The transform scale is set outright, and the renderer scales become their own values
+            // times scale. Calling this with 2 twice gives a localScale of 2 and a lengthScale twice
+            // the original.
             item.transform.localScale = Vector3.one * scale;
 
             // The cast throws if the renderer is not a ParticleSystemRenderer.
             var renderer = (ParticleSystemRenderer)item.GetComponent<Renderer>();
-            renderer.cameraVelocityScale *= scale;
-            renderer.lengthScale *= scale;
-            renderer.velocityScale *= scale;
+            renderer.cameraVelocityScale *= factor;
+            renderer.lengthScale *= factor;
+            renderer.velocityScale *= factor;
         }
     }
 }

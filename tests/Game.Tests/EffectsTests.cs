@@ -190,6 +190,8 @@ public class EffectsTests
         scaler.SetLocalScale(2f);
         Assert.True(child.scalingMode == ParticleSystemScalingMode.Local && child.transform.localScale == Vector3.one * 2f);
         Assert.Equal(4f, child.GetComponent<ParticleSystemRenderer>().lengthScale);
+        scaler.SetLocalScale(2f);
+        Assert.Equal(4f, child.GetComponent<ParticleSystemRenderer>().lengthScale);
 
         var parent = new GameObject("Parent").transform;
         parent.localScale = Vector3.one * 2f;
