@@ -11,16 +11,20 @@ public class ConfigurableRandomStateMachineBehaviour : StateMachineBehaviour
     public string ParameterName;
     public double[] Weights;
 
+    // One generator for every entry: a time-seeded one made per entry repeats its draws when
+    // several are made within the same tick.
+    private static readonly System.Random _random = new System.Random();
+
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         var weigths = GetWeightsArray01(Weights);
-        animator.SetInteger(ParameterName, GetRandomWeightIndex(new System.Random(), weigths));
+        animator.SetInteger(ParameterName, GetRandomWeightIndex(_random, weigths));
     }
 
     public override void OnStateMachineEnter(Animator animator, int stateMachinePathHash)
     {
         var weigths = GetWeightsArray01(Weights);
-        animator.SetInteger(ParameterName, GetRandomWeightIndex(new System.Random(), weigths));
+        animator.SetInteger(ParameterName, GetRandomWeightIndex(_random, weigths));
     }
 
     public override void OnStateMachineExit(Animator animator, int stateMachinePathHash)
