@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Calls Eyes(1) on entry and on exit. The animator's object must carry a DragoEyes component.
+/// Calls Eyes(1) on entry and on exit, as OnEnter and OnExit allow. The animator's object must carry
+/// a DragoEyes component.
 /// </summary>
 public class DragonEyesResetBehaviour : StateMachineBehaviour
 {
@@ -10,12 +11,16 @@ public class DragonEyesResetBehaviour : StateMachineBehaviour
 
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        if (!OnEnter)
+            return;
         var eyes = animator.GetComponent<DragoEyes>();
         eyes.Eyes(1);
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        if (!OnExit)
+            return;
         var eyes = animator.GetComponent<DragoEyes>();
         eyes.Eyes(1);
     }

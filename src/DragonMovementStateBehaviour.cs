@@ -25,9 +25,10 @@ public class DragonMovementStateBehaviour : StateMachineBehaviour
     {
         var dragon = animator.GetComponent<CaveDragonView>();
         _movementTransform = dragon.DragonRoot;
-        // Resets the baseline so the first update does not count movement made while the state was
-        // inactive.
+        // Resets the baselines so the first update does not count movement or turning made while the
+        // state was inactive.
         _previousPosition = _movementTransform.position;
+        _previousRotation = _movementTransform.eulerAngles.y;
     }
     
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)

@@ -58,6 +58,8 @@ public class RandomTimeStateBehaviour : StateMachineBehaviour
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         base.OnStateExit(animator, stateInfo, layerIndex);
+        // Jobs still pending from the entry are cancelled, so they do not fire in another state.
+        SuperInvoke.Kill(Transitions.Select(t => t.Name).ToArray());
         
         // -1 means no transition is chosen, so the last index is not left set after the state
         // ends.
