@@ -123,11 +123,10 @@ public class PoolDragonBehaviour : AbstractDragonAreaBehaviour {
 
         sequence.AddMethod(() => { Dragon.DragonAnimator.SetTrigger("WaterJump"); });
 
-        // Briefly speeds the path mover for the jump, then drops to a fixed 5 regardless of
-        // PathSpeed.
+        // Briefly speeds the path mover for the jump, then returns it to PathSpeed.
         sequence.AddMethod(() => { area.PathMover.ChangeSpeed(7); });
         sequence.AddDelay(1);
-        sequence.AddMethod(() => { area.PathMover.ChangeSpeed(5); });
+        sequence.AddMethod(() => { area.PathMover.ChangeSpeed(PathSpeed); });
 
         return sequence;
     }
