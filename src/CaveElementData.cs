@@ -8,12 +8,12 @@ public class CaveElementData
     public bool isActivated;
 
     /// <summary>
-    /// Only id is set here; isUnlocked is not assigned from the parameter and keeps its default of
-    /// false.
+    /// Sets id and isUnlocked; isActivated keeps its default of false.
     /// </summary>
     public CaveElementData(CaveElement id, bool isUnlocked)
     {
         this.id = id;
+        this.isUnlocked = isUnlocked;
     }
 
     public CaveElementData(CaveElement id)

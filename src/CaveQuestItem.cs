@@ -42,8 +42,10 @@ public class CaveQuestItem : View<App>, ICaveInteractable
 
     public void Interact()
     {
-        // The flash and sound play on every touch, even on a sign already checked.
-        CheckAnimation();
+        // The flash and sound play on every touch, even on a sign already checked. Without a
+        // particle system there is no material to flash.
+        if (_itemMaterial != null)
+            CheckAnimation();
 
         app.controller.Sounds.PlaySoundAndForget("Cave", "CA-Sign");
 
