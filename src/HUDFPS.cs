@@ -25,7 +25,8 @@ public class HUDFPS : MonoBehaviour
     {
         // This adds the rate for this frame scaled by timeScale. At timeScale 1 and deltaTime 0.02
         // it adds 50, and while paused it adds 0.
-        accum += Time.timeScale / Time.deltaTime;
+        if (Time.deltaTime > 0f)
+            accum += Time.timeScale / Time.deltaTime;
         ++frames;
     }
 

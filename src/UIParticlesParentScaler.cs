@@ -11,10 +11,9 @@ public class UIParticlesParentScaler : MonoBehaviour
 
     private void Update()
     {
-        // The early return compares this object's scale to the parent's raw scale, not the
-        // multiplied one. With a Multiplier other than 1 the two never match, so the scale is
-        // rewritten every frame.
-        if (Parent == null || cachedTransform.localScale == Parent.localScale)
+        // The early return compares this object's scale to the parent's multiplied scale, so the
+        // scale is rewritten only when the parent's changes.
+        if (Parent == null || cachedTransform.localScale == Parent.localScale * Multiplier)
             return;
 
         cachedTransform.localScale = Parent.localScale * Multiplier;
@@ -39,8 +38,10 @@ public class UIParticlesParentScaler : MonoBehaviour
 
     public void SetChildMultActive()
     {
-        // Child scaling can only be switched on; nothing here turns it back off.
+        // Child scaling can only be switched on; nothing here turns it back off. The children are
+        // scaled at once, as Update only does it when the parent's scale changes.
         _settingScaleInChildren = true;
+        SetScaleAllChilds();
     }
 
     void SetScaleAllChilds()
