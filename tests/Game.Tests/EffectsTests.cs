@@ -92,6 +92,13 @@ public class EffectsTests
         Assert.True(dissolved);
         group.Reset();
         Assert.True(original.activeSelf && !copy.gameObject.activeSelf && copy.fragmentumValue == 0f);
+        // A reset during a dissolve holds: the cut tween neither writes the value again nor reports its end.
+        dissolved = false;
+        group.Dissolve(1f);
+        Commands.Wait(0.5f);
+        group.Reset();
+        Commands.Wait(0.6f);
+        Assert.True(!dissolved && copy.fragmentumValue == 0f);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -110,7 +117,8 @@ public class EffectsTests
             new RandomDurationAnimationBehaviour { MinDuration = 0.5f, MaxDuration = 0.5f, ExitTrigger = "Tired" });
         dragon.AddStateMachine("Water", new RandomStateMachineBehaviour { ParameterName = "Swim", NodesCount = 2 },
             new CaveDragonPositionFixerStateMachineBehaviuor(), new RandomCountStateBehaviour());
-        dragon.AddState("Water.Dive", new DragonUnderwaterBehaviour { TransitionInterval = 0f, TransitionDuration = 0.5f });
+        var dive = new DragonUnderwaterBehaviour { TransitionInterval = 0f, TransitionDuration = 0.5f };
+        dragon.AddState("Water.Dive", dive);
         dragon.AddState("Water.Jump", new DragonWaterjumpBehaviour { TransitionDuration = 0.5f });
         dragon.AddTransition("Idle", "Walk", "Go", true);
         dragon.AddTransition("Walk", "Water.Dive", "Tired", true);
@@ -140,6 +148,16 @@ public class EffectsTests
         Commands.Wait(0.6f);
         Assert.Equal(0f, root.localPosition.y, 2);
         Assert.Equal(1 - swim, dragon.GetInteger("Swim"));
+
+        // States left early: Walk sets no Tired later, and a dive still in its interval does not sink the dragon.
+        dragon.Play("Walk");
+        dragon.Play("Idle");
+        dive.TransitionInterval = 0.5f;
+        dragon.Play("Water.Dive");
+        dragon.Play("Idle");
+        Commands.Wait(1.2f);
+        Assert.False(dragon.GetBool("Tired"));
+        Assert.Equal(0f, root.localPosition.y, 2);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -160,12 +178,19 @@ public class EffectsTests
         Commands.Wait(1f);
         Assert.True(unscaled.Delay == 0.5f && sparks.startDelay == 0f && !sparks.loop && shell.loop && shell.isPlaying);
         Assert.Equal(0.5f, sparks.time, 1);
+        // Enabled again, as a pooled effect is, it waits out its delay once more before it is stepped.
+        sparks.gameObject.SetActive(false);
+        sparks.gameObject.SetActive(true);
+        Commands.Wait(0.3f);
+        Assert.Equal(0f, sparks.time);
 
         var scaler = Make<ParticlesLocalScaler>("Cover");
         var child = Make<ParticleSystem>("Glow", default(Vector3), scaler.transform);
         child.gameObject.AddComponent<ParticleSystemRenderer>();
         scaler.SetLocalScale(2f);
         Assert.True(child.scalingMode == ParticleSystemScalingMode.Local && child.transform.localScale == Vector3.one * 2f);
+        Assert.Equal(4f, child.GetComponent<ParticleSystemRenderer>().lengthScale);
+        scaler.SetLocalScale(2f);
         Assert.Equal(4f, child.GetComponent<ParticleSystemRenderer>().lengthScale);
 
         var parent = new GameObject("Parent").transform;
