@@ -197,6 +197,8 @@ public class SceneView : View<App>
         crystalView.SpawnPoint = spawnPoint;
         crystalView.SpawnPoint.Show();
         crystalView.SpawnedOnStart = false;
+        // No treasure point holds it, so its pick-up marks none as found.
+        crystalView.PointId = -1;
         InstantiatedObjects.Add(crystalView);
     }
 

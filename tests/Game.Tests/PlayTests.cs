@@ -190,6 +190,35 @@ public class PlayTests
     }
 
     [Fact]
+    public void ACrystalThatAppearsWhereAnItemWasFoundIsCollectedWithoutMarkingAHiddenTreasureFound()
+    {
+        var app = Play.ToLevels();
+        // The level's hidden treasures, one of them at point 0 (as Random may draw it).
+        var treasures = app.model.Data.Treasures.GetDifficultyTreasuresData(GameModeModel.Code.Arcade, Locations.World1, 1);
+        treasures.points[0].id = 0;
+        Random.InitState(4); // a level where a found item's point brings a crystal
+        Play.Click("ArcadePage/Card1");
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
+        Commands.Wait(4);
+
+        CrystalItemView crystal = null;
+        while (crystal == null && app.model.Game.IsPlaying)
+        {
+            TapItem(Next(app));
+            Commands.Wait(11);
+            crystal = Object.FindObjectsOfType<CrystalItemView>().FirstOrDefault(c => !c.SpawnedOnStart);
+        }
+        Assert.NotNull(crystal);
+        var currency = app.model.Data.Currency;
+        var crystals = currency.GetCristals(crystal.Type);
+        Turn(crystal.transform.position);
+        Commands.Wait(2);
+        TapItem(crystal);
+        Assert.Equal(crystals + 1, currency.GetCristals(crystal.Type));
+        Assert.Contains(0, treasures.GetNotFoundedPoints().Select(p => p.id));
+    }
+
+    [Fact]
     public void KeepingTheNextItemInSightForASecondPicksItEvenBelowTheStart()
     {
         var app = Play.Level("ArcadePage/Card1", seed: 1); // its items lie below the start
