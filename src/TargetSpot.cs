@@ -113,9 +113,9 @@ public class TargetSpot : View<App>
 
         spotPosition = getViewporPos(CurrentTarget.position);
         print(spotPosition);
-        // A point behind the camera has negative z and a mirrored viewport x. Flipping x by the
-        // sign of z keeps the spot on the target's real side.
-        spotPosition.x *= Mathf.Sign(spotPosition.z);
+        // A point behind the camera has negative z and a mirrored viewport x. Mirroring x back
+        // about the middle keeps the spot on the target's real side.
+        if (spotPosition.z < 0) spotPosition.x = 1f - spotPosition.x;
 
         setImageAlpha(1f);
 

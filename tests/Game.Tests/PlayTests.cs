@@ -44,7 +44,15 @@ public class PlayTests
         Assert.True(app.model.Data.Currency.GetCoins() > coins);
         Assert.Same(status.ChallengeItems[1], status.NextFoundedItem);
         Assert.Equal((status.ChallengeItems.Count - 1).ToString(), hud.ItemsPanel.FoundText.text);
-        Assert.Same(Next(app).transform, Object.FindObjectOfType<TargetSpot>().CurrentTarget);
+        var spot = Object.FindObjectOfType<TargetSpot>();
+        Assert.Same(Next(app).transform, spot.CurrentTarget);
+        // With the next item behind the player on the right, the pointer's spot is on the right.
+        var centre = Object.FindObjectOfType<TurnedAroundSphere>().SphereCenter.position;
+        Turn(centre + Quaternion.Euler(0, -135, 0) * Vector3.ProjectOnPlane(Next(app).transform.position - centre, Vector3.up));
+        spot.Show();
+        Play.Frames(2);
+        Assert.True(spot.SpotTransform.anchoredPosition.x > 0);
+        spot.Hide();
         foreach (var treasure in Object.FindObjectsOfType<GameTreasureItemView>())
         {
             Turn(treasure.transform.position);
