@@ -73,6 +73,12 @@ public class TimerUIEffectsView : View<App>
         {
             InstantiateEffect();
         }
+
+        // The new effects come active; while the effects are hidden they are hidden too.
+        if (!isVisible)
+        {
+            Hide();
+        }
     }
 
     void Clear()

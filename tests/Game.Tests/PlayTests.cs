@@ -111,6 +111,7 @@ public class PlayTests
             app.model.Game.Status.Difficulty) * app.model.Game.Status.ItemsCount, total);
         Commands.Wait(10);
         Assert.Equal(Mathf.CeilToInt(app.model.Game.Timer.CurrentTimerTime).ToString(), timer.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.Empty(timer.Effects.GetComponentsInChildren<ParticleSystem>()); // its burn's flames stay hidden
         Assert.InRange(app.model.Game.Timer.CurrentTimerTime, total - 12, total - 10);
         Commands.Wait(total);
         Assert.Equal(GameResult.Lose, app.model.Game.Status.CurrentResult.Result);
