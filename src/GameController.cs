@@ -169,19 +169,19 @@ public class GameController : thelab.mvc.Controller<App>
 
         ResumeGame();
 
-        app.controller.Panels.ShowPreloadPanel();
-
         var currentLocation = app.model.Game.Scene.Locations.CurrentLocation;
         var currentDifficulty = app.model.Game.CurrentDifficulty;
         // Looks for the difficulty numbered one higher on the same location.
         var nextDifficulty = currentLocation.DifficultiesModels.FirstOrDefault((DifficultyModel d) => { return d.Number == currentDifficulty.Number + 1; });
 
-        // If there is no next difficulty or it is locked, this returns after the preload panel has
-        // been shown and the old game has ended, and nothing hides the panel here.
+        // If there is no next difficulty or it is locked, this returns after the old game has ended,
+        // before the preload panel is shown.
         if(nextDifficulty == null || !nextDifficulty.IsUnlocked)
         {
             return;
         }
+
+        app.controller.Panels.ShowPreloadPanel();
 
         app.model.Game.CurrentDifficulty = nextDifficulty;
 
