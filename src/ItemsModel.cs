@@ -88,10 +88,10 @@ public abstract class ItemsModel : AbstractResourcesModel<IItemResource>
     }
     public IEnumerable<IItemResource> GetRandomItems(int count, IItemResource exceptItem = null)
     {
-        // This size check counts all resources, but the picks below come from the filtered
-        // GetItems.
-        if (count >= GetAllResources().Count())
-            return GetAllResources();
+        // When count covers every filtered item other than the excluded one, those items are all
+        // returned unpicked.
+        if (count >= GetItems().Count(i => !i.Equals(exceptItem)))
+            return GetItems().Where(i => !i.Equals(exceptItem));
 
         List<IItemResource> result = new List<IItemResource>();
 
