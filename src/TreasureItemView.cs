@@ -21,8 +21,7 @@ public class TreasureItemView : Item3DView, IDestroyable
     {
         base.Awake();
 
-        // Without an effect prefab Effect stays null, and DoDestroy then fails when it reads the
-        // effect's particles.
+        // Without an effect prefab Effect stays null, and DoDestroy then has no particles to stop.
         if (!EffectPrefab) return;
 
         Effect = Instantiate(EffectPrefab, cachedTransform) as GameObject;
@@ -48,7 +47,7 @@ public class TreasureItemView : Item3DView, IDestroyable
     {
         ObjectToHide.SetActive(false);
 
-        ParticleSystem[] effects = Effect.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] effects = Effect ? Effect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
         foreach (var effect in effects)
         {
             var emission = effect.emission;
