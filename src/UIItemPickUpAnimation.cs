@@ -49,13 +49,11 @@ public class UIItemPickUpAnimation : MonoBehaviour
 
     public void AddAnimation(Action callback)
     {
-        // Grows to 120% over 0.25 s with an ease-in.
+        // Grows to 120% over 0.25 s with an ease-in, then shrinks back as the callback runs; a
+        // tween keeps one OnComplete, so both are in it.
         GetComponent<RectTransform>().DOScale(Vector3.one * 1.2f, 0.25f).SetEase(Ease.InCubic).OnComplete(() =>
                        {
                            GetComponent<RectTransform>().DOScale(Vector3.one, 0.25f).SetEase(Ease.OutCubic);
-                       })
-                      .OnComplete(() =>
-                       {
                            callback();
                        });
     }
