@@ -37,6 +37,8 @@ public class TimerUIView : View<App> {
 
     private Animator _cachedAnimator;
 
+    private Color _textColor;
+
 	#endregion
 
 	#region Properties
@@ -47,6 +49,8 @@ public class TimerUIView : View<App> {
 
 	public override void Awake () {
 		base.Awake();
+		// Kept so that Show and Reset can undo the black text of a burn.
+		_textColor = _timerText.color;
 		app.model.Game.Timer.OnTimerChanged += SetSeconds;
 		app.model.Game.Timer.OnTimerEnded += OnTimerEnded;
 	}
@@ -162,6 +166,7 @@ public class TimerUIView : View<App> {
 	public void Show()
     {
         cachedAnimator.SetBool("burned", false);
+        _timerText.color = _textColor;
         _textOutline.effectColor = Color.black;
     }
 	
@@ -173,6 +178,7 @@ public class TimerUIView : View<App> {
 		StopAllCoroutines ();
 
         cachedAnimator.SetBool("burned", false);
+		_timerText.color = _textColor;
 		_textOutline.effectColor = Color.black;
 		ExplosionEffect.SetActive (false);
 		
