@@ -185,8 +185,11 @@ public class ItemView : View<App>, IResourceModel
     private IEnumerator HideCoroutine()
     {
         Dissolve.TriggerDissolve();
-        // Expects a cover; an item without one throws here, while Show checks for null.
-        _cover.Hide(() => { });
+        // An item may have no cover, as in Show.
+        if (_cover!=null)
+        {
+            _cover.Hide(() => { });
+        }
 
         if (_burnEffect!=null)
         {
@@ -197,6 +200,10 @@ public class ItemView : View<App>, IResourceModel
 
     public void AddUnscaledParticle()
     {
+        if (_cover==null)
+        {
+            return;
+        }
         // Adds the component to the children and grandchildren of the explosion effect only, not
         // to the effect object itself.
         foreach (Transform child in _cover.ExplosionEffect.transform)
@@ -217,7 +224,10 @@ public class ItemView : View<App>, IResourceModel
         {
             _burnEffect.SetActive(false);
         }
-        _cover.Hide(() => { });
+        if (_cover!=null)
+        {
+            _cover.Hide(() => { });
+        }
         Dissolve.TriggerDissolve();
         // Real time is used, so the one-second delay still passes while time scale is zero.
         yield return new WaitForSecondsRealtime(1.0f);
