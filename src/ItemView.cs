@@ -217,9 +217,9 @@ public class ItemView : View<App>, IResourceModel
     }
     private IEnumerator DestroyCoroutine()
     {
-        // Sets isVisible so that a Hide during the destroy delay returns early and does not start
+        // Clears isVisible so that a Hide during the destroy delay returns early and does not start
         // a second dissolve.
-        isVisible = true;
+        isVisible = false;
         if (_burnEffect!=null)
         {
             _burnEffect.SetActive(false);
