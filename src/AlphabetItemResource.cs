@@ -15,12 +15,12 @@ public class AlphabetItemResource : SpriteItemResource
 
     public override ItemView GetView()
     {
-        AlphabetItemView contentView = base.GetView() as AlphabetItemView;
+        ItemView view = base.GetView();
+        AlphabetItemView contentView = view as AlphabetItemView;
         if (contentView == null)
         {
-            // Calling base.GetView again creates a second instance; the first one is left in the
-            // scene.
-            return base.GetView();
+            // A view that is not an alphabet view is returned as it is.
+            return view;
         }
         contentView.AlphabetLocal = ItemLocalization;
         return contentView;
