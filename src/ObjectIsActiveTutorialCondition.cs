@@ -17,6 +17,14 @@ public class ObjectIsActiveTutorialCondition : TutorialCondition {
         }
     }
 
+    private void OnDestroy() {
+        var notifier = Target ? Target.GetComponent<ActiveNotifier>() : null;
+        if (notifier) {
+            notifier.OnBecomeActive.RemoveListener(CallConditionUpdated);
+            notifier.OnBecomeInactive.RemoveListener(CallConditionUpdated);
+        }
+    }
+
     protected override bool IsConditionSatisfied() {
         if (Target == null) {
             throw new ConditionInvalidException("Target is not set");
