@@ -31,6 +31,9 @@ public class FirstObjectActivatedTutorialCondition : TutorialCondition {
     private void OnDestroy() {
         app.model.Game.OnGameStartEvent -= Game_OnGameStartEvent;
         app.model.Game.OnGameEndEvent -= Game_OnGameEndEvent;
+        if (app.model.Game.Status != null) {
+            app.model.Game.Status.OnChallengeItemGenerated -= Status_OnChallengeItemGenerated;
+        }
     }
 
     private void Reset () {
