@@ -204,6 +204,8 @@ public class SceneView : View<App>
 
     public void Deinitialize()
     {
+        // An instantiation still running would go on filling the cleared list.
+        StopAllCoroutines();
         foreach (ItemView item in InstantiatedObjects)
         {
             // Skips items whose objects were already destroyed.
