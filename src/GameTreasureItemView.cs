@@ -139,10 +139,11 @@ public class GameTreasureItemView : TreasureItemView
 
     private IEnumerator PowerUpShowCoroutine()
     {
-        // A fixed two seconds; PowerUpShowDelay is not read here.
-        yield return new WaitForSeconds(2f);
+        yield return new WaitForSeconds(PowerUpShowDelay);
 
-        Show();
+        // A power-up stopped during the delay shows nothing.
+        if (isBuffActive)
+            Show();
     }
 
     protected override void Start()
