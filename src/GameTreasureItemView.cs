@@ -266,6 +266,7 @@ public class GameTreasureItemView : TreasureItemView
     {
         app.model.Game.PowerUps.OnPowerUpActivate -= OnPowerUpActivate;
         app.model.Game.PowerUps.OnPowerUpStopped -= OnPowerUpStopped;
+        Destroy(_initialMaterial);
     }
 
     private MeshRenderer cachedMeshRenderer
