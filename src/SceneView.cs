@@ -197,11 +197,15 @@ public class SceneView : View<App>
         crystalView.SpawnPoint = spawnPoint;
         crystalView.SpawnPoint.Show();
         crystalView.SpawnedOnStart = false;
+        // No treasure point holds it, so its pick-up marks none as found.
+        crystalView.PointId = -1;
         InstantiatedObjects.Add(crystalView);
     }
 
     public void Deinitialize()
     {
+        // An instantiation still running would go on filling the cleared list.
+        StopAllCoroutines();
         foreach (ItemView item in InstantiatedObjects)
         {
             // Skips items whose objects were already destroyed.

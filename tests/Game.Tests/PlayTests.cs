@@ -44,7 +44,15 @@ public class PlayTests
         Assert.True(app.model.Data.Currency.GetCoins() > coins);
         Assert.Same(status.ChallengeItems[1], status.NextFoundedItem);
         Assert.Equal((status.ChallengeItems.Count - 1).ToString(), hud.ItemsPanel.FoundText.text);
-        Assert.Same(Next(app).transform, Object.FindObjectOfType<TargetSpot>().CurrentTarget);
+        var spot = Object.FindObjectOfType<TargetSpot>();
+        Assert.Same(Next(app).transform, spot.CurrentTarget);
+        // With the next item behind the player on the right, the pointer's spot is on the right.
+        var centre = Object.FindObjectOfType<TurnedAroundSphere>().SphereCenter.position;
+        Turn(centre + Quaternion.Euler(0, -135, 0) * Vector3.ProjectOnPlane(Next(app).transform.position - centre, Vector3.up));
+        spot.Show();
+        Play.Frames(2);
+        Assert.True(spot.SpotTransform.anchoredPosition.x > 0);
+        spot.Hide();
         foreach (var treasure in Object.FindObjectsOfType<GameTreasureItemView>())
         {
             Turn(treasure.transform.position);
@@ -103,6 +111,7 @@ public class PlayTests
             app.model.Game.Status.Difficulty) * app.model.Game.Status.ItemsCount, total);
         Commands.Wait(10);
         Assert.Equal(Mathf.CeilToInt(app.model.Game.Timer.CurrentTimerTime).ToString(), timer.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.Empty(timer.Effects.GetComponentsInChildren<ParticleSystem>()); // its burn's flames stay hidden
         Assert.InRange(app.model.Game.Timer.CurrentTimerTime, total - 12, total - 10);
         Commands.Wait(total);
         Assert.Equal(GameResult.Lose, app.model.Game.Status.CurrentResult.Result);
@@ -187,6 +196,35 @@ public class PlayTests
         Play.Click("Restart/Apply");
         Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying, 300));
         Assert.Equal(left.OrderBy(i => i), Object.FindObjectsOfType<GameTreasureItemView>().Where(t => t != coin).Select(t => t.PointId).OrderBy(i => i));
+    }
+
+    [Fact]
+    public void ACrystalThatAppearsWhereAnItemWasFoundIsCollectedWithoutMarkingAHiddenTreasureFound()
+    {
+        var app = Play.ToLevels();
+        // The level's hidden treasures, one of them at point 0 (as Random may draw it).
+        var treasures = app.model.Data.Treasures.GetDifficultyTreasuresData(GameModeModel.Code.Arcade, Locations.World1, 1);
+        treasures.points[0].id = 0;
+        Random.InitState(4); // a level where a found item's point brings a crystal
+        Play.Click("ArcadePage/Card1");
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
+        Commands.Wait(4);
+
+        CrystalItemView crystal = null;
+        while (crystal == null && app.model.Game.IsPlaying)
+        {
+            TapItem(Next(app));
+            Commands.Wait(11);
+            crystal = Object.FindObjectsOfType<CrystalItemView>().FirstOrDefault(c => !c.SpawnedOnStart);
+        }
+        Assert.NotNull(crystal);
+        var currency = app.model.Data.Currency;
+        var crystals = currency.GetCristals(crystal.Type);
+        Turn(crystal.transform.position);
+        Commands.Wait(2);
+        TapItem(crystal);
+        Assert.Equal(crystals + 1, currency.GetCristals(crystal.Type));
+        Assert.Contains(0, treasures.GetNotFoundedPoints().Select(p => p.id));
     }
 
     [Fact]
