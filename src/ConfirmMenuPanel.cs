@@ -24,24 +24,26 @@ public class ConfirmMenuPanel : PanelView {
 
     public void OnApplyBtnHandler() {
 
-        // Both branches are checked, so if both models are set each one is paid for on its own.
+        // Each model is cleared once paid for, so a later dialog charges only for what it shows.
         if (_locationModel != null && app.model.Data.Currency.CanPay(_locationModel.UnlockCost)) {
             app.model.Data.GameProgress.UnlockLocation(_locationModel.Location);
             app.controller.Data.Currency.SpendCost(_locationModel.UnlockCost);
             app.controller.Panels.MoveOntoPrevious(this);
+            _locationModel = null;
         }
 
         if (_itemsModel != null && app.model.Data.Currency.CanPay(_itemsModel.UnlockCost)) {
             app.controller.Data.Progress.UnlockItem(_itemsModel.code);
             app.controller.Data.Currency.SpendCost(_itemsModel.UnlockCost);
             app.controller.Panels.MoveOntoPrevious(this);
+            _itemsModel = null;
         }
 
     }
 
     public void OnCancelBtnHandler() {
         app.controller.Panels.MoveOntoPrevious(this);
-        // Models are cleared only on cancel or back, not after a successful purchase.
+        // Models are cleared on cancel or back as after a successful purchase.
         _itemsModel = null;
         _locationModel = null;
     }

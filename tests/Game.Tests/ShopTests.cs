@@ -94,6 +94,29 @@ public class ShopTests
     }
 
     [Fact]
+    public void UnlockDialogChargesOnceForTheWorldOrItemSetItShows()
+    {
+        var app = Play.Start();
+        var dialog = Play.Panel<ConfirmMenuPanel>();
+        var world = app.model.Game.Scene.GetLocations(GameModeModel.Code.Quest).First(l => l.Location == Locations.World2);
+        var animals = app.model.Game.ItemsModelByType(ItemType.Animals);
+        app.controller.Data.Currency.AddCoins(world.UnlockCost.Coins * 2 + animals.UnlockCost.Coins);
+        var coins = app.model.Data.Currency.GetCoins();
+
+        app.controller.Panels.MoveOnToPanel(dialog);
+        dialog.Initialize(world);
+        Play.Click("Confirm/Apply");
+        Assert.True(world.IsUnlocked);
+        Assert.Equal(coins - world.UnlockCost.Coins, app.model.Data.Currency.GetCoins());
+
+        app.controller.Panels.MoveOnToPanel(dialog);
+        dialog.Initialize(animals);
+        Play.Click("Confirm/Apply");
+        Assert.True(animals.IsUnlocked);
+        Assert.Equal(coins - world.UnlockCost.Coins - animals.UnlockCost.Coins, app.model.Data.Currency.GetCoins());
+    }
+
+    [Fact]
     public void CoinPacksAreListedWithPricesAndOnlyAPaidPurchaseGrantsThem()
     {
         var app = StartInShop();
