@@ -111,10 +111,15 @@ public class PanelsModel : Model<App>
     }
 
     /// <summary>
-    /// Back navigation; the target can be null if the history is shorter than two.
+    /// Back navigation; when the history is too short to name another panel, the panels stay as they are.
     /// </summary>
     public void MoveOntoPrevious(PanelView from)
     {
+        if (GetPreviousPanel(from) == null)
+        {
+            return;
+        }
+
         if (from == _previousPanel)
         {
             MoveOnToPanel(_prevPreviousPanel);

@@ -21,7 +21,9 @@ public class StartTests
     [Fact]
     public void SettingsAndBackReturnToTheMainMenu()
     {
-        Play.Start();
+        var app = Play.Start();
+        app.controller.Panels.MoveOntoPrevious(Play.Panel<MainMenuPanel>()); // no earlier panel yet
+        Assert.True(Play.Panel<MainMenuPanel>().isVisible);
         Play.Click("Settings");
         Play.Frames(30);
         Assert.True(Play.Panel<SettingsMenuPanel>().isVisible);
