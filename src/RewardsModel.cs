@@ -126,7 +126,7 @@ public class RewardsModel : ResourcesModel<RewardResource>
     {
         get 
         {
-            return app.model.Game.Dragons.GetDragons().Where(m => app.model.Game.Dragons.IsBought(m.Resource.GetDragonType())).Select(m => m.Resource.GetDragonType()); 
+            return app.model.Game.Dragons.GetAllResources().Where(r => !app.model.Game.Dragons.IsBought(r.GetDragonType())).Select(r => r.GetDragonType()); 
         }
     }
 

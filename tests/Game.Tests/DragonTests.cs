@@ -43,6 +43,7 @@ public class DragonTests
         Assert.Equal(coins, Coins(app));
         Assert.False(menu.PreviewWidget.DragonPrice.gameObject.activeInHierarchy);
         Assert.Contains("tiger_dragon", PlayerPrefs.GetString("DRAGONS_DATA"));
+        Assert.Equal(new[] { DragonType.Water }, app.model.Game.Rewards.LockedDragons);
         var dragons = app.model.Game.Dragons;
         Assert.Same(tiger, dragons.SelectedDragon.Resource);
         var config = app.model.Data.Configuration.Dragons;
