@@ -72,6 +72,8 @@ public class UICurrencyPopUpWidget : View<App>
 
     public void SetWithoutAnimation(int newValue)
     {
+        // A gain still counting up would add its rest on top of the value set here.
+        StopAllCoroutines();
         if (newValue == CurrentValue)
             return;
         
@@ -80,6 +82,9 @@ public class UICurrencyPopUpWidget : View<App>
 
     public void SetWithAnimation(int newValue)
     {
+        // An earlier gain still counting up is stopped whatever the new value; it loses nothing,
+        // because the new difference is measured from the partly counted CurrentValue.
+        StopAllCoroutines();
         if (newValue == CurrentValue)
             return;
 
@@ -96,9 +101,6 @@ public class UICurrencyPopUpWidget : View<App>
         }
         else
         {
-            // Stopping an earlier gain midway loses nothing, because the new difference is
-            // measured from the partly counted CurrentValue.
-            StopAllCoroutines();
             StartCoroutine(AddCoinsAnimation(newValue - CurrentValue, AddCoinsDuration));
         }
 

@@ -40,6 +40,9 @@ public class ShopTests
         Assert.Equal(currency.GetCristals(CrystalTypes.Red), Top.CrystalsWidget.RedCrystalsCount.CurrentValue);
         Assert.True(currency.GetCoins() > 0 && currency.GetCristals(CrystalTypes.Red) > 0);
 
+        Top.CoinsText.AddCoinsDuration = 1; // a gain counts up; a spending meanwhile ends it
+        app.controller.Data.Currency.AddCoins(50);
+        Play.Frames(10);
         app.controller.Data.Currency.AddCrystals(CrystalTypes.Green, 3);
         app.controller.Data.Currency.SpendCoins(40);
         Play.Frames(120);
