@@ -186,7 +186,7 @@ public class UIMenuCrystalsIndicator : View<App>
             , crystalPosition.ToWorldPoint(app.view.Panels.UICamera, Camera.main, DistanceFromCamera)
             , () => 
                 {
-                    AddCrystals(crystal.Type, pickedUpCount);
+                    AddCrystals(crystal.Type, pickedUpCount, callback);
                 }
         );
     }
