@@ -89,7 +89,7 @@ public class UIObjectConfirmWidget : MonoBehaviour
             switch (_model.code)
             {
                 case ItemType.Animals:
-                    return ScriptLocalization.Get("Game/Objects types/Digits").ToUpper();
+                    return ScriptLocalization.Get("Game/Objects types/Animals").ToUpper();
                 case ItemType.Alphabet:
                     return ScriptLocalization.Get("Game/Objects types/Alphabet").ToUpper();
                 case ItemType.Fruits:

@@ -97,7 +97,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void UnlockDialogChargesOnceForTheWorldOrItemSetItShows()
+    public void UnlockDialogsNameAndChargeOnceForTheWorldOrItemSetTheyShow()
     {
         var app = Play.Start();
         var dialog = Play.Panel<ConfirmMenuPanel>();
@@ -117,6 +117,10 @@ public class ShopTests
         Play.Click("Confirm/Apply");
         Assert.True(animals.IsUnlocked);
         Assert.Equal(coins - world.UnlockCost.Coins - animals.UnlockCost.Coins, app.model.Data.Currency.GetCoins());
+
+        var itemsDialog = Play.Panel<GameMenuPanel>().ConfirmWidget;
+        itemsDialog.Initialize(animals);
+        Assert.Equal("ANIMALS", itemsDialog.transform.Find("Header").GetComponent<UnityEngine.UI.Text>().text);
     }
 
     [Fact]
