@@ -101,7 +101,7 @@ public class UIObjectSelectElement : thelab.mvc.View<App>
         }
 
         PriceWidget.gameObject.SetActive(true);
-        PriceWidget.Initialize(app.model.Game.ItemsModelByType(ElementCode).UnlockCost);
+        PriceWidget.Initialize(app.model.Data.Configuration.Objects.GetItemsUnlockCost(ElementCode));
     }
 
     public bool IsUnlocked
