@@ -130,7 +130,8 @@ public class UILocationSelectElement : View<App>
 
     private void InitializePriceWidget()
     {
-        if (IsUnlocked)
+        // Without a model there is no price to show.
+        if (IsUnlocked || _model == null)
         {
             PriceWidget.gameObject.SetActive(false);
         }
