@@ -105,6 +105,9 @@ public class UIWidget : View<App>
 		// isVisible changes at the start of the fade, so ShowWidget and HideWidget see the target
 		// state during the tween.
 		isVisible = true;
+		if (visibilityTweener != null) {
+			visibilityTweener.Kill(false);
+		}
 		if (time == 0){
 			alpha = 1f;
 			if (completeCallback != null)
@@ -114,9 +117,6 @@ public class UIWidget : View<App>
 			return null;
 		}
 		time = Mathf.Max(time, 0f);
-		if (visibilityTweener != null) {
-			visibilityTweener.Kill(false);
-		}
 		visibilityTweener = DOTween.To(() => alpha, a => alpha = a, 1f, time);
 		visibilityTweener.OnComplete(() => {
 			if (completeCallback != null)

@@ -51,6 +51,21 @@ public class ShopTests
     }
 
     [Fact]
+    public void CounterPopUpShownAtOnceStaysShownThoughAFadeOutWasRunning()
+    {
+        Play.Start();
+        var popUp = Top.CoinsText.GetComponentInChildren<UIWidget>(true);
+        popUp.Show(0);
+        popUp.Hide(1);
+        Play.Frames(10);
+        popUp.Show(0);
+        Play.Frames(120);
+        Assert.True(popUp.isVisible);
+        Assert.Equal(1f, popUp.alpha);
+        Assert.True(popUp.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void CurrencyIgnoresNonPositiveGainsAndPaysOnlyWhenEveryPartIsCovered()
     {
         var app = Play.Start();
