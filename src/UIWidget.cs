@@ -31,9 +31,9 @@ public class UIWidget : View<App>
 				}
 				onHide.Invoke();
 			}
-			// onShow fires on every nonzero alpha write, so during a fade it is raised once per
-			// tween step, not once per show.
-			if (value > 0){
+			// onShow fires on every alpha write of 0.001 or more, so during a fade it is raised once
+			// per tween step, not once per show.
+			else if (value > 0){
 				if (disableOnHide && cachedGameObject.activeSelf == false){
 					cachedGameObject.SetActive(true);
 				}
