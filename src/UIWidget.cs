@@ -92,9 +92,7 @@ public class UIWidget : View<App>
 			alpha = targetAlpha;
 			completeCallback();
 		} else{
-			// The tween runs for fadeTime, not for the time argument; time only decides whether
-			// the change is instant.
-			visibilityTweener = DOTween.To(() => alpha, a => alpha = a, targetAlpha, fadeTime);
+			visibilityTweener = DOTween.To(() => alpha, a => alpha = a, targetAlpha, time);
 			visibilityTweener.OnComplete(() => {
 				completeCallback();
 			});
