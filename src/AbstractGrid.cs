@@ -257,6 +257,8 @@ public abstract class AbstractGrid<TData> : thelab.mvc.View<App>, IAbstractGrid 
             Debug.LogError("Handled OnBeforeElementsRemove event call");
         }
 
+        // Elements destroyed elsewhere have no object left to destroy.
+        RemoveNullElements();
         foreach (var element in gridElements)
         {
             // DestroyImmediate makes sure GetElements, which walks child transforms, no longer
