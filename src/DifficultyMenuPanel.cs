@@ -122,11 +122,11 @@ public class DifficultyMenuPanel : PanelView
 
     private void ResizeCardPlace()
     {
-        // Width covers up to one row of cards plus gaps between them; height uses the ceiling for
-        // row count but integer division for the gaps.
+        // Width covers up to one row of cards plus gaps between them; height covers the rows,
+        // a partial one too, plus the gaps between them.
         CardPlaceRect.sizeDelta = new Vector2(
             Mathf.Clamp(Cards.Count, 1, MaxCardsInLine) * CardPrebaf.RectCashed.sizeDelta.x + ResultMarginX * (Mathf.Clamp(Cards.Count, 1, MaxCardsInLine) - 1),
-            Mathf.CeilToInt((float)Cards.Count / MaxCardsInLine) * CardPrebaf.RectCashed.sizeDelta.y + ((Cards.Count / MaxCardsInLine) - 1) * MarginY);
+            Mathf.CeilToInt((float)Cards.Count / MaxCardsInLine) * CardPrebaf.RectCashed.sizeDelta.y + (Mathf.CeilToInt((float)Cards.Count / MaxCardsInLine) - 1) * MarginY);
     }
 
     private int NextCardXPos => ((Cards.Count - 1) % MaxCardsInLine);
