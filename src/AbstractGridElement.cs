@@ -357,7 +357,7 @@ public abstract class AbstractGridElement<TData> : thelab.mvc.View<App>, IAbstra
             return;
         }
 
-        DeselectView();
+        DeselectView(time);
 
         isSelected = false;
         // onDeselected fires only when the state actually changed.
