@@ -99,8 +99,9 @@ public class UIDragonPreviewWidget : View<App>
                     dragonView.Initialize(dragonModel);
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            Debug.LogException(e);
         }
         
         _particleSystem.gameObject.SetActive(false);
