@@ -59,9 +59,11 @@ public class DragonsMenuPanel : PanelView {
     }
 
     public void OnDragonSelectBtnHandler() {
-        // Selection waits for the apply button's click animation to finish before it runs.
+        // Selection waits for the apply button's click animation to finish before it runs; the
+        // dragon is the one shown at the tap.
+        var dragon = _choosedDragon;
         SuperInvoke.Run(() => {
-            app.controller.Data.Dragons.SelectDragon(_choosedDragon.GetIdentifier());
+            app.controller.Data.Dragons.SelectDragon(dragon.GetIdentifier());
             InitializeUIElements();
         }, PreviewWidget.ApplyButton.GetOnClickAnimationsDuration);
     }
