@@ -97,7 +97,9 @@ using Lean.Touch;
     private void OnFingerSwipeHandler(LeanFinger obj)
     {
       // A leftward or zero horizontal swipe goes to the next skin, a rightward one to the
-      // previous.
+      // previous; as with the buttons, not while the centred skin plays its unlock effect.
+      if (Grid.CurrentElement.IsActionsLocked)
+        return;
       if (obj.SwipeDelta.x <= 0)
       {
         Switcher.SwitchNext();
