@@ -126,10 +126,10 @@ public class UICoinsWidget : View<App>
     void AnimateScale(RectTransform rectTransform, System.Action callback = null)
     {
         // The blink splits BlinkTime evenly, half going up to BlinkScale and half coming back.
-        // Only the first half ignores timescale, so when the game is paused the return half waits.
+        // Both halves ignore timescale, as the flight does, so a paused game does not hold them.
         rectTransform.DOScale(Vector3.one * BlinkScale, BlinkTime / 2).SetEase(Ease.InCubic).SetUpdate(true).OnComplete(() =>
         {
-            rectTransform.DOScale(_initialScale, BlinkTime / 2).SetEase(Ease.OutCubic).OnComplete(() =>
+            rectTransform.DOScale(_initialScale, BlinkTime / 2).SetEase(Ease.OutCubic).SetUpdate(true).OnComplete(() =>
             {
                 if (callback != null)
                     callback();
