@@ -61,8 +61,8 @@ public class UIObjectsSliderIndicator : View<App> {
 		// Example: min 2, max 10, distance 6 gives 4/8 = 0.5, halfway between the angles.
 		var factor = Mathf.Clamp01 (normalizedDistance / (_maxDistance - _minDistance));
 
-		// Quaternion x and y components are passed as Euler angles here; only z is meant to vary.
-		_slider.rotation = Quaternion.Euler (_slider.rotation.x, _slider.rotation.y, GetAngleFromFactor(1 - factor));
+		// The tilt about x and y is kept; only z varies.
+		_slider.rotation = Quaternion.Euler (_slider.eulerAngles.x, _slider.eulerAngles.y, GetAngleFromFactor(1 - factor));
 	}
 
 	private float GetAngleFromFactor (float factor) {
