@@ -72,7 +72,8 @@ public class UIPlaceholderView : View<App> {
             if (type == typeof(GameMenuPanel) || type == typeof(LevelsMenuPanel))
             {
                 // The sprite goes in before alpha and colour, because SetSprite resets the image
-                // to opaque white.
+                // to opaque white. A removal still pending from the shop or worlds panel is dropped.
+                CancelInvoke("RemoveLocationBackground");
                 SetLocationBackground(app.model.Game.Scene.Locations.CurrentLocation.Location);
 
                 HideWithout(UIPlaceholderElement.ElementType.Location);
