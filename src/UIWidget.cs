@@ -31,9 +31,9 @@ public class UIWidget : View<App>
 				}
 				onHide.Invoke();
 			}
-			// onShow fires on every nonzero alpha write, so during a fade it is raised once per
-			// tween step, not once per show.
-			if (value > 0){
+			// onShow fires on every alpha write of 0.001 or more, so during a fade it is raised once
+			// per tween step, not once per show.
+			else if (value > 0){
 				if (disableOnHide && cachedGameObject.activeSelf == false){
 					cachedGameObject.SetActive(true);
 				}
@@ -92,9 +92,7 @@ public class UIWidget : View<App>
 			alpha = targetAlpha;
 			completeCallback();
 		} else{
-			// The tween runs for fadeTime, not for the time argument; time only decides whether
-			// the change is instant.
-			visibilityTweener = DOTween.To(() => alpha, a => alpha = a, targetAlpha, fadeTime);
+			visibilityTweener = DOTween.To(() => alpha, a => alpha = a, targetAlpha, time);
 			visibilityTweener.OnComplete(() => {
 				completeCallback();
 			});
@@ -105,6 +103,9 @@ public class UIWidget : View<App>
 		// isVisible changes at the start of the fade, so ShowWidget and HideWidget see the target
 		// state during the tween.
 		isVisible = true;
+		if (visibilityTweener != null) {
+			visibilityTweener.Kill(false);
+		}
 		if (time == 0){
 			alpha = 1f;
 			if (completeCallback != null)
@@ -114,9 +115,6 @@ public class UIWidget : View<App>
 			return null;
 		}
 		time = Mathf.Max(time, 0f);
-		if (visibilityTweener != null) {
-			visibilityTweener.Kill(false);
-		}
 		visibilityTweener = DOTween.To(() => alpha, a => alpha = a, 1f, time);
 		visibilityTweener.OnComplete(() => {
 			if (completeCallback != null)

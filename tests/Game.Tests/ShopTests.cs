@@ -40,11 +40,29 @@ public class ShopTests
         Assert.Equal(currency.GetCristals(CrystalTypes.Red), Top.CrystalsWidget.RedCrystalsCount.CurrentValue);
         Assert.True(currency.GetCoins() > 0 && currency.GetCristals(CrystalTypes.Red) > 0);
 
+        Top.CoinsText.AddCoinsDuration = 1; // a gain counts up; a spending meanwhile ends it
+        app.controller.Data.Currency.AddCoins(50);
+        Play.Frames(10);
         app.controller.Data.Currency.AddCrystals(CrystalTypes.Green, 3);
         app.controller.Data.Currency.SpendCoins(40);
         Play.Frames(120);
         Assert.Equal(currency.GetCoins(), Top.CoinsText.CurrentValue);
         Assert.Equal(currency.GetCristals(CrystalTypes.Green), Top.CrystalsWidget.GreenCrystalsCount.CurrentValue);
+    }
+
+    [Fact]
+    public void CounterPopUpShownAtOnceStaysShownThoughAFadeOutWasRunning()
+    {
+        Play.Start();
+        var popUp = Top.CoinsText.GetComponentInChildren<UIWidget>(true);
+        popUp.Show(0);
+        popUp.Hide(1);
+        Play.Frames(10);
+        popUp.Show(0);
+        Play.Frames(120);
+        Assert.True(popUp.isVisible);
+        Assert.Equal(1f, popUp.alpha);
+        Assert.True(popUp.gameObject.activeSelf);
     }
 
     [Fact]
@@ -91,6 +109,33 @@ public class ShopTests
         Assert.Equal(red + 2, currency.GetCristals(CrystalTypes.Red));
         Assert.Contains("Analytics event: shop_crystals_exchange (type=Red, count=2)", logged);
         Assert.All(UnityEngine.Object.FindObjectsOfType<UICrystallsExchangeElement>(), e => Assert.Equal(0, e.CrystalsCount));
+    }
+
+    [Fact]
+    public void UnlockDialogsNameAndChargeOnceForTheWorldOrItemSetTheyShow()
+    {
+        var app = Play.Start();
+        var dialog = Play.Panel<ConfirmMenuPanel>();
+        var world = app.model.Game.Scene.GetLocations(GameModeModel.Code.Quest).First(l => l.Location == Locations.World2);
+        var animals = app.model.Game.ItemsModelByType(ItemType.Animals);
+        app.controller.Data.Currency.AddCoins(world.UnlockCost.Coins * 2 + animals.UnlockCost.Coins);
+        var coins = app.model.Data.Currency.GetCoins();
+
+        app.controller.Panels.MoveOnToPanel(dialog);
+        dialog.Initialize(world);
+        Play.Click("Confirm/Apply");
+        Assert.True(world.IsUnlocked);
+        Assert.Equal(coins - world.UnlockCost.Coins, app.model.Data.Currency.GetCoins());
+
+        app.controller.Panels.MoveOnToPanel(dialog);
+        dialog.Initialize(animals);
+        Play.Click("Confirm/Apply");
+        Assert.True(animals.IsUnlocked);
+        Assert.Equal(coins - world.UnlockCost.Coins - animals.UnlockCost.Coins, app.model.Data.Currency.GetCoins());
+
+        var itemsDialog = Play.Panel<GameMenuPanel>().ConfirmWidget;
+        itemsDialog.Initialize(animals);
+        Assert.Equal("ANIMALS", itemsDialog.transform.Find("Header").GetComponent<UnityEngine.UI.Text>().text);
     }
 
     [Fact]
