@@ -214,7 +214,7 @@ public class RouletteEngine : View<App>
                                        _panelPrefab.ScaledSize.x / 2) * _radiusMultiplier;
         else radius = _radius * _radiusMultiplier;
 
-        var direction = RouletteDirection * radius * _radiusMultiplier;
+        var direction = RouletteDirection * radius;
 
         // Calling this again destroys the earlier panels before laying out new ones.
         if (_panels.Count > 0)

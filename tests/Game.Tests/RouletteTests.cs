@@ -81,6 +81,8 @@ public class RouletteTests
         var wheel = roulette.Generator;
         Assert.True(roulette.isVisible);
         Assert.Equal(app.model.Data.Configuration.Roulette.ElementsCount, wheel.Panels.Count);
+        // Its cells stand (half the wheel's 1000 less half a 200 cell) × the configured 1.5 from its axis.
+        Assert.Equal(600f, wheel.Panels[0].transform.localPosition.magnitude, 1);
         var currency = app.model.Data.Currency;
         var coins = currency.GetCoins();
         Play.Go("Start");
