@@ -293,7 +293,8 @@ public class RouletteEngine : View<App>
         float beginSpeed = RotateSpeed;
         float endSpeed = neededSpeed;
         // time must be positive. For example, going from 100 to 500 deg/s in 2 s gives an
-        // acceleration of 200 deg/s². The coroutine clears the acceleration once time has elapsed.
+        // acceleration of 200 deg/s². The coroutine clears the acceleration once time has elapsed,
+        // unless a stop has set its braking by then.
         float accel = (endSpeed - beginSpeed) / time;
 
         RotateAcceleration = accel;
@@ -398,8 +399,9 @@ public class RouletteEngine : View<App>
 
     private void CorrectRotation(float angle, Action callback)
     {
-        // The snap runs at _endCorrectionSpeed degrees per second, so a 2° gap takes 0.4 s.
-        float time = Mathf.Abs(transform.rotation.eulerAngles.y - angle) / _endCorrectionSpeed;
+        // The snap runs at _endCorrectionSpeed degrees per second over the shorter way round, so a
+        // 2° gap (359° to 1° too) takes 0.4 s.
+        float time = Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, angle)) / _endCorrectionSpeed;
 
         // SetUpdate(true) makes the tween ignore the time scale, matching the unscaled spin.
         var tween = transform.DORotate(
@@ -433,12 +435,14 @@ public class RouletteEngine : View<App>
 
     private IEnumerator StopAccelerationCoroutine(float time, Action callback)
     {
+        float acceleration = RotateAcceleration;
         yield return new WaitForSecondsRealtimeDevice(time);
 
         // The callback runs before the acceleration is cleared. On a stop, CorrectRotation has
-        // already set the speed to zero by then.
+        // already set the speed to zero by then. An acceleration set since (braking that began
+        // during the start-up) is left to its own coroutine.
         callback();
-        RotateAcceleration = 0;
+        if (RotateAcceleration == acceleration) RotateAcceleration = 0;
     }
 
     #endregion

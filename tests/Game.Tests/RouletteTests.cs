@@ -111,4 +111,60 @@ public class RouletteTests
         Play.Go("Roulette/RouletteBack/Back");
         Assert.True(Play.Panel<VictoryResultPanel>().isVisible);
     }
+
+    /// <summary>A win, its scales run, then the wheel spun on a rewarded video; gives the back button that shows once the reward is in.</summary>
+    static UIElement Spin(App app)
+    {
+        Assert.Null(Commands.Key("W+G"));
+        Commands.Wait(20);
+        Play.Go("Victory/Wheel/Wheel");
+        app.model.Platform.Ads.AdMob.IsRewardableAdsReady = true;
+        Play.Click("Start");
+        return Play.Panel<RouletteMenuPanel>().transform.Find("RouletteBack").GetComponent<UIElement>();
+    }
+
+    static void NextLevel(App app, string button)
+    {
+        Play.Go(button);
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
+        Commands.Wait(4);
+    }
+
+    [Fact]
+    public void TheWheelTurnsTheShortWayToItsAimAfterAPauseAndKeepsBrakingWhenItBrakesWhileSpeedingUp()
+    {
+        var app = Play.Level("ArcadePage/Card1", seed: 4);
+        var wheel = Play.Panel<RouletteMenuPanel>().Generator;
+        // The phone is away for two seconds as the wheel starts braking: it stops short, just below 360°,
+        // and turns the short way (at 5° a second) to its aim.
+        var back = Spin(app);
+        Assert.True(Engine.RunUntil(() => wheel.RotateAcceleration < 0, 600));
+        Engine.ApplicationPause(true);
+        Commands.Wait(2);
+        Engine.ApplicationPause(false);
+        Assert.True(Engine.RunUntil(() => wheel.RotateSpeed == 0, 300));
+        Assert.True(wheel.transform.eulerAngles.y > 300);
+        Assert.True(Engine.RunUntil(() => back.isVisible, 30 * 30));
+
+        // With no idle laps the wheel starts braking while it still speeds up, keeps braking and comes to rest by its aim.
+        Play.Go("Roulette/RouletteBack/Back");
+        NextLevel(app, "Victory/Next");
+        var roulette = app.model.Data.Configuration.Roulette.NewConfig.Roulette;
+        var idle = roulette.IdleScrollsCount;
+        roulette.IdleScrollsCount = 0;
+        try
+        {
+            back = Spin(app);
+            Assert.True(wheel.RotateSpeed > 0);
+            Assert.True(Engine.RunUntil(() => wheel.RotateSpeed == 0, 600));
+            var stop = wheel.transform.eulerAngles.y;
+            Assert.True(Engine.RunUntil(() => back.isVisible, 300));
+            Assert.True(Mathf.Abs(Mathf.DeltaAngle(stop, wheel.transform.eulerAngles.y)) < 10);
+        }
+        finally
+        {
+            roulette.IdleScrollsCount = idle;
+        }
+        Assert.Empty(Engine.Exceptions);
+    }
 }

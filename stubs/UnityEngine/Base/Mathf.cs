@@ -60,6 +60,9 @@ namespace UnityEngine
 
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
 
+        // The shorter signed way from current to target, in degrees (-180..180].
+        public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
+
         public static float PingPong(float t, float length)
         {
             t = Repeat(t, length * 2f);
