@@ -276,6 +276,14 @@ public class RouletteEngine : View<App>
         OnCellShowed(panel.RouletteCellCached);
     }
 
+    private void OnEnable()
+    {
+        foreach (var panel in _panels)
+        {
+            panel.OnPanelShowed += OnPanelShowedHandler;
+        }
+    }
+
     private void OnDisable()
     {
         foreach (var panel in _panels)
