@@ -179,6 +179,7 @@ public class UIScalesAnimationView : View<App>
 	{
 		StopAllCoroutines();
 		_bestResult = 0;
+		_isForceStopped = false;
 		Beam.Reset();
 		LeftCup.Reset();
 		RightCup.Reset();
@@ -294,9 +295,10 @@ public class UIScalesAnimationView : View<App>
 		yield return new WaitForSecondsRealtime(2f);
 
 		// With no improvement on the best result, the right jug never pours and the callback is
-		// never called.
+		// called here.
 		if (timerSeconds <= _bestResult)
 		{
+			callback();
 			yield break;
 		}
 
@@ -386,8 +388,7 @@ public class UIScalesAnimationView : View<App>
 		{
 			_totalCoinsTween.Complete();
 		}
-		// This flag is never cleared in this class, so later rounds on this view also skip the
-		// total tween.
+		// Reset clears this flag, so only the current round skips the total tween.
 		_isForceStopped = true;
 	}
 

@@ -167,4 +167,30 @@ public class RouletteTests
         }
         Assert.Empty(Engine.Exceptions);
     }
+
+    [Fact]
+    public void TheVictoryScalesCountTheTotalCoinsEachRoundAndOfferTheWheelWithoutANewBest()
+    {
+        var app = Play.Level("ArcadePage/Card1");
+        var victory = Play.Panel<VictoryResultPanel>();
+        var total = victory.ScalesAnimation.TotalCoinsWidget;
+        Assert.Null(Commands.Key("W+G"));
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 900));
+        Assert.Equal(app.model.Data.Currency.GetCoins(), total.CoinsText.CurrentValue);
+        // The total's count snapped once does not keep the next rounds' totals from counting up to the purse.
+        victory.ForceStopCoinsAnimation();
+        NextLevel(app, "Victory/Next");
+        Assert.Null(Commands.Key("W+G"));
+        Commands.Wait(6);
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 900));
+        Assert.Equal(app.model.Data.Currency.GetCoins(), total.CoinsText.CurrentValue);
+
+        // The level again, slower: no new best, so the right jug does not pour, but the scales end and offer the wheel.
+        Play.Go("Victory/Restart");
+        NextLevel(app, "Restart/Apply");
+        Commands.Wait(5);
+        Assert.Null(Commands.Key("W+G"));
+        Commands.Wait(6);
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 900));
+    }
 }
