@@ -270,11 +270,16 @@ public class UIScalesAnimationView : View<App>
 		float leftDuration = leftDurationInfo != null ? leftDurationInfo.Duration : 5f;
 		yield return new WaitForSecondsRealtime(1f);
 
-		if (RewardCell.RewardDissolve.Value > 0f || CenterImage.Value > 0f)
+		// As in Initialize, the reward cell and its dissolve may be missing.
+		bool hasRewardDissolve = RewardCell != null && RewardCell.RewardDissolve != null;
+		if ((hasRewardDissolve && RewardCell.RewardDissolve.Value > 0f) || CenterImage.Value > 0f)
 		{
 			_scalesCenterResult = app.controller.Sounds.PlaySound("Game", "GA-ScalesCenter");
 		}
-		RewardCell.RewardDissolve.TriggerReverseDissolve();
+		if (hasRewardDissolve)
+		{
+			RewardCell.RewardDissolve.TriggerReverseDissolve();
+		}
 		CenterImage.TriggerReverseDissolve();
 
 		LeftJug.RotateDown(3f);
