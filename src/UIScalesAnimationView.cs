@@ -322,14 +322,13 @@ public class UIScalesAnimationView : View<App>
 		_scalesRightResult = app.controller.Sounds.PlaySoundForTime("Game", "GA-ScalesRight", rightDuration + 0.5f);
 		yield return new WaitForSecondsRealtime(0.5f);
 
-		// The right-side tweens and waits use leftDuration; rightDuration only sets the particle
-		// and sound length.
-		TweenCoins (Mathf.Max (timerSeconds - _bestResult, 0), leftDuration * 1.1f);
+		// The right-side tweens and waits follow rightDuration, as the particles and sound do.
+		TweenCoins (Mathf.Max (timerSeconds - _bestResult, 0), rightDuration * 1.1f);
 		// Passing timerSeconds for both sides brings the beam back to level.
-		Beam.UpdateAngle (timerSeconds, timerSeconds, leftDuration);
+		Beam.UpdateAngle (timerSeconds, timerSeconds, rightDuration);
 		_scalesMoveResult = app.controller.Sounds.PlaySound("Game", "GA-ScalesMove");
-		RightCup.AnimateFilling (timerSeconds, leftDuration * 0.8f);
-		yield return new WaitForSecondsRealtime(leftDuration + 0.5f);
+		RightCup.AnimateFilling (timerSeconds, rightDuration * 0.8f);
+		yield return new WaitForSecondsRealtime(rightDuration + 0.5f);
 
 		if (TotalCoinsWidget != null)
 		{
