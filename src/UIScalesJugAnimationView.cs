@@ -76,8 +76,9 @@ public class UIScalesJugAnimationView : MonoBehaviour
 
     public void Emit(int count, float duration)
     {
-        // Stops any earlier emission coroutine so two emissions never overlap.
+        // Stops any earlier emission coroutine and its rate so two emissions never overlap.
         StopAllCoroutines();
+        SetEmission(0);
 
         // This is the particle rate per second. For example, 30 over 2 s is 15/s, which is above
         // 10, so the emission rate is set. 10 over 2 s is 5/s, so particles go out one by one 0.2
