@@ -26,6 +26,7 @@ public class UIScalesJugAnimationView : MonoBehaviour
     private ParticleSystem.EmissionModule _particlesEmission;
     private Transform _particlesTransform;
     private RectTransform _cachedTransform;
+    private Tweener _rotationTweener;
 
     private void Awake()
     {
@@ -52,6 +53,11 @@ public class UIScalesJugAnimationView : MonoBehaviour
     {
         StopAllCoroutines();
         SetEmission(0);
+        // Killing the rotation tween stops it from turning the jug away from its rest rotation.
+        if (_rotationTweener != null)
+        {
+            _rotationTweener.Kill();
+        }
         cachedTransform.localRotation = Quaternion.Euler(_initialRotation);
     }
 
@@ -60,7 +66,7 @@ public class UIScalesJugAnimationView : MonoBehaviour
         // Only z tilts. x and y keep their rest values.
         var z = new Vector3(_initialRotation.x, _initialRotation.y, MaxRotationAngle);
 
-        cachedTransform
+        _rotationTweener = cachedTransform
             .DOLocalRotate(z, duration, RotateMode.Fast)
             .SetEase(RotationEase)
             .SetUpdate(true);
@@ -68,7 +74,7 @@ public class UIScalesJugAnimationView : MonoBehaviour
 
     public void RotateUp(float duration)
     {
-        cachedTransform
+        _rotationTweener = cachedTransform
             .DOLocalRotate(_initialRotation, duration, RotateMode.Fast)
             .SetEase(RotationEase)
             .SetUpdate(true);
