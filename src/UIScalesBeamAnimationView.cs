@@ -7,6 +7,7 @@ public class UIScalesBeamAnimationView : MonoBehaviour
 	public Ease RotationEase;
 	Vector3 _initialRotation;
 	RectTransform _cachedTransform;
+	Tweener _tweener;
 	RectTransform cachedTransform
 	{
 		get
@@ -25,6 +26,11 @@ public class UIScalesBeamAnimationView : MonoBehaviour
 
 	public void Reset()
 	{
+		// Killing the tween stops it from tilting the beam again after the reset.
+		if (_tweener != null)
+		{
+			_tweener.Kill();
+		}
 		cachedTransform.localRotation = Quaternion.Euler(_initialRotation);
 	}
 
@@ -36,7 +42,7 @@ public class UIScalesBeamAnimationView : MonoBehaviour
 	{
 		if (left == right)
 		{
-			cachedTransform.DOLocalRotate (_initialRotation, duration).SetEase(RotationEase).SetUpdate(true);
+			_tweener = cachedTransform.DOLocalRotate (_initialRotation, duration).SetEase(RotationEase).SetUpdate(true);
 			return;
 		}
 		Vector3 endRotation = Vector3.zero;
@@ -55,6 +61,6 @@ public class UIScalesBeamAnimationView : MonoBehaviour
 				: new Vector3 (_initialRotation.x, _initialRotation.y, -MaxRotationAngle * (1 - (float)left / right));
 		}
 			
-		cachedTransform.DOLocalRotate (endRotation, duration).SetEase(RotationEase).SetUpdate(true);
+		_tweener = cachedTransform.DOLocalRotate (endRotation, duration).SetEase(RotationEase).SetUpdate(true);
 	}
 }
