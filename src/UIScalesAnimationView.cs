@@ -179,6 +179,7 @@ public class UIScalesAnimationView : View<App>
 	{
 		StopAllCoroutines();
 		_bestResult = 0;
+		_isForceStopped = false;
 		Beam.Reset();
 		LeftCup.Reset();
 		RightCup.Reset();
@@ -269,11 +270,16 @@ public class UIScalesAnimationView : View<App>
 		float leftDuration = leftDurationInfo != null ? leftDurationInfo.Duration : 5f;
 		yield return new WaitForSecondsRealtime(1f);
 
-		if (RewardCell.RewardDissolve.Value > 0f || CenterImage.Value > 0f)
+		// As in Initialize, the reward cell and its dissolve may be missing.
+		bool hasRewardDissolve = RewardCell != null && RewardCell.RewardDissolve != null;
+		if ((hasRewardDissolve && RewardCell.RewardDissolve.Value > 0f) || CenterImage.Value > 0f)
 		{
 			_scalesCenterResult = app.controller.Sounds.PlaySound("Game", "GA-ScalesCenter");
 		}
-		RewardCell.RewardDissolve.TriggerReverseDissolve();
+		if (hasRewardDissolve)
+		{
+			RewardCell.RewardDissolve.TriggerReverseDissolve();
+		}
 		CenterImage.TriggerReverseDissolve();
 
 		LeftJug.RotateDown(3f);
@@ -294,9 +300,10 @@ public class UIScalesAnimationView : View<App>
 		yield return new WaitForSecondsRealtime(2f);
 
 		// With no improvement on the best result, the right jug never pours and the callback is
-		// never called.
+		// called here.
 		if (timerSeconds <= _bestResult)
 		{
+			callback();
 			yield break;
 		}
 
@@ -315,14 +322,13 @@ public class UIScalesAnimationView : View<App>
 		_scalesRightResult = app.controller.Sounds.PlaySoundForTime("Game", "GA-ScalesRight", rightDuration + 0.5f);
 		yield return new WaitForSecondsRealtime(0.5f);
 
-		// The right-side tweens and waits use leftDuration; rightDuration only sets the particle
-		// and sound length.
-		TweenCoins (Mathf.Max (timerSeconds - _bestResult, 0), leftDuration * 1.1f);
+		// The right-side tweens and waits follow rightDuration, as the particles and sound do.
+		TweenCoins (Mathf.Max (timerSeconds - _bestResult, 0), rightDuration * 1.1f);
 		// Passing timerSeconds for both sides brings the beam back to level.
-		Beam.UpdateAngle (timerSeconds, timerSeconds, leftDuration);
+		Beam.UpdateAngle (timerSeconds, timerSeconds, rightDuration);
 		_scalesMoveResult = app.controller.Sounds.PlaySound("Game", "GA-ScalesMove");
-		RightCup.AnimateFilling (timerSeconds, leftDuration * 0.8f);
-		yield return new WaitForSecondsRealtime(leftDuration + 0.5f);
+		RightCup.AnimateFilling (timerSeconds, rightDuration * 0.8f);
+		yield return new WaitForSecondsRealtime(rightDuration + 0.5f);
 
 		if (TotalCoinsWidget != null)
 		{
@@ -386,8 +392,7 @@ public class UIScalesAnimationView : View<App>
 		{
 			_totalCoinsTween.Complete();
 		}
-		// This flag is never cleared in this class, so later rounds on this view also skip the
-		// total tween.
+		// Reset clears this flag, so only the current round skips the total tween.
 		_isForceStopped = true;
 	}
 

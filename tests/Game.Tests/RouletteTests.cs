@@ -81,6 +81,8 @@ public class RouletteTests
         var wheel = roulette.Generator;
         Assert.True(roulette.isVisible);
         Assert.Equal(app.model.Data.Configuration.Roulette.ElementsCount, wheel.Panels.Count);
+        // Its cells stand (half the wheel's 1000 less half a 200 cell) × the configured 1.5 from its axis.
+        Assert.Equal(600f, wheel.Panels[0].transform.localPosition.magnitude, 1);
         var currency = app.model.Data.Currency;
         var coins = currency.GetCoins();
         Play.Go("Start");
@@ -108,5 +110,87 @@ public class RouletteTests
         Assert.False(Play.Panel<VictoryResultPanel>().WheelBtn.gameObject.activeSelf);
         Play.Go("Roulette/RouletteBack/Back");
         Assert.True(Play.Panel<VictoryResultPanel>().isVisible);
+    }
+
+    /// <summary>A win, its scales run, then the wheel spun on a rewarded video; gives the back button that shows once the reward is in.</summary>
+    static UIElement Spin(App app)
+    {
+        Assert.Null(Commands.Key("W+G"));
+        Commands.Wait(20);
+        Play.Go("Victory/Wheel/Wheel");
+        app.model.Platform.Ads.AdMob.IsRewardableAdsReady = true;
+        Play.Click("Start");
+        return Play.Panel<RouletteMenuPanel>().transform.Find("RouletteBack").GetComponent<UIElement>();
+    }
+
+    static void NextLevel(App app, string button)
+    {
+        Play.Go(button);
+        Assert.True(Engine.RunUntil(() => app.model.Game.IsPlaying && app.view.Game.Player.gameObject.activeSelf, 300));
+        Commands.Wait(4);
+    }
+
+    [Fact]
+    public void TheWheelTurnsTheShortWayToItsAimAfterAPauseAndKeepsBrakingWhenItBrakesWhileSpeedingUp()
+    {
+        var app = Play.Level("ArcadePage/Card1", seed: 4);
+        var wheel = Play.Panel<RouletteMenuPanel>().Generator;
+        // The phone is away for two seconds as the wheel starts braking: it stops short, just below 360°,
+        // and turns the short way (at 5° a second) to its aim.
+        var back = Spin(app);
+        Assert.True(Engine.RunUntil(() => wheel.RotateAcceleration < 0, 600));
+        Engine.ApplicationPause(true);
+        Commands.Wait(2);
+        Engine.ApplicationPause(false);
+        Assert.True(Engine.RunUntil(() => wheel.RotateSpeed == 0, 300));
+        Assert.True(wheel.transform.eulerAngles.y > 300);
+        Assert.True(Engine.RunUntil(() => back.isVisible, 30 * 30));
+
+        // With no idle laps the wheel starts braking while it still speeds up, keeps braking and comes to rest by its aim.
+        Play.Go("Roulette/RouletteBack/Back");
+        NextLevel(app, "Victory/Next");
+        var roulette = app.model.Data.Configuration.Roulette.NewConfig.Roulette;
+        var idle = roulette.IdleScrollsCount;
+        roulette.IdleScrollsCount = 0;
+        try
+        {
+            back = Spin(app);
+            Assert.True(wheel.RotateSpeed > 0);
+            Assert.True(Engine.RunUntil(() => wheel.RotateSpeed == 0, 600));
+            var stop = wheel.transform.eulerAngles.y;
+            Assert.True(Engine.RunUntil(() => back.isVisible, 300));
+            Assert.True(Mathf.Abs(Mathf.DeltaAngle(stop, wheel.transform.eulerAngles.y)) < 10);
+        }
+        finally
+        {
+            roulette.IdleScrollsCount = idle;
+        }
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheVictoryScalesCountTheTotalCoinsEachRoundAndOfferTheWheelWithoutANewBest()
+    {
+        var app = Play.Level("ArcadePage/Card1");
+        var victory = Play.Panel<VictoryResultPanel>();
+        var total = victory.ScalesAnimation.TotalCoinsWidget;
+        Assert.Null(Commands.Key("W+G"));
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 900));
+        Assert.Equal(app.model.Data.Currency.GetCoins(), total.CoinsText.CurrentValue);
+        // The total's count snapped once does not keep the next rounds' totals from counting up to the purse.
+        victory.ForceStopCoinsAnimation();
+        NextLevel(app, "Victory/Next");
+        Assert.Null(Commands.Key("W+G"));
+        Commands.Wait(6);
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 900));
+        Assert.Equal(app.model.Data.Currency.GetCoins(), total.CoinsText.CurrentValue);
+
+        // The level again, slower: no new best, so the right jug does not pour, but the scales end and offer the wheel.
+        Play.Go("Victory/Restart");
+        NextLevel(app, "Restart/Apply");
+        Commands.Wait(5);
+        Assert.Null(Commands.Key("W+G"));
+        Commands.Wait(6);
+        Assert.True(Engine.RunUntil(() => victory.WheelBtnElement.isVisible, 900));
     }
 }
