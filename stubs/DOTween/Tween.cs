@@ -47,12 +47,21 @@ namespace DG.Tweening
                 Kill();
                 return;
             }
-            if (onUpdate != null) onUpdate();
+            Call(onUpdate);
             if (t >= duration && active)
             {
-                if (onComplete != null) onComplete();
+                Call(onComplete);
                 Kill();
             }
+        }
+
+        // A callback that throws is logged, as Unity logs a script's exception, and the tween goes on,
+        // so one failing callback does not stop the tweens after it.
+        private static void Call(TweenCallback callback)
+        {
+            if (callback == null) return;
+            try { callback(); }
+            catch (Exception e) { Engine.Exceptions.Add(e); Debug.LogException(e); }
         }
 
         internal float Eased(float t)
