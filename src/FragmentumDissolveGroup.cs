@@ -11,9 +11,9 @@ public class FragmentumDissolveGroup : MonoBehaviour {
     /// </summary>
     public void Dissolve(float duration)
     {
-        foreach (var asdm in DissolveObjects)
+        foreach (var dissolveObject in DissolveObjects)
         {
-            asdm.Dissolve(duration);
+            dissolveObject.Dissolve(duration);
         }
         SecondaryObjects.ForEach(o => o.gameObject.SetActive(false));
     }
@@ -23,9 +23,9 @@ public class FragmentumDissolveGroup : MonoBehaviour {
     /// </summary>
     public void ReverseDissolve(float duration)
     {
-        foreach (var asdm in DissolveObjects)
+        foreach (var dissolveObject in DissolveObjects)
         {
-            asdm.ReverseDissolve(duration);
+            dissolveObject.ReverseDissolve(duration);
         }
         SecondaryObjects.ForEach(o => o.gameObject.SetActive(true));
     }
@@ -35,9 +35,9 @@ public class FragmentumDissolveGroup : MonoBehaviour {
     /// </summary>
     public void Reset()
     {
-        foreach (var asdm in DissolveObjects)
+        foreach (var dissolveObject in DissolveObjects)
         {
-            asdm.Reset();
+            dissolveObject.Reset();
         }
         SecondaryObjects.ForEach(o => o.gameObject.SetActive(true));
     }
