@@ -17,14 +17,14 @@ public class ConfigurableRandomStateMachineBehaviour : StateMachineBehaviour
 
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        var weigths = GetWeightsArray01(Weights);
-        animator.SetInteger(ParameterName, GetRandomWeightIndex(_random, weigths));
+        var weights = GetWeightsArray01(Weights);
+        animator.SetInteger(ParameterName, GetRandomWeightIndex(_random, weights));
     }
 
     public override void OnStateMachineEnter(Animator animator, int stateMachinePathHash)
     {
-        var weigths = GetWeightsArray01(Weights);
-        animator.SetInteger(ParameterName, GetRandomWeightIndex(_random, weigths));
+        var weights = GetWeightsArray01(Weights);
+        animator.SetInteger(ParameterName, GetRandomWeightIndex(_random, weights));
     }
 
     public override void OnStateMachineExit(Animator animator, int stateMachinePathHash)
