@@ -39,10 +39,10 @@ public class RandomTimeStateBehaviour : StateMachineBehaviour
     {
         base.OnStateEnter(animator, stateInfo, layerIndex);
 
-        var noFireTransition = Transitions.Where(t => t.NextCallTime <= Time.time).GetRandomElement();
-        if (noFireTransition != null)
+        var readyTransition = Transitions.Where(t => t.NextCallTime <= Time.time).GetRandomElement();
+        if (readyTransition != null)
         {
-            RunTransition(animator, noFireTransition);
+            RunTransition(animator, readyTransition);
             return;
         }
         foreach (var transition in Transitions)
