@@ -72,8 +72,7 @@ public class RandomTimeStateBehaviour : StateMachineBehaviour
         SuperInvoke.Kill(Transitions.Select(t => t.Name).ToArray());
         // The list position is what reaches the animator, so reordering Transitions changes the
         // mapping.
-        var intTransitionIndex = Transitions.IndexOf(transition);
-        animator.SetInteger(ParameterName, intTransitionIndex);
+        animator.SetInteger(ParameterName, Transitions.IndexOf(transition));
         transition.OnTransitionCalled();
     }
 }
