@@ -40,7 +40,7 @@ public class ObjectsExplosionEffect : View<App> {
     private void Instantiate(bool effectEnabled)
     {
         // Coins are parented to this object, so they move out from its origin in local space.
-        var go = Instantiate(Prefab, transform) as GameObject;
+        var go = Instantiate(Prefab, transform);
         var tr = go.transform;
         tr.localPosition = Vector3.zero;
         tr.localRotation = Random.rotation;
