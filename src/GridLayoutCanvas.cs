@@ -114,8 +114,7 @@ public class GridLayoutCanvas : MonoBehaviour
             }
         }
 
-        Vector2 Size = new Vector2(width, height);
-        return Size;
+        return new Vector2(width, height);
     }
 
     public RectTransform cachedRectTransform
