@@ -13,15 +13,13 @@ public class DragonEyesResetBehaviour : StateMachineBehaviour
     {
         if (!OnEnter)
             return;
-        var eyes = animator.GetComponent<DragoEyes>();
-        eyes.Eyes(1);
+        animator.GetComponent<DragoEyes>().Eyes(1);
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         if (!OnExit)
             return;
-        var eyes = animator.GetComponent<DragoEyes>();
-        eyes.Eyes(1);
+        animator.GetComponent<DragoEyes>().Eyes(1);
     }
 }
