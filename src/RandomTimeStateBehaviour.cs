@@ -39,10 +39,10 @@ public class RandomTimeStateBehaviour : StateMachineBehaviour
     {
         base.OnStateEnter(animator, stateInfo, layerIndex);
 
-        var noFireTransition = Transitions.Where(t => t.NextCallTime <= Time.time).GetRandomElement();
-        if (noFireTransition != null)
+        var readyTransition = Transitions.Where(t => t.NextCallTime <= Time.time).GetRandomElement();
+        if (readyTransition != null)
         {
-            RunTransition(animator, noFireTransition);
+            RunTransition(animator, readyTransition);
             return;
         }
         foreach (var transition in Transitions)
@@ -72,8 +72,7 @@ public class RandomTimeStateBehaviour : StateMachineBehaviour
         SuperInvoke.Kill(Transitions.Select(t => t.Name).ToArray());
         // The list position is what reaches the animator, so reordering Transitions changes the
         // mapping.
-        var intTransitionIndex = Transitions.IndexOf(transition);
-        animator.SetInteger(ParameterName, intTransitionIndex);
+        animator.SetInteger(ParameterName, Transitions.IndexOf(transition));
         transition.OnTransitionCalled();
     }
 }
