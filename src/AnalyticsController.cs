@@ -20,9 +20,9 @@ public class AnalyticsController : thelab.mvc.Controller<App>, IAnalytics
     /// The single parameter is wrapped in a one-entry dictionary and sent through the dictionary
     /// overload.
     /// </summary>
-    public void LogEvent(string eventName, string parameterName, object paramenterValue)
+    public void LogEvent(string eventName, string parameterName, object parameterValue)
     {
-        LogEvent(eventName, new Dictionary<string, object>() { { parameterName, paramenterValue } });
+        LogEvent(eventName, new Dictionary<string, object>() { { parameterName, parameterValue } });
     }
 
     public void LogEvent(string eventName, IDictionary<string, object> parameters)
