@@ -25,7 +25,7 @@ public class GameMenuPanel : PanelView
 			UnlockItem(code);
 		};
 
-		ConfirmWidget.OnUnlockApplied += OnUnlockApplyedHandler;
+		ConfirmWidget.OnUnlockApplied += OnUnlockAppliedHandler;
 		ConfirmWidget.OnUnlockCanceled += ConfirmWidget_OnUnlockCanceled;
 	}
 
@@ -79,7 +79,7 @@ public class GameMenuPanel : PanelView
 	/// <summary>
 	/// A null model or insufficient funds changes nothing and leaves the widget hidden.
 	/// </summary>
-	void OnUnlockApplyedHandler(ItemsModel _itemsModel)
+	void OnUnlockAppliedHandler(ItemsModel _itemsModel)
 	{
 		if (_itemsModel != null && app.model.Data.Currency.CanPay(_itemsModel.UnlockCost))
 		{
