@@ -142,10 +142,10 @@ public class SmtpMailModel: thelab.mvc.Model<App>
         }
         var mail = new MailMessage();
 
-        var fromAdress = new MailAddress(SMTP_User_Mail, _out);
-        var toAdress = new MailAddress(mailTo);
-        mail.From = fromAdress;
-        mail.To.Add (toAdress);
+        var fromAddress = new MailAddress(SMTP_User_Mail, _out);
+        var toAddress = new MailAddress(mailTo);
+        mail.From = fromAddress;
+        mail.To.Add (toAddress);
         mail.Subject = _messageSubject;
         mail.IsBodyHtml = true;
         mail.Body = message;
@@ -165,7 +165,7 @@ public class SmtpMailModel: thelab.mvc.Model<App>
                 {
                     if (args.Error == null)
                     {
-                        Debug.Log(string.Format("{0} successfully sent to {1}", args.UserState, toAdress));
+                        Debug.Log(string.Format("{0} successfully sent to {1}", args.UserState, toAddress));
                         // Queued for Update; see ExecuteInMainThread.
                         ExecuteInMainThread.Enqueue(OnSendDone);
                     }
