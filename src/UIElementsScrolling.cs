@@ -109,7 +109,7 @@ public class UIElementsScrolling : View<App>
         MoverCashed.RectCashed.anchoredPosition = new Vector2(0, 0);
     }
 
-    public void ReinitilizeScrollingElements(IEnumerable<RectTransform> elements)
+    public void ReinitializeScrollingElements(IEnumerable<RectTransform> elements)
     {
         ScrollingElements = elements.ToArray();
     }
