@@ -117,7 +117,7 @@ public abstract class AbstractGrid<TData> : thelab.mvc.View<App>, IAbstractGrid 
     {
         // The transform is reset after parenting so that the prefab's own position, rotation and
         // scale don't carry over.
-        GameObject go = (GameObject) Instantiate(itemPrefab.gameObject);
+        GameObject go = Instantiate(itemPrefab.gameObject);
         go.transform.SetParent(transform);
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = Vector3.zero;
