@@ -109,7 +109,7 @@ public class DifficultyMenuPanel : PanelView
 
     private UIDifficultyCard InstantiateLocationCard(Vector2 position)
     {
-        var cardObj = (Instantiate(CardPrebaf.gameObject, position, Quaternion.identity, CardPlaceRect) as GameObject).GetComponent<UIDifficultyCard>();
+        var cardObj = Instantiate(CardPrebaf.gameObject, position, Quaternion.identity, CardPlaceRect).GetComponent<UIDifficultyCard>();
         cardObj.RectCashed.anchoredPosition = NextCardPosition;
         cardObj.RectCashed.localScale = Vector3.one;
 
