@@ -46,9 +46,8 @@ public class UICrystallsExchangeWidget : UIShopWidget
         _elements = GetComponentsInChildren<UICrystallsExchangeElement>().ToList();
 	    foreach (var element in _elements)
 	    {
-            var element1 = element;
-            element1.OnCrystalsCountChanged += UpdateTotalCoins;
-	        element1.CoinsExchangeCountLabel.text = crystalPrice.ToString();
+            element.OnCrystalsCountChanged += UpdateTotalCoins;
+	        element.CoinsExchangeCountLabel.text = crystalPrice.ToString();
 	    }
 	}
 
