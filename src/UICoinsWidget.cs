@@ -160,12 +160,12 @@ public class UICoinsWidget : View<App>
         GameObject bonusWidget = null;
         // X and Y use the first two RandomEases, so the list needs at least two curves. Different
         // curves for the two axes bend the path into an arc.
-        var component = coinTransform.DOLocalMoveX(localEnd.x, MoveDuration).SetEase(RandomEases[0]).SetUpdate(true);
+        var tween = coinTransform.DOLocalMoveX(localEnd.x, MoveDuration).SetEase(RandomEases[0]).SetUpdate(true);
         coinTransform.DOLocalMoveY(localEnd.y, MoveDuration).SetEase(RandomEases[1]).SetUpdate(true);
         coinTransform.DOLocalMoveZ(localEnd.z, MoveDuration).SetUpdate(true);
         // Only the X tween reports completion. All three share MoveDuration, so they finish
         // together.
-        component.OnComplete(() =>
+        tween.OnComplete(() =>
         {
             // Objects that implement IDestroyable handle their own removal; anything else is
             // destroyed directly.
@@ -187,7 +187,7 @@ public class UICoinsWidget : View<App>
             callback.Invoke();
         });
 
-        component.OnUpdate(()=>{
+        tween.OnUpdate(()=>{
             var worldPosition = coinTransform.position;
             Vector3 screenPosition = worldPosition.ToCanvasPoint(Camera.main, app.view.Panels.CanvasRect);
         });
