@@ -70,10 +70,8 @@ public class UIDifficultyCard : View<App>
 		ImageCashed.sprite = SpriteByLineNumber(cardLine);
 		// Copies the material so changing grayscale on one card does not change the others sharing
 		// it.
-		Material mat = new Material(ImageCashed.material);
-		ImageCashed.material = mat;
-		var amount = AmountByCardIndex(cardIndex, cardsInLine);
-		ImageCashed.material.SetFloat("_GrayscaleAmount", amount);
+		ImageCashed.material = new Material(ImageCashed.material);
+		ImageCashed.material.SetFloat("_GrayscaleAmount", AmountByCardIndex(cardIndex, cardsInLine));
 	}
 
 	private void InitUIElements(DifficultyModel model, int cardLine)
