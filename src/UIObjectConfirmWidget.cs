@@ -52,19 +52,19 @@ public class UIObjectConfirmWidget : MonoBehaviour
     /// The model is stored before LevelString is read, since the header depends on it. A currency
     /// row is hidden through its parent when that cost is zero. Its text is still filled.
     /// </summary>
-    public void Initialize(ItemsModel cost)
+    public void Initialize(ItemsModel model)
     {
-        _model = cost;
+        _model = model;
         _headerText.text = LevelString;
-        _coinsText.transform.parent.gameObject.SetActive(cost.UnlockCost.Coins > 0);
-        _blueCrystalsText.transform.parent.gameObject.SetActive(cost.UnlockCost.BlueCrystals > 0);
-        _redCrystalsText.transform.parent.gameObject.SetActive(cost.UnlockCost.RedCrystals > 0);
-        _greenCrystalsText.transform.parent.gameObject.SetActive(cost.UnlockCost.GreenCrystals > 0);
+        _coinsText.transform.parent.gameObject.SetActive(model.UnlockCost.Coins > 0);
+        _blueCrystalsText.transform.parent.gameObject.SetActive(model.UnlockCost.BlueCrystals > 0);
+        _redCrystalsText.transform.parent.gameObject.SetActive(model.UnlockCost.RedCrystals > 0);
+        _greenCrystalsText.transform.parent.gameObject.SetActive(model.UnlockCost.GreenCrystals > 0);
         
-        _coinsText.text = cost.UnlockCost.Coins.ToString();
-        _blueCrystalsText.text = cost.UnlockCost.BlueCrystals.ToString();
-        _redCrystalsText.text = cost.UnlockCost.RedCrystals.ToString();
-        _greenCrystalsText.text = cost.UnlockCost.GreenCrystals.ToString();
+        _coinsText.text = model.UnlockCost.Coins.ToString();
+        _blueCrystalsText.text = model.UnlockCost.BlueCrystals.ToString();
+        _redCrystalsText.text = model.UnlockCost.RedCrystals.ToString();
+        _greenCrystalsText.text = model.UnlockCost.GreenCrystals.ToString();
     }
 
     public void OnApplyHandler()
