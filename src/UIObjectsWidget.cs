@@ -174,9 +174,9 @@ public class UIObjectsWidget : View<App>
         OnItemsSelected(model);
     }
 
-    public void OnCardUnlockHandler(UIObjectSelectElement model)
+    public void OnCardUnlockHandler(UIObjectSelectElement element)
     {
-        OnItemsUnlocked(model);
+        OnItemsUnlocked(element);
     }
 
     #endregion
