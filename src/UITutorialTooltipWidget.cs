@@ -37,7 +37,7 @@ public class UITutorialTooltipWidget : thelab.mvc.View<App>
     private Tweener _dragonMoveTweener;
     private Tweener _bubbleScaleTweener;
 
-    private Sequence _visabilitySequence;
+    private Sequence _visibilitySequence;
 
     private bool _isShowed;
     public bool IsShowed
@@ -70,14 +70,14 @@ public class UITutorialTooltipWidget : thelab.mvc.View<App>
     public void Show(string mainTextKey, string secondaryTextKey)
     {
         Initialize(mainTextKey, secondaryTextKey);
-        if (_visabilitySequence != null)
+        if (_visibilitySequence != null)
         {
             // Killing the running sequence first stops a half-finished hide from fighting the new
             // show.
-            _visabilitySequence.Kill();
+            _visibilitySequence.Kill();
         }
 
-        _visabilitySequence = DOTween.Sequence();
+        _visibilitySequence = DOTween.Sequence();
 
         _bgFadeTweener = BgWidget.Show(BgFadeTime, () => {
             app.controller.Sounds.PlaySoundAndForget("Tutorial", "TU-Open");
@@ -85,7 +85,7 @@ public class UITutorialTooltipWidget : thelab.mvc.View<App>
 
         // BgWidget.Show may return null; the sequence then starts with the dragon.
         if (_bgFadeTweener != null)
-            _visabilitySequence.Append(_bgFadeTweener);
+            _visibilitySequence.Append(_bgFadeTweener);
 
          _dragonMoveTweener = DOTween.To(() =>
             {
@@ -97,13 +97,13 @@ public class UITutorialTooltipWidget : thelab.mvc.View<App>
         _dragonMoveTweener.OnComplete(()=> {
             app.controller.Sounds.PlaySoundAndForget("TutorialVoice");
         });
-        _visabilitySequence.Append(_dragonMoveTweener);
+        _visibilitySequence.Append(_dragonMoveTweener);
 
         _bubbleScaleTweener = BubbleWidget.DOScale(Vector3.one, BubbleScaleTime).SetEase(BubbleScaleInEase);
-        _visabilitySequence.Append(_bubbleScaleTweener);
+        _visibilitySequence.Append(_bubbleScaleTweener);
 
         // Update ignores timeScale, so the tooltip animates while the game is paused.
-        _visabilitySequence.SetUpdate(true);
+        _visibilitySequence.SetUpdate(true);
 
         // Flag is set at once, before the animation finishes.
         _isShowed = true;
@@ -112,9 +112,9 @@ public class UITutorialTooltipWidget : thelab.mvc.View<App>
     public void ShowImmediatly(string mainTextKey, string secondaryTextKey)
     {
         Initialize(mainTextKey, secondaryTextKey);
-        if (_visabilitySequence != null)
+        if (_visibilitySequence != null)
         {
-            _visabilitySequence.Kill();
+            _visibilitySequence.Kill();
         }
 
         BgWidget.Show(0, null);
@@ -126,16 +126,16 @@ public class UITutorialTooltipWidget : thelab.mvc.View<App>
 
     public void Hide()
     {
-        if (_visabilitySequence != null)
-            _visabilitySequence.Kill();
+        if (_visibilitySequence != null)
+            _visibilitySequence.Kill();
 
-        _visabilitySequence = DOTween.Sequence();
+        _visibilitySequence = DOTween.Sequence();
 
         _bubbleScaleTweener = BubbleWidget.DOScale(Vector3.zero, BubbleScaleTime).SetEase(BubbleScaleOutEase);
         _bubbleScaleTweener.OnComplete(()=> {
             app.controller.Sounds.PlaySoundAndForget("Tutorial", "TU-Close");
         });
-        _visabilitySequence.Append(_bubbleScaleTweener);
+        _visibilitySequence.Append(_bubbleScaleTweener);
 
         var toPosition = _initialDragonAnchoredPosition;
         // Hidden dragon rests DragonMoveLength below its shown position; Show tweens back from
@@ -150,20 +150,20 @@ public class UITutorialTooltipWidget : thelab.mvc.View<App>
             DragonWidget.anchoredPosition = p;
         }, toPosition, DragonMoveTime).SetEase(DragonMoveOutEase);
         
-        _visabilitySequence.Append(_dragonMoveTweener);
+        _visibilitySequence.Append(_dragonMoveTweener);
         _bgFadeTweener = BgWidget.Hide(BgFadeTime, null);
-        _visabilitySequence.Append(_bgFadeTweener);
+        _visibilitySequence.Append(_bgFadeTweener);
 
-        _visabilitySequence.SetUpdate(true);
+        _visibilitySequence.SetUpdate(true);
 
         _isShowed = false;
     }
 
     public void HideImmediatly()
     {
-        if (_visabilitySequence != null)
+        if (_visibilitySequence != null)
         {
-            _visabilitySequence.Kill();
+            _visibilitySequence.Kill();
         }
 
         BgWidget.Hide(0, null);
