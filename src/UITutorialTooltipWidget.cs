@@ -61,10 +61,10 @@ public class UITutorialTooltipWidget : thelab.mvc.View<App>
         HideImmediatly();
     }
 
-    public void Initialize(string mainTextKey, string secondaruTextKey)
+    public void Initialize(string mainTextKey, string secondaryTextKey)
     {
         MainLabel.text = I2.Loc.ScriptLocalization.Get(mainTextKey);
-        SecondaryLabel.text = I2.Loc.ScriptLocalization.Get(secondaruTextKey);
+        SecondaryLabel.text = I2.Loc.ScriptLocalization.Get(secondaryTextKey);
     }
 
     public void Show(string mainTextKey, string secondaryTextKey)
