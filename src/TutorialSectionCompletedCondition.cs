@@ -12,15 +12,13 @@ public class TutorialSectionCompletedCondition : TutorialCondition
 	public override void Awake()
 	{
 		base.Awake();
-		TutorialTaskEntity<TutorialSectionCode> task = app.model.Tutorial.GetTaskEntity<TutorialSectionCode>(TaskRequired);
-		task.OnComplete.AddListener(OnElementStatusChanged);
+		app.model.Tutorial.GetTaskEntity<TutorialSectionCode>(TaskRequired).OnComplete.AddListener(OnElementStatusChanged);
 	}
 
 	private void OnDestroy()
 	{
 		// Looks the task up again by code to unsubscribe the same listener added in Awake.
-		TutorialTaskEntity<TutorialSectionCode> task = app.model.Tutorial.GetTaskEntity<TutorialSectionCode>(TaskRequired);
-		task.OnComplete.RemoveListener(OnElementStatusChanged);
+		app.model.Tutorial.GetTaskEntity<TutorialSectionCode>(TaskRequired).OnComplete.RemoveListener(OnElementStatusChanged);
 	}
 
 	private void OnElementStatusChanged()
@@ -30,7 +28,6 @@ public class TutorialSectionCompletedCondition : TutorialCondition
 
 	protected override bool IsConditionSatisfied()
 	{
-		var task = app.model.Tutorial.GetTaskEntity<TutorialSectionCode>(TaskRequired);
-		return task.IsComplete;
+		return app.model.Tutorial.GetTaskEntity<TutorialSectionCode>(TaskRequired).IsComplete;
 	}
 }
