@@ -1,6 +1,3 @@
-/// <summary>
-/// src names no task; each value is named after the tutorial entity class that runs it.
-/// </summary>
 public enum TutorialTaskCode
 {
     CloseTooltip,
