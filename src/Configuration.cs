@@ -637,11 +637,11 @@ public class Configuration : ScriptableObject
 
 		//Класс: настройки бафа умножения;
 		[System.Serializable]
-		public class floatBuffSetting : BuffSettings
+		public class DoubleBuffSetting : BuffSettings
 		{
 			//Класс: значения скиллов;
 			[System.Serializable]
-			public class floatSkillValuesSettings : SkillValuesSettings
+			public class DoubleSkillValuesSettings : SkillValuesSettings
 			{
 				//Значения для множителя;
 				public ValuesWithoutFirstSettings Mult;
@@ -655,9 +655,9 @@ public class Configuration : ScriptableObject
 
 			//Класс: настройки умножения для бафа;
 			[System.Serializable]
-			public class floatSkillSettings : SkillSettings
+			public class DoubleSkillSettings : SkillSettings
 			{
-				public floatSkillValuesSettings Values;
+				public DoubleSkillValuesSettings Values;
 
 				public override void OnValidate()
 				{
@@ -670,7 +670,7 @@ public class Configuration : ScriptableObject
 			public int Mult;
 
 			//Улучшения для умножения;
-			public floatSkillSettings Updates;
+			public DoubleSkillSettings Updates;
 
 			public override void OnValidate()
 			{
@@ -722,7 +722,7 @@ public class Configuration : ScriptableObject
 		public OtherBuffSettings Timer;
 
 		//Настройки умножения;
-		public floatBuffSetting Double;
+		public DoubleBuffSetting Double;
 
 		//Настройки сундуков;
 		public OtherBuffSettings Objects;
