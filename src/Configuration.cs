@@ -1423,9 +1423,9 @@ public class Configuration : ScriptableObject
 				//Получает пакет настроек по ID сложности;
 				public DifficultyDistanceSettings GetDistanceByDifficulty(int diffNumber)
 				{
-					// MapsNumber counts the Difficulty fields, not maps. The valid range is
+					// DifficultiesNumber counts the Difficulty fields. The valid range is
 					// therefore 1..20, like the other difficulty tables.
-					if (diffNumber < 1 || diffNumber > MapsNumber)
+					if (diffNumber < 1 || diffNumber > DifficultiesNumber)
 					{
 						throw new System.ArgumentException("Incorrect diff number!");
 					}
@@ -1437,7 +1437,7 @@ public class Configuration : ScriptableObject
 					get { return GetType().GetFields().Where(f => f.Name.Contains("Difficulty")).Select(n => (DifficultyDistanceSettings)n.GetValue(this)).ToArray(); }
 				}
 
-				public int MapsNumber
+				public int DifficultiesNumber
 				{
 					get { return GetType().GetFields().Where(f => f.Name.Contains("Difficulty")).Count(); }
 				}
