@@ -100,7 +100,7 @@ public class SoundsModel : Model<App> {
         // MasterAudio returns null when nothing played, so no stop is scheduled.
         if (result == null) return null;
 
-        StartCoroutine(StopVariationCorountine(result.ActingVariation, time));
+        StartCoroutine(StopVariationCoroutine(result.ActingVariation, time));
 
         return result;
     }
@@ -118,7 +118,7 @@ public class SoundsModel : Model<App> {
         );
     }
 
-    private IEnumerator StopVariationCorountine(SoundGroupVariation variation, float delay) {
+    private IEnumerator StopVariationCoroutine(SoundGroupVariation variation, float delay) {
         yield return new WaitForSecondsRealtime(delay);
         variation.Stop();
     }
