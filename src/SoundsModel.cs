@@ -53,11 +53,10 @@ public class SoundsModel : Model<App> {
     public void PlaySoundAndForget(string groupName, string varName) {
         if (string.IsNullOrEmpty(groupName)) return;
 
-        string variationName = varName;
         MasterAudio.PlaySoundAndForget(
             soundType: groupName,
             volumePercentage: 1f,
-            variationName: variationName
+            variationName: varName
         );
     }
 
@@ -73,14 +72,11 @@ public class SoundsModel : Model<App> {
     public PlaySoundResult PlaySound(string groupName, string varName) {
         if (string.IsNullOrEmpty(groupName)) return null;
 
-        string variationName = varName;
-        var result = MasterAudio.PlaySound(
+        return MasterAudio.PlaySound(
             soundType: groupName,
             volumePercentage: 1f,
-            variationName: variationName
+            variationName: varName
         );
-
-        return result;
     }
 
     /// <summary>
@@ -90,11 +86,10 @@ public class SoundsModel : Model<App> {
     public PlaySoundResult PlaySoundForTime(string groupName, string varName, float time) {
         if (string.IsNullOrEmpty(groupName)) return null;
 
-        string variationName = varName;
         var result = MasterAudio.PlaySound(
             soundType: groupName,
             volumePercentage: 1f,
-            variationName: variationName
+            variationName: varName
         );
 
         // MasterAudio returns null when nothing played, so no stop is scheduled.
@@ -109,12 +104,11 @@ public class SoundsModel : Model<App> {
     public void PlaySound3DFollowTransformAndForget(string groupName, string varName, Transform transformToFollow) {
         if (string.IsNullOrEmpty(groupName)) return;
 
-        string variationName = varName;
         MasterAudio.PlaySound3DFollowTransformAndForget(
             soundType: groupName,
             sourceTrans: transformToFollow,
             volumePercentage: 1f,
-            variationName: variationName
+            variationName: varName
         );
     }
 
