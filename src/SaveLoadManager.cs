@@ -16,7 +16,7 @@ public class TreasuresDataModel : AbstractSavableDataModel<TreasuresData>
     /// <summary>
     /// Null entries can appear in the deserialized list, so every lookup skips them.
     /// </summary>
-    private IEnumerable<DifficultyTreasuresData> GetDifficuliesTreasures()
+    private IEnumerable<DifficultyTreasuresData> GetDifficultiesTreasures()
     {
         return _data.difficulties.Where(d => d != null);
     }
@@ -27,7 +27,7 @@ public class TreasuresDataModel : AbstractSavableDataModel<TreasuresData>
     /// </summary>
     public DifficultyTreasuresData GetDifficultyTreasuresData(GameModeModel.Code gameMode, Locations location, int difficulty)
     {
-        var data = GetDifficuliesTreasures().FirstOrDefault(d => d.gameMode == gameMode && d.location == location && d.difficulty==difficulty);
+        var data = GetDifficultiesTreasures().FirstOrDefault(d => d.gameMode == gameMode && d.location == location && d.difficulty==difficulty);
         if (data != null)
         {
             return data;
