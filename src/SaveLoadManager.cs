@@ -99,7 +99,7 @@ public class TreasuresDataModel : AbstractSavableDataModel<TreasuresData>
         CallOnUpdate();
     }
 
-    public override string Key => "TREASURES_DATA";
+    public override string Key => DataModel.TREASURES;
 
     public override TreasuresData GetData()
     {
