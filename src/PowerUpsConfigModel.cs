@@ -136,8 +136,7 @@ public class PowerUpsConfigModel : thelab.mvc.Model<App>
     /// </summary>
     public ObjectCost GetCost(PowerUpId powerUp, int difficulty)
     {
-        ObjectCost temp = Config.Buffs.GetSettingsByPowerUpId(powerUp).Cost.GetCostByDifficulty(difficulty);
-        return temp;
+        return Config.Buffs.GetSettingsByPowerUpId(powerUp).Cost.GetCostByDifficulty(difficulty);
     }
     /// <summary>
     /// Upgrade 0 is rejected here, so there is no cost for the base level. Ids without a case get
