@@ -54,9 +54,8 @@ public class LocationsConfigModel : thelab.mvc.Model<App>
     public bool IsUnlockedByDefault(Locations location)
     {
         CostParameters cost = GetUnlockCost(location);
-        bool isTrue = (cost.RedCrystals == 0 && cost.BlueCrystals == 0 &&
+        return (cost.RedCrystals == 0 && cost.BlueCrystals == 0 &&
                        cost.GreenCrystals == 0 && cost.Coins == 0);
-        return isTrue;
     }
 
     /// <summary>
