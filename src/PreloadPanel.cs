@@ -38,14 +38,14 @@ public class PreloadPanel : View<App> {
         get { return app.view.Game.Scene.LoadingProgress; }
     }
 
-    private float sceneloadingProgress {
+    private float sceneLoadingProgress {
         get { return app.model.Scenes.LoadingProgress; }
     }
 
     private float totalProgress {
         // Example: weights 0.5, 0.3 and 0.2 with the stages at 1, 0.5 and 0 give 0.5 + 0.15 + 0 =
         // 0.65.
-        get { return objectsSpawnProgress* ObjectsSpawn + pointsGenerationProgress * PointsGeneration + sceneloadingProgress * SceneLoading; }
+        get { return objectsSpawnProgress* ObjectsSpawn + pointsGenerationProgress * PointsGeneration + sceneLoadingProgress * SceneLoading; }
     }
 
     private bool isLocationLoading {
@@ -65,7 +65,7 @@ public class PreloadPanel : View<App> {
         while (true) {
 
             // Without a location loading, only scene loading drives the bar.
-            var targetValue = Mathf.Clamp01(isLocationLoading ? totalProgress : sceneloadingProgress);
+            var targetValue = Mathf.Clamp01(isLocationLoading ? totalProgress : sceneLoadingProgress);
             // While a location loads, ProgressbarSmooth speeds up the easing; otherwise the factor
             // is 1, a slower approach.
             var smooth = isLocationLoading ? ProgressbarSmooth : 1;
