@@ -637,11 +637,11 @@ public class Configuration : ScriptableObject
 
 		//Класс: настройки бафа умножения;
 		[System.Serializable]
-		public class floatBuffSetting : BuffSettings
+		public class DoubleBuffSetting : BuffSettings
 		{
 			//Класс: значения скиллов;
 			[System.Serializable]
-			public class floatSkillValuesSettings : SkillValuesSettings
+			public class DoubleSkillValuesSettings : SkillValuesSettings
 			{
 				//Значения для множителя;
 				public ValuesWithoutFirstSettings Mult;
@@ -655,9 +655,9 @@ public class Configuration : ScriptableObject
 
 			//Класс: настройки умножения для бафа;
 			[System.Serializable]
-			public class floatSkillSettings : SkillSettings
+			public class DoubleSkillSettings : SkillSettings
 			{
-				public floatSkillValuesSettings Values;
+				public DoubleSkillValuesSettings Values;
 
 				public override void OnValidate()
 				{
@@ -670,7 +670,7 @@ public class Configuration : ScriptableObject
 			public int Mult;
 
 			//Улучшения для умножения;
-			public floatSkillSettings Updates;
+			public DoubleSkillSettings Updates;
 
 			public override void OnValidate()
 			{
@@ -722,7 +722,7 @@ public class Configuration : ScriptableObject
 		public OtherBuffSettings Timer;
 
 		//Настройки умножения;
-		public floatBuffSetting Double;
+		public DoubleBuffSetting Double;
 
 		//Настройки сундуков;
 		public OtherBuffSettings Objects;
@@ -1423,9 +1423,9 @@ public class Configuration : ScriptableObject
 				//Получает пакет настроек по ID сложности;
 				public DifficultyDistanceSettings GetDistanceByDifficulty(int diffNumber)
 				{
-					// MapsNumber counts the Difficulty fields, not maps. The valid range is
+					// DifficultiesNumber counts the Difficulty fields. The valid range is
 					// therefore 1..20, like the other difficulty tables.
-					if (diffNumber < 1 || diffNumber > MapsNumber)
+					if (diffNumber < 1 || diffNumber > DifficultiesNumber)
 					{
 						throw new System.ArgumentException("Incorrect diff number!");
 					}
@@ -1437,7 +1437,7 @@ public class Configuration : ScriptableObject
 					get { return GetType().GetFields().Where(f => f.Name.Contains("Difficulty")).Select(n => (DifficultyDistanceSettings)n.GetValue(this)).ToArray(); }
 				}
 
-				public int MapsNumber
+				public int DifficultiesNumber
 				{
 					get { return GetType().GetFields().Where(f => f.Name.Contains("Difficulty")).Count(); }
 				}
