@@ -53,7 +53,7 @@ public abstract class AbstractDragonAreaBehaviour : thelab.mvc.View<App>, IDrago
         sequence.AddMethod(() => { _dragonFsm.SendEvent("ENTERED"); });
         // Tied to this object's lifetime so a destroyed area does not keep firing steps on a dead
         // dragon.
-        sequence.Run().KillOnDetroy(gameObject);
+        sequence.Run().KillOnDestroy(gameObject);
 
         if (_dragoEyes) {
             _dragoEyes.Eyes(1);
@@ -74,7 +74,7 @@ public abstract class AbstractDragonAreaBehaviour : thelab.mvc.View<App>, IDrago
         // it still triggers Reset.
         sequence.AddMethod(() => { _isInArea = false; });
 
-        sequence.Run().KillOnDetroy(gameObject);
+        sequence.Run().KillOnDestroy(gameObject);
 
         if (_dragoEyes) {
             _dragoEyes.Eyes(1);

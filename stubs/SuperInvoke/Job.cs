@@ -26,7 +26,7 @@ namespace ObreMex.SuperInvoke
         internal bool Done { get; private set; }
 
         // Kills the job once the given object is destroyed.
-        public Job KillOnDetroy(GameObject owner)
+        public Job KillOnDestroy(GameObject owner)
         {
             _owner = owner;
             _hasOwner = true;
