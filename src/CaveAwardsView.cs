@@ -8,12 +8,12 @@ using UnityEngine;
 /// <summary>
 /// Cave treasures: every SpawnIntervalHours a new set of coins and crystals is placed on random
 /// award points and saved, so uncollected ones are back on the next visit. A tapped treasure pays
-/// its coins or crystals and raises OnCoinPikedUp or OnCrystallPikedUp.
+/// its coins or crystals and raises OnCoinPickedUp or OnCrystallPickedUp.
 /// </summary>
 public class CaveAwardsView : View<App>
 {
-    public event Action<TreasureItemView, int> OnCrystallPikedUp = (a, b) => { };
-    public event Action<TreasureItemView, int> OnCoinPikedUp = (a, b) => { };
+    public event Action<TreasureItemView, int> OnCrystallPickedUp = (a, b) => { };
+    public event Action<TreasureItemView, int> OnCoinPickedUp = (a, b) => { };
 
     [SerializeField] private SpawnPointView[] _points;
 
@@ -111,12 +111,12 @@ public class CaveAwardsView : View<App>
         if (award.type == CrystalTypes.Coin)
         {
             app.controller.Data.Currency.AddCoins(CoinsCount);
-            OnCoinPikedUp(treasure, CoinsCount);
+            OnCoinPickedUp(treasure, CoinsCount);
         }
         else
         {
             app.controller.Data.Currency.AddCrystals(award.type, CrystalsCount);
-            OnCrystallPikedUp(treasure, CrystalsCount);
+            OnCrystallPickedUp(treasure, CrystalsCount);
         }
 
         treasure.DoDestroy();

@@ -41,8 +41,8 @@ public class CaveHudPanel : PanelView
     private void OnEnable()
     {
         LeanTouch.OnFingerTap += OnUserTapHandler;
-        app.view.Cave.AwardsView.OnCrystallPikedUp += OnCrystallPikedUp;
-        app.view.Cave.AwardsView.OnCoinPikedUp += OnCoinPickedUp;
+        app.view.Cave.AwardsView.OnCrystallPickedUp += OnCrystallPickedUp;
+        app.view.Cave.AwardsView.OnCoinPickedUp += OnCoinPickedUp;
         // Counters are refreshed without animation, so they show current totals at once instead of
         // animating from old values.
         Coins.UpdateCoins(false);
@@ -57,8 +57,8 @@ public class CaveHudPanel : PanelView
         if (app.view.Cave == null) {
             return;
         } 
-        app.view.Cave.AwardsView.OnCrystallPikedUp -= OnCrystallPikedUp;
-        app.view.Cave.AwardsView.OnCoinPikedUp -= OnCoinPickedUp;
+        app.view.Cave.AwardsView.OnCrystallPickedUp -= OnCrystallPickedUp;
+        app.view.Cave.AwardsView.OnCoinPickedUp -= OnCoinPickedUp;
     }
 
     private void OnCoinPickedUp(TreasureItemView treasure, int count)
@@ -80,7 +80,7 @@ public class CaveHudPanel : PanelView
         Coins.Hide();
     }
 
-    private void OnCrystallPikedUp(TreasureItemView treasure, int count)
+    private void OnCrystallPickedUp(TreasureItemView treasure, int count)
     {
         Crystals.Show();
         CancelInvoke(nameof(HideCrystals));
