@@ -37,18 +37,18 @@ public class CaveDataModel : AbstractSavableDataModel<CaveData>
     /// </summary>
     public CaveElementData GetElement(CaveElement id)
     {
-        var cave = GetAllElements().FirstOrDefault(e => e.id == id);
+        var element = GetAllElements().FirstOrDefault(e => e.id == id);
 
-        if (cave != null)
-            return cave;
+        if (element != null)
+            return element;
 
-        cave = new CaveElementData(id);
+        element = new CaveElementData(id);
 
-        _caveData.elements.Add(cave);
+        _caveData.elements.Add(element);
 
         CallOnUpdate();
 
-        return cave;
+        return element;
     }
 
     public bool IsElementUnlocked(CaveElement id)
