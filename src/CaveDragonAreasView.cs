@@ -7,13 +7,13 @@ using UnityEngine;
 /// </summary>
 public class CaveDragonAreasView : thelab.mvc.View<App> {
     
-    private List<IDragonAreaBehaviour> _areasAreaBehaviours = new List<IDragonAreaBehaviour>();
+    private List<IDragonAreaBehaviour> _areaBehaviours = new List<IDragonAreaBehaviour>();
 
     public override void Awake() {
         base.Awake();
 
         // Collected once in Awake, so behaviours added as children later are not found.
-        _areasAreaBehaviours = gameObject.GetComponentsInChildren<IDragonAreaBehaviour>().ToList();
+        _areaBehaviours = gameObject.GetComponentsInChildren<IDragonAreaBehaviour>().ToList();
     }
 
     public void AreaStart(int id) {
@@ -38,6 +38,6 @@ public class CaveDragonAreasView : thelab.mvc.View<App> {
     
     public IDragonAreaBehaviour GetAreaBehaviour(CaveElement id) {
         // Null when no child has this id, and the callers above do not check for it.
-        return _areasAreaBehaviours.FirstOrDefault(e => e.Id == id);
+        return _areaBehaviours.FirstOrDefault(e => e.Id == id);
     }
 }
