@@ -17,23 +17,19 @@ public class CaveDragonAreasView : thelab.mvc.View<App> {
     }
 
     public void AreaStart(int id) {
-        var idleBehaviour = GetAreaBehaviour(id);
-        idleBehaviour.EnterArea();
+        GetAreaBehaviour(id).EnterArea();
     }
 
     public void AreaActions(int id) {
-        var idleBehaviour = GetAreaBehaviour(id);
-        idleBehaviour.AreaActions();
+        GetAreaBehaviour(id).AreaActions();
     }
 
     public void AreaExit(int id) {
-        var idleBehaviour = GetAreaBehaviour(id);
-        idleBehaviour.ExitArea();
+        GetAreaBehaviour(id).ExitArea();
     }
 
     public IDragonAreaBehaviour GetAreaBehaviour(int index) {
-        var id = (CaveElement) index;
-        return GetAreaBehaviour(id);
+        return GetAreaBehaviour((CaveElement) index);
     }
     
     public IDragonAreaBehaviour GetAreaBehaviour(CaveElement id) {
