@@ -22,14 +22,12 @@ public class CaveNavMeshAgent : View<App>
 
     public void MoveToArea(int id)
     {
-        CaveElement element = (CaveElement)id;
-        MoveToArea(element);
+        MoveToArea((CaveElement)id);
     }
 
     public void MoveToArea(CaveElement element)
     {
-        CaveElementView view = app.view.Cave.Elements.GetElementById(element);
-        MoveToPoint(view.AreaStartPoint);
+        MoveToPoint(app.view.Cave.Elements.GetElementById(element).AreaStartPoint);
     }
 
     /// <summary>
