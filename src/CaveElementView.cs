@@ -44,8 +44,7 @@ public class CaveElementView : View<App>
 
     private void OnEnable()
     {
-        DragonModel selectedDragon = app.model.Game.Dragons.SelectedDragon;
-        SetDragonAreas(selectedDragon);
+        SetDragonAreas(app.model.Game.Dragons.SelectedDragon);
     }
 
     public void SetActive(bool active)
@@ -61,8 +60,7 @@ public class CaveElementView : View<App>
         if (active)
         {
             // Publishes the entered zone to PlayMaker through the global CurrentAreaID variable.
-            FsmInt flowVar = FsmVariables.GlobalVariables.FindFsmInt("CurrentAreaID");
-            flowVar.Value = (int)Id;
+            FsmVariables.GlobalVariables.FindFsmInt("CurrentAreaID").Value = (int)Id;
 
             // Zones active from the start do not log a visit, so only zones the player picks are
             // reported.
