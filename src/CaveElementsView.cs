@@ -67,8 +67,7 @@ public class CaveElementsView : View<App>
     /// </summary>
     private void Start()
     {
-        IEnumerable<CaveElementData> unlockedElements = app.model.Data.Cave.GetUnlockedElements();
-        foreach (var caveElement in unlockedElements)
+        foreach (var caveElement in app.model.Data.Cave.GetUnlockedElements())
         {
             CaveElementView view = GetElementById(caveElement.id);
             if (view == null)
