@@ -72,8 +72,7 @@ public class CaveAwardsView : View<App>
             : ((CrystalsItemsModel)app.model.Game.ItemsModelByType(ItemType.Crystals)).GetCrystalOfType(award.type);
 
         TreasureItemView treasure = ((TreasureItemResource)resource).GetCaveTreasureView();
-        Transform point = _points[award.id].cachedTransform;
-        treasure.cachedTransform.SetParent(point);
+        treasure.cachedTransform.SetParent(_points[award.id].cachedTransform);
         treasure.cachedTransform.localPosition = Vector3.zero;
         treasure.cachedTransform.localRotation = Quaternion.identity;
         treasure.ObjectToHide.SetActive(true);
