@@ -1,6 +1,5 @@
 /// <summary>
-/// src names no value; these are the cave objects that carry a tooltip: the altar, the arena and
-/// the portal.
+/// The cave objects that carry a tooltip: the altar, the arena and the portal.
 /// </summary>
 public enum CaveInteractableElement
 {
