@@ -8,12 +8,12 @@ using UnityEngine;
 /// <summary>
 /// Cave treasures: every SpawnIntervalHours a new set of coins and crystals is placed on random
 /// award points and saved, so uncollected ones are back on the next visit. A tapped treasure pays
-/// its coins or crystals and raises OnCoinPikedUp or OnCrystallPikedUp.
+/// its coins or crystals and raises OnCoinPickedUp or OnCrystallPickedUp.
 /// </summary>
 public class CaveAwardsView : View<App>
 {
-    public event Action<TreasureItemView, int> OnCrystallPikedUp = (a, b) => { };
-    public event Action<TreasureItemView, int> OnCoinPikedUp = (a, b) => { };
+    public event Action<TreasureItemView, int> OnCrystallPickedUp = (a, b) => { };
+    public event Action<TreasureItemView, int> OnCoinPickedUp = (a, b) => { };
 
     [SerializeField] private SpawnPointView[] _points;
 
@@ -72,8 +72,7 @@ public class CaveAwardsView : View<App>
             : ((CrystalsItemsModel)app.model.Game.ItemsModelByType(ItemType.Crystals)).GetCrystalOfType(award.type);
 
         TreasureItemView treasure = ((TreasureItemResource)resource).GetCaveTreasureView();
-        Transform point = _points[award.id].cachedTransform;
-        treasure.cachedTransform.SetParent(point);
+        treasure.cachedTransform.SetParent(_points[award.id].cachedTransform);
         treasure.cachedTransform.localPosition = Vector3.zero;
         treasure.cachedTransform.localRotation = Quaternion.identity;
         treasure.ObjectToHide.SetActive(true);
@@ -111,12 +110,12 @@ public class CaveAwardsView : View<App>
         if (award.type == CrystalTypes.Coin)
         {
             app.controller.Data.Currency.AddCoins(CoinsCount);
-            OnCoinPikedUp(treasure, CoinsCount);
+            OnCoinPickedUp(treasure, CoinsCount);
         }
         else
         {
             app.controller.Data.Currency.AddCrystals(award.type, CrystalsCount);
-            OnCrystallPikedUp(treasure, CrystalsCount);
+            OnCrystallPickedUp(treasure, CrystalsCount);
         }
 
         treasure.DoDestroy();
