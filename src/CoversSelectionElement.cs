@@ -164,14 +164,14 @@ public class CoversSelectionElement : AbstractGridElement<CoverScelectionViewMod
         public void ActivateVisualEffects(System.Action callback, float preeffectTime)
         {
 	        // The idle particle is hidden while the explosion plays and restored by
-	        // AvtivateShellCour.
+	        // ActivateShellCour.
 	        _mainParticle.gameObject.SetActive(false);
 	        _expParticleObject.gameObject.SetActive(true);
 	        StartCoroutine(UnlockEffectCour(callback));
-	        StartCoroutine(AvtivateShellCour(preeffectTime));
+	        StartCoroutine(ActivateShellCour(preeffectTime));
         }
 
-        private IEnumerator AvtivateShellCour(float preeffectTime)
+        private IEnumerator ActivateShellCour(float preeffectTime)
         {
 	        // Returns the idle effect preeffectTime seconds before the explosion ends; scaled time
 	        // here, real time in UnlockEffectCour.
