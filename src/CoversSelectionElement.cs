@@ -29,43 +29,40 @@ public class CoversSelectionElement : AbstractGridElement<CoverScelectionViewMod
 
         public override void Initialize(CoverScelectionViewModel data)
         {
-	        var _main = data.Resource.EffectPrefab;
-	        var _secondary = data.Resource.ExplosionEffectPrefab;
-
-	        var _1copy = Instantiate<GameObject>(_main);
-	        var _2copy = Instantiate<GameObject>(_secondary);
+	        var mainEffect = Instantiate<GameObject>(data.Resource.EffectPrefab);
+	        var explosionEffect = Instantiate<GameObject>(data.Resource.ExplosionEffectPrefab);
 
 	        // The main prefab's own renderer must be a ParticleSystemRenderer or this cast throws.
-	        var part = (ParticleSystemRenderer)_1copy.GetComponent<Renderer>();
+	        var part = (ParticleSystemRenderer)mainEffect.GetComponent<Renderer>();
 	        part.sortingLayerName = "UI";
 	        // Sorting order -1 on the UI layer draws the particles behind the card's other UI
 	        // graphics.
 	        part.sortingOrder = -1;
-	        SetAllChildsLayers(_2copy);
+	        SetAllChildsLayers(explosionEffect);
 
-	        _1copy.transform.SetParent(EffectPlace);
-	        _1copy.transform.localPosition = Vector3.zero;
+	        mainEffect.transform.SetParent(EffectPlace);
+	        mainEffect.transform.localPosition = Vector3.zero;
 	        // 0.3 here matches Multiplier below so the scaler starts from the same size.
-	        _1copy.transform.localScale = Vector3.one * 0.3f;
-	        _1copy.layer = LayerMask.NameToLayer("UI");
-	        _2copy.transform.SetParent(EffectPlace);
-	        _2copy.transform.localPosition = Vector3.zero;
-	        _2copy.layer = LayerMask.NameToLayer("UI");
+	        mainEffect.transform.localScale = Vector3.one * 0.3f;
+	        mainEffect.layer = LayerMask.NameToLayer("UI");
+	        explosionEffect.transform.SetParent(EffectPlace);
+	        explosionEffect.transform.localPosition = Vector3.zero;
+	        explosionEffect.layer = LayerMask.NameToLayer("UI");
 
-	        var particleScaler = _1copy.AddMissingComponent<UIParticlesParentScaler>();
+	        var particleScaler = mainEffect.AddMissingComponent<UIParticlesParentScaler>();
 	        particleScaler.Parent = transform;
 	        particleScaler.Multiplier = 0.3f;
-	        var durationScaler = _2copy.GetComponent<ParticlesLocalScaler>();
+	        var durationScaler = explosionEffect.GetComponent<ParticlesLocalScaler>();
 	        durationScaler.SetLocalScale(durationScaler.UIScale);
 	        // The explosion length, taken from its scaler, times every post-effect step in this
 	        // class.
 	        _expDuration = durationScaler.Duration;
 
 	        // The explosion stays hidden until ActivateVisualEffects runs.
-	        _2copy.gameObject.SetActive(false);
+	        explosionEffect.gameObject.SetActive(false);
 
-	        _expParticleObject = _2copy;
-	        _mainParticle = _1copy;
+	        _expParticleObject = explosionEffect;
+	        _mainParticle = mainEffect;
 
             ObjectCost cost = app.model.Data.Configuration.NewConfig.Objects.Shells.GetCostByNumber(GetData().Resource.GetNumber());
             PriceWidget.Initialize(cost.ToCostParameters);
