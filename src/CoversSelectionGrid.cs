@@ -31,12 +31,11 @@ public class CoversSelectionGrid : AbstractGrid<CoverScelectionViewModel>
         {
 	        ItemCoverResource currentCoverResource = app.model.Game.Covers.CurrentCover.Resource;
 			// Index of the cover currently in use in the model, so the carousel opens on it.
-			int num = GetElements(false).IndexOf(delegate(AbstractGridElement<CoverScelectionViewModel> e)
+			int index = GetElements(false).IndexOf(delegate(AbstractGridElement<CoverScelectionViewModel> e)
 			{
-				ItemCoverResource resource = e.GetData().Resource;
-				return resource.GetIdentifier() == currentCoverResource.GetIdentifier();
+				return e.GetData().Resource.GetIdentifier() == currentCoverResource.GetIdentifier();
 			});
-			layoutSwitcher.Select(num, false);
+			layoutSwitcher.Select(index, false);
 			UpdateElements();
         }
 
