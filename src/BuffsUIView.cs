@@ -29,7 +29,7 @@ public class BuffsUIView : View<App>
         for (int i = 0; i < buffsCount; i++)
         {
             // An id with no matching button is skipped, and its buff gets no button.
-            var button = GetButtonByBiffId(buffs.ElementAtOrDefault(i));
+            var button = GetButtonByBuffId(buffs.ElementAtOrDefault(i));
             if (button == null)
             {
                 continue;
@@ -44,7 +44,7 @@ public class BuffsUIView : View<App>
         }
     }
 
-    BuffUIView GetButtonByBiffId(PowerUpId id)
+    BuffUIView GetButtonByBuffId(PowerUpId id)
     {
         return Buttons.FirstOrDefault(b => b.BuffCode == id);
     }
