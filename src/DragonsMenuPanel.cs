@@ -87,8 +87,8 @@ public class DragonsMenuPanel : PanelView {
 
     public void OnSkinsBtnHandler()
     {
-        var skinsSelesctionPanel = app.view.Panels.GetPanel<SkinsSelectionPanel>();
-        app.controller.Panels.MoveOnToPanel(skinsSelesctionPanel);
+        var skinsSelectionPanel = app.view.Panels.GetPanel<SkinsSelectionPanel>();
+        app.controller.Panels.MoveOnToPanel(skinsSelectionPanel);
     }
     #endregion
 
