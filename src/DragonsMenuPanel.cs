@@ -101,13 +101,13 @@ public class DragonsMenuPanel : PanelView {
         base.Awake();
 
         BuffsView.OnBuffUpgraded += OnBuffUpgradedHandler;
-        BuffUpgradeWidget.OnBuffUpgrated += OnBuffUpgradedHandler;
+        BuffUpgradeWidget.OnBuffUpgraded += OnBuffUpgradedHandler;
     }
 
     private void OnDestroy()
     {
         BuffsView.OnBuffUpgraded -= OnBuffUpgradedHandler;
-        BuffUpgradeWidget.OnBuffUpgrated -= OnBuffUpgradedHandler;
+        BuffUpgradeWidget.OnBuffUpgraded -= OnBuffUpgradedHandler;
     }
 
     private void OnBuffUpgradedHandler()

@@ -75,7 +75,7 @@ public class UIBuffUpgradeWidget : View<App>
   {
     // The controller applies the upgrade before listeners are told, so they read the new level.
     app.controller.Data.PowerUps.UpdatePowerUp(_code);
-    OnBuffUpgrated();
+    OnBuffUpgraded();
     
     Hide();
   }
@@ -83,7 +83,7 @@ public class UIBuffUpgradeWidget : View<App>
   /// <summary>
   /// Starts as an empty delegate so invoking it needs no null check.
   /// </summary>
-  public Action OnBuffUpgrated = () => { };
+  public Action OnBuffUpgraded = () => { };
 
   public void InitializeImage(PowerUpId id)
   {
