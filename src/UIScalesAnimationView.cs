@@ -130,13 +130,13 @@ public class UIScalesAnimationView : View<App>
 		Animate(() => { });
 	}
 
-	void OnRightJugEmmit(int count)
+	void OnRightJugEmit(int count)
 	{
 		coins += count;
 		totalCoins += count;
 	}
 
-	void OnLeftJugEmmit(int count)
+	void OnLeftJugEmit(int count)
 	{
 		timer -= count;
 		trash += count;

@@ -16,7 +16,7 @@ public class UIScalesJugAnimationView : MonoBehaviour
     /// Raised only by one-by-one emission, never while the continuous rate is used. The empty
     /// default handler allows invoking it without a null check.
     /// </summary>
-    public event Action<int> OnEmmit = (int a) => { };
+    public event Action<int> OnEmit = (int a) => { };
 
     [Header("Follow cup")]
     public UIScalesCupAnimationView Cup;
@@ -126,7 +126,7 @@ public class UIScalesJugAnimationView : MonoBehaviour
     private void Emit(int count)
     {
         Particles.Emit(count);
-        OnEmmit(count);
+        OnEmit(count);
     }
 
     private RectTransform cachedTransform
