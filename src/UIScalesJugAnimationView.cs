@@ -64,10 +64,10 @@ public class UIScalesJugAnimationView : MonoBehaviour
     public void RotateDown(float duration)
     {
         // Only z tilts. x and y keep their rest values.
-        var z = new Vector3(_initialRotation.x, _initialRotation.y, MaxRotationAngle);
+        var endRotation = new Vector3(_initialRotation.x, _initialRotation.y, MaxRotationAngle);
 
         _rotationTweener = cachedTransform
-            .DOLocalRotate(z, duration, RotateMode.Fast)
+            .DOLocalRotate(endRotation, duration, RotateMode.Fast)
             .SetEase(RotationEase)
             .SetUpdate(true);
     }
