@@ -341,24 +341,24 @@ public class UIScalesAnimationView : View<App>
 		yield return new WaitForSecondsRealtime(3f);
 	}
 
-	void TweenTimer(int i, float duration)
+	void TweenTimer(int timerSeconds, float duration)
 	{
 		_timerTween = DOTween.To(() => timer, t => timer = t, 0, duration).SetUpdate(true);
-		_trashTween = DOTween.To(() => trash, t => trash = t, i, duration).SetUpdate(true);
+		_trashTween = DOTween.To(() => trash, t => trash = t, timerSeconds, duration).SetUpdate(true);
 	}
 
 	Tween _timerTween;
 	Tween _trashTween;
 
-	void TweenCoins(int i, float duration)
+	void TweenCoins(int earnedCoins, float duration)
 	{
 		int totalBefore = totalCoins;
 		// The round coins always tween. The running total is skipped once CompleteTotalCoinsTween
 		// has snapped it, which avoids counting the reward twice.
-		_coinsTween = DOTween.To(() => coins, t => coins = t, _bestResult + i, duration).SetUpdate(true);
+		_coinsTween = DOTween.To(() => coins, t => coins = t, _bestResult + earnedCoins, duration).SetUpdate(true);
 		if (!_isForceStopped)
 		{
-			_totalCoinsTween = DOTween.To(() => totalCoins, t => totalCoins = t, totalBefore + i, duration).SetUpdate(true);
+			_totalCoinsTween = DOTween.To(() => totalCoins, t => totalCoins = t, totalBefore + earnedCoins, duration).SetUpdate(true);
 		}
 	}
 
