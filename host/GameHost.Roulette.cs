@@ -47,9 +47,9 @@ namespace Host
                 .Set("_skinUnlockAnimation", Add<ParticleSystem>(roulette, "SkinUnlock"))
                 .Set("_crystalsAndCoinsAnimation", Add<ParticleSystem>(roulette, "CurrencyWin"));
             roulette.Durations = new[] {
-                new RouletteMenuPanel.EffetDuration { Type = RewardResource.RewardType.Coins, Duration = 1 },
-                new RouletteMenuPanel.EffetDuration { Type = RewardResource.RewardType.Crystals, Duration = 1 },
-                new RouletteMenuPanel.EffetDuration { Type = RewardResource.RewardType.Skin, Duration = 1.5f } };
+                new RouletteMenuPanel.EffectDuration { Type = RewardResource.RewardType.Coins, Duration = 1 },
+                new RouletteMenuPanel.EffectDuration { Type = RewardResource.RewardType.Crystals, Duration = 1 },
+                new RouletteMenuPanel.EffectDuration { Type = RewardResource.RewardType.Skin, Duration = 1.5f } };
         }
 
         static Image Sprite(Image image, string name)

@@ -37,13 +37,13 @@ public class RouletteMenuPanel : PanelView
     private ParticleSystem _crystalsAndCoinsAnimation;
 
     [System.Serializable]
-    public struct EffetDuration
+    public struct EffectDuration
     {
         public RewardResource.RewardType Type;
         public float Duration;
     }
 
-    public EffetDuration[] Durations;
+    public EffectDuration[] Durations;
 
     private List<RouletteCellData> _cellsData;
     private int _nextDataIndex;
