@@ -29,7 +29,7 @@ public class RouletteModel : Model<App>
     public List<RouletteCellData> CreateSequence()
     {
         var sequence = new List<RouletteCellData>();
-        var inaccesible = app.model.Game.Rewards.GetInaccessibleSkins();
+        var inaccessible = app.model.Game.Rewards.GetInaccessibleSkins();
 
         foreach (var element in ElementTypes)
         {
@@ -45,9 +45,9 @@ public class RouletteModel : Model<App>
             {   
                 // Clamped to the remaining pool so the draw cannot throw; for example, 4 requested
                 // with 2 available adds 2.
-                var countToAdd = element.CountInSequence > app.model.Game.Rewards.ExcludingCountByType(element.Type, inaccesible) ? app.model.Game.Rewards.ExcludingCountByType(element.Type, inaccesible) : element.CountInSequence;
+                var countToAdd = element.CountInSequence > app.model.Game.Rewards.ExcludingCountByType(element.Type, inaccessible) ? app.model.Game.Rewards.ExcludingCountByType(element.Type, inaccessible) : element.CountInSequence;
 
-                var randoms = app.model.Game.Rewards.GetRandomByType(element.Type, countToAdd, inaccesible).ToList();
+                var randoms = app.model.Game.Rewards.GetRandomByType(element.Type, countToAdd, inaccessible).ToList();
 
                 for (int i = 0; i < countToAdd; i++)
                 {
