@@ -71,7 +71,7 @@ public class RouletteModel : Model<App>
         return sequence;
     }
 
-    private int ElementsCountSumm
+    private int ElementsCountSum
     {
         get
         {
@@ -83,7 +83,7 @@ public class RouletteModel : Model<App>
     {
         get
         {
-            return ElementsCountSumm + _emptyCellsCount;
+            return ElementsCountSum + _emptyCellsCount;
         }
     }
 
