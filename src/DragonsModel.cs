@@ -185,9 +185,7 @@ public class DragonsModel : ResourcesModel<DragonResource>
             return 0f;
         }
         
-        float speed = app.model.Data.Configuration.Dragons.GetDragonSpeed(dragon.Resource.GetStats().Speed);
-
-        return speed;
+        return app.model.Data.Configuration.Dragons.GetDragonSpeed(dragon.Resource.GetStats().Speed);
     }
 
     public float GetCurrentSpeed()
@@ -210,9 +208,7 @@ public class DragonsModel : ResourcesModel<DragonResource>
             return 0f;
         }
         
-        float angle = app.model.Data.Configuration.Dragons.GetVisibleAngle(dragon.Resource.GetStats().Luck, gameMode);
-
-        return angle;
+        return app.model.Data.Configuration.Dragons.GetVisibleAngle(dragon.Resource.GetStats().Luck, gameMode);
     }
     
     public float GetCurrentVisibleAngle(GameModeModel.Code gameMode)
@@ -233,9 +229,7 @@ public class DragonsModel : ResourcesModel<DragonResource>
         }
         
         // The visible distance comes from the Vision stat.
-        float distance = app.model.Data.Configuration.Dragons.GetVisibleDistance(dragon.Resource.GetStats().Vision);
-        
-        return distance;
+        return app.model.Data.Configuration.Dragons.GetVisibleDistance(dragon.Resource.GetStats().Vision);
     }
     
     public float GetCurrentVisibleDistance()
