@@ -93,8 +93,7 @@ public class DragonsDataModel : AbstractSavableDataModel<DragonsData>
 
     private DragonData GetDragon(string dragonId)
     {
-        var data = _data.dragons.FirstOrDefault(d => d.resourceId == dragonId);
-        return data;
+        return _data.dragons.FirstOrDefault(d => d.resourceId == dragonId);
     }
 
     /// <summary>
