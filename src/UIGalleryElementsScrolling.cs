@@ -74,8 +74,7 @@ public class UIGalleryElementsScrolling : UIElementsScrolling
     
     public ItemType GetItemType()
     {
-        var currentItemType = ActiveScrollingElements[CurrentIndex].GetComponent<UIRewardPlace>().ItemType;
-        return currentItemType;
+        return ActiveScrollingElements[CurrentIndex].GetComponent<UIRewardPlace>().ItemType;
     }
     
 }
