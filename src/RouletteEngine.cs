@@ -303,9 +303,7 @@ public class RouletteEngine : View<App>
         // time must be positive. For example, going from 100 to 500 deg/s in 2 s gives an
         // acceleration of 200 deg/s². The coroutine clears the acceleration once time has elapsed,
         // unless a stop has set its braking by then.
-        float accel = (endSpeed - beginSpeed) / time;
-
-        RotateAcceleration = accel;
+        RotateAcceleration = (endSpeed - beginSpeed) / time;
 
         StartCoroutine(StopAccelerationCoroutine(time, callback));
     }
@@ -367,9 +365,7 @@ public class RouletteEngine : View<App>
         // 300 deg/s down to 0 takes 2.2 s at about -136 deg/s².
         float time = (2 * angle) / (beginSpeed + endSpeed);
 
-        float accel = (endSpeed - beginSpeed) / time;
-
-        RotateAcceleration = accel;
+        RotateAcceleration = (endSpeed - beginSpeed) / time;
 
         return time;
     }
