@@ -82,8 +82,8 @@ public class UIDragonPreviewWidget : View<App>
             if (_instantiatedDragon != null)
                 Destroy(_instantiatedDragon);
             
-            var item = app.view.Game.Dragons.GetDragonUIView(resource);
-            _instantiatedDragon = Instantiate(item, GetPosition(resource.GetDragonType())) as GameObject;
+            var prefab = app.view.Game.Dragons.GetDragonUIView(resource);
+            _instantiatedDragon = Instantiate(prefab, GetPosition(resource.GetDragonType()));
             if (_instantiatedDragon != null)
             {
                 // The model snaps onto its view position anchor with no offset or rotation.
