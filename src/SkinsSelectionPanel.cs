@@ -26,9 +26,9 @@ using Lean.Touch;
       app.model.Data.Dragons.OnSkinSelected += OnSkinSelectedHandler;
     }
 
-    private void OnSkinSelectedHandler(DragonData arg1, string arg2)
+    private void OnSkinSelectedHandler(DragonData dragonData, string skinId)
     {
-      UpdateGrid(arg1, arg2);
+      UpdateGrid(dragonData, skinId);
     }
 
     public override void Initialize()
