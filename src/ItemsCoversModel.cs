@@ -53,9 +53,9 @@ public class ItemsCoversModel : ResourcesModel<ItemCoverResource>
         // The list is rebuilt from scratch so that a repeated Initialize does not duplicate
         // covers.
         _covers = new List<ItemCoverModel>();
-        foreach (var covers in coversData.covers)
+        foreach (var cover in coversData.covers)
         {
-            AddCover(covers);
+            AddCover(cover);
         }
 
         var itemModelCurrent = GetCover(coversData.selectedCover);
