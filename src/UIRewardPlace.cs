@@ -74,15 +74,15 @@ public class UIRewardPlace : View<App>
         Cards.Clear();
         foreach (var model in models)
         {
-            var card = model as SpriteItemResource;
-            if (card == null)
+            var spriteItem = model as SpriteItemResource;
+            if (spriteItem == null)
             {
                 continue;
             }
             var unlocked = app.model.Data.Gallery.IsItemUnlocked(model);
             // NextCardPosition is read before the card is added to Cards, so the current count is
             // the new card's index.
-            InstantiateLocationCard(NextCardPosition).Initialize(card, unlocked, unlocked ? _grayscaleUnlocked : _grayscaleLocked, false);
+            InstantiateLocationCard(NextCardPosition).Initialize(spriteItem, unlocked, unlocked ? _grayscaleUnlocked : _grayscaleLocked, false);
         }
         ResortCardsByGrayscale();
         CardPrebaf.gameObject.SetActive(false);
