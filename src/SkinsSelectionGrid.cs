@@ -34,10 +34,10 @@ using UnityEngine;
 
     private void MoveToSelected()
     {
-      var currentCoverResource = app.model.Game.Dragons.SelectedDragon.Resource.GetSkins()
+      var currentSkinResource = app.model.Game.Dragons.SelectedDragon.Resource.GetSkins()
         .FirstOrDefault(s => s == app.model.Game.Dragons.SelectedDragon.SkinResource);
       // IndexOf is -1 if the worn skin is not in the grid.
-      var index = GetElements().IndexOf(e => e.GetData().Resource.GetIdentifier() == currentCoverResource.GetIdentifier());
+      var index = GetElements().IndexOf(e => e.GetData().Resource.GetIdentifier() == currentSkinResource.GetIdentifier());
       layoutSwitcher.Select(index, false);
       UpdateElements();
     }
