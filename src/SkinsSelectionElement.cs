@@ -37,11 +37,11 @@ using ObreMex.SuperInvoke;
     [Range(0f, 1f)]
     public float EffectDelayPercent;
 
-    private DragonView coverObject;
+    private DragonView dragonView;
 
-    public DragonView GetCoverObject
+    public DragonView GetDragonView
     {
-      get { return coverObject; }
+      get { return dragonView; }
     }
 
     public bool IsActionsLocked { get; private set; }
@@ -52,13 +52,13 @@ using ObreMex.SuperInvoke;
       var prefab = app.view.Game.Dragons.GetDragonUIView(dragonRes);
       // The prefab and anchor come from the selected dragon, not from data, so the grid must be
       // rebuilt when the selected dragon changes.
-      coverObject = Instantiate(prefab, GetPosition(dragonRes.GetDragonType())).GetComponent<DragonView>();
+      dragonView = Instantiate(prefab, GetPosition(dragonRes.GetDragonType())).GetComponent<DragonView>();
       // Local transform is reset so the preview sits exactly on the anchor whatever the prefab's
       // own offsets are.
-      coverObject.transform.localPosition = Vector3.zero;
-      coverObject.transform.localRotation = Quaternion.identity;
-      coverObject.transform.localScale = Vector3.one;
-      coverObject.SetSkin(data.Resource);
+      dragonView.transform.localPosition = Vector3.zero;
+      dragonView.transform.localRotation = Quaternion.identity;
+      dragonView.transform.localScale = Vector3.one;
+      dragonView.SetSkin(data.Resource);
       // The cost is looked up by dragon type and skin number, so the same skin number can cost
       // differently per dragon.
       var price = app.model.Data.Configuration.Dragons.GetSkinCost(app.model.Game.Dragons.SelectedDragon.Resource.GetDragonType(), data.Resource.GetNumber());
@@ -72,7 +72,7 @@ using ObreMex.SuperInvoke;
       SelectButton.gameObject.SetActive(!isCurrent && isBought);
       LockSprite.gameObject.SetActive(!isBought);
       // Only the worn skin's preview is marked as not staying.
-      GetCoverObject.IsStaying = !isCurrent;
+      GetDragonView.IsStaying = !isCurrent;
     }
 
     private Transform GetPosition(DragonType type)
