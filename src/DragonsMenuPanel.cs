@@ -174,7 +174,7 @@ public class DragonsMenuPanel : PanelView {
         }
     }
 
-    private void OnBuffUpgradeApplied(BuffData id)
+    private void OnBuffUpgradeApplied(BuffData buffData)
     {
         BuffUpgradeWidget.Hide();
         InitializeUIElements(false);
