@@ -87,8 +87,8 @@ public class DragonsMenuPanel : PanelView {
 
     public void OnSkinsBtnHandler()
     {
-        var skinsSelesctionPanel = app.view.Panels.GetPanel<SkinsSelectionPanel>();
-        app.controller.Panels.MoveOnToPanel(skinsSelesctionPanel);
+        var skinsSelectionPanel = app.view.Panels.GetPanel<SkinsSelectionPanel>();
+        app.controller.Panels.MoveOnToPanel(skinsSelectionPanel);
     }
     #endregion
 
@@ -101,13 +101,13 @@ public class DragonsMenuPanel : PanelView {
         base.Awake();
 
         BuffsView.OnBuffUpgraded += OnBuffUpgradedHandler;
-        BuffUpgradeWidget.OnBuffUpgrated += OnBuffUpgradedHandler;
+        BuffUpgradeWidget.OnBuffUpgraded += OnBuffUpgradedHandler;
     }
 
     private void OnDestroy()
     {
         BuffsView.OnBuffUpgraded -= OnBuffUpgradedHandler;
-        BuffUpgradeWidget.OnBuffUpgrated -= OnBuffUpgradedHandler;
+        BuffUpgradeWidget.OnBuffUpgraded -= OnBuffUpgradedHandler;
     }
 
     private void OnBuffUpgradedHandler()
@@ -174,7 +174,7 @@ public class DragonsMenuPanel : PanelView {
         }
     }
 
-    private void OnBuffUpgradeApplied(BuffData id)
+    private void OnBuffUpgradeApplied(BuffData buffData)
     {
         BuffUpgradeWidget.Hide();
         InitializeUIElements(false);
