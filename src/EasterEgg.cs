@@ -1,5 +1,5 @@
 /// <summary>
-/// src names no easter egg and nothing finds one; eggs are stored by number.
+/// Nothing in the game finds an easter egg yet; found eggs are stored by number.
 /// </summary>
 public enum EasterEgg
 {
