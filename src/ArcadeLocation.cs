@@ -7,7 +7,7 @@ public class ArcadeLocation : Location
     public override void SpawnPoints(int count,
         Action<IEnumerable<SpawnPointView>> callback,
         bool clearOld = true,
-        IEnumerable<int> treasuresiontsIndexes = null)
+        IEnumerable<int> treasurePointIndexes = null)
     {
         // Only a sphere spawner gets difficulty-based radii; other spawners keep their own
         // settings.
