@@ -19,7 +19,7 @@ public class DoublePowerUp : AbstractPowerUp<DoubleBasicParams>
     {
         base.Execute();
 
-        app.controller.Game.AddMultipler(Multiplier);
+        app.controller.Game.AddMultiplier(Multiplier);
     }
 
     /// <summary>

@@ -192,7 +192,7 @@ public class GameController : thelab.mvc.Controller<App>
     /// Multipliers stack by product, so RemoveMultiplier must get the same nonzero value to undo
     /// one, e.g. 2 then 1.5 gives 3, and dividing by 1.5 gives back 2.
     /// </summary>
-    public void AddMultipler(float multiplier)
+    public void AddMultiplier(float multiplier)
     {
         app.model.Game.Status.Multiplier *= multiplier;
     }
