@@ -26,9 +26,9 @@ public class GameController : thelab.mvc.Controller<App>
 #region GameAPI
     private GameModel _model { get { return app.model.Game; } }
 
-    public void SetCurrentItemModel(ItemType model)
+    public void SetCurrentItemModel(ItemType itemType)
     {
-        app.model.Game.CurrentItemsFromEnum = model;
+        app.model.Game.CurrentItemsFromEnum = itemType;
     }
 
     public void SetCurrentGameMode(GameModeModel.Code code)
