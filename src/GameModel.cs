@@ -242,7 +242,7 @@ public class GameModel: thelab.mvc.Model<App>
 
     public event Action<ItemsModel> OnItemsModelChanged = a => {};
     public event Action<GameModeModel> OnGameModeChanged = a => { };
-    public event Action<DifficultyModel> OnDifficulityChanged = a => { };
+    public event Action<DifficultyModel> OnDifficultyChanged = a => { };
 
     #endregion
 
@@ -325,7 +325,7 @@ public class GameModel: thelab.mvc.Model<App>
         set
         {
             _currentDifficulty = value;
-            OnDifficulityChanged(CurrentDifficulty);
+            OnDifficultyChanged(CurrentDifficulty);
         }
     }
 
