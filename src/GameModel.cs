@@ -176,7 +176,7 @@ public class GameModel: thelab.mvc.Model<App>
             if (prizeItem == null)
             {
                 ChallengeItems = Items.GetRandomItems(_itemsCount).ToList();
-                CurrentResult.Prise = null;
+                CurrentResult.Prize = null;
             }
             else
             {
@@ -186,7 +186,7 @@ public class GameModel: thelab.mvc.Model<App>
                 ChallengeItems.Add(prizeItem);
                 ChallengeItems.Shuffle();
 
-                CurrentResult.Prise = prizeItem;
+                CurrentResult.Prize = prizeItem;
             }
             // Trash count is independent of the item count; e.g. 10 items with 5 trash gives two
             // lists of 10 and 5.

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Per-game result totals; Prise and the buff counts are not part of ToString.
+/// Per-game result totals; Prize and the buff counts are not part of ToString.
 /// </summary>
 public class GameResultInfo
 {
@@ -12,7 +12,7 @@ public class GameResultInfo
 	public int GreenCristals;
 	public int LastBestResult;
 	public int TotalCoins;
-	public IItemResource Prise;
+	public IItemResource Prize;
 	public int TrashItemsCount;
 	public int FirstBuffUsageCount;
 	public int SecondBuffUsageCount;

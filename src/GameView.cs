@@ -138,15 +138,15 @@ public class GameView : thelab.mvc.View<App>
 
             // A prize is optional; when present it is both unlocked in the gallery and recorded
             // for this difficulty.
-            if (gameStatus.CurrentResult.Prise != null)
+            if (gameStatus.CurrentResult.Prize != null)
             {
-                app.controller.Data.Gallery.UnlockItem(gameStatus.CurrentResult.Prise);
+                app.controller.Data.Gallery.UnlockItem(gameStatus.CurrentResult.Prize);
 
                 app.controller.Data.Progress.SetDifficultyPrize(gameStatus.GameMode.code,
                     gameStatus.Location.Location,
                     gameStatus.Difficulty.Number,
-                    gameStatus.CurrentResult.Prise.ItemType,
-                    gameStatus.CurrentResult.Prise.GetIdentifier());
+                    gameStatus.CurrentResult.Prize.ItemType,
+                    gameStatus.CurrentResult.Prize.GetIdentifier());
             }
 
             _mainHud.VictoryTransition();

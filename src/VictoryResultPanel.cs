@@ -52,7 +52,7 @@ public class VictoryResultPanel : PanelView
 
         // A prize won this round counts as a result; otherwise the level's stored prize is looked
         // up and shown with isPrize false.
-        var prize = status.CurrentResult.Prise as SpriteItemResource;
+        var prize = status.CurrentResult.Prize as SpriteItemResource;
         var hasResult = true;
         if (prize == null)
         {
