@@ -49,10 +49,10 @@ public class PlayerCharacterController : thelab.mvc.View<App>
     /// </summary>
     private void InitializeMouseLookSwipes()
     {
-        var sett = app.model.Data.Configuration.General.GetSwipesSettings();
-        mouseLook.Extensions.XDeltaFactor = sett.XSens;
-        mouseLook.Extensions.YDeltaFactor = sett.YSens;
-        mouseLook.Extensions.DeltaSmoothFactor = sett.SmoothFactor;
+        var swipesSettings = app.model.Data.Configuration.General.GetSwipesSettings();
+        mouseLook.Extensions.XDeltaFactor = swipesSettings.XSens;
+        mouseLook.Extensions.YDeltaFactor = swipesSettings.YSens;
+        mouseLook.Extensions.DeltaSmoothFactor = swipesSettings.SmoothFactor;
     }
 
     public void ResetMouseLook()
