@@ -45,7 +45,7 @@ public class PlayerView : thelab.mvc.View<App>
 
     public AudioListener PlayerListener;
 
-    private Transform _cachedTreansform;
+    private Transform _cachedTransform;
 
     public Camera PlayerCamera
     {
@@ -247,11 +247,11 @@ public class PlayerView : thelab.mvc.View<App>
     {
         get
         {
-            if (_cachedTreansform == null)
+            if (_cachedTransform == null)
             {
-                _cachedTreansform = PlayeRigidbody.transform;
+                _cachedTransform = PlayeRigidbody.transform;
             }
-            return _cachedTreansform;
+            return _cachedTransform;
         }
     }
 }
