@@ -19,17 +19,17 @@ public class PowerUpsDataModel : AbstractSavableDataModel<BuffsData>
     }
     public BuffData GetBuffData(PowerUpId id)
     {
-        var cover = GetBuffs().FirstOrDefault(b => b.id == id);
-        if (cover != null)
-            return cover;
+        var buffData = GetBuffs().FirstOrDefault(b => b.id == id);
+        if (buffData != null)
+            return buffData;
 
         // Asking for a power-up that has no entry creates and saves a level-0 entry, so this
         // getter has side effects.
-        cover = new BuffData(id);
+        buffData = new BuffData(id);
 
-        _data.buffs.Add(cover);
+        _data.buffs.Add(buffData);
         CallOnUpdate();
-        return cover;
+        return buffData;
     }
 
     public void UpgradeBuff(PowerUpId id)
