@@ -83,15 +83,15 @@ public class SceneView : View<App>
 
         _status = gameStatus;
 
-        int challangesCount = gameStatus.ChallengeItems.Count() + gameStatus.TrashItems.Count();
+        int challengesCount = gameStatus.ChallengeItems.Count() + gameStatus.TrashItems.Count();
         DifficultyTreasuresData treasuresData = app.model.Data.Treasures.GetDifficultyTreasuresData(gameStatus.GameMode.code, gameStatus.Location.Location, gameStatus.Difficulty.Number);
 
         var notFoundedIds = treasuresData.GetNotFoundedPoints().Select(p => p.id);
         var treasuresPoints = CurrentLocation.GetTreasuresPoints(notFoundedIds);
         // Expected total is challenge plus trash plus not-found treasure points. For example, 5 +
         // 10 + 3 = 18.
-        _itemsCount = challangesCount + treasuresData.GetNotFoundedPoints().Count();
-        CurrentLocation.SpawnPoints(challangesCount, (points) =>
+        _itemsCount = challengesCount + treasuresData.GetNotFoundedPoints().Count();
+        CurrentLocation.SpawnPoints(challengesCount, (points) =>
         {
             // Stops any earlier instantiation so two batches never fill InstantiatedObjects at
             // once.
