@@ -145,7 +145,7 @@ public class MainHUDPanel : PanelView
             }
             // Even when an item is tapped, the Default-layer raycast below still runs on the same
             // tap.
-            app.view.Game.Scene.OnUserTabItem(item);
+            app.view.Game.Scene.OnUserTapItem(item);
         }
         //collider with IInteractable
         int defaultMask = 1 << LayerMask.NameToLayer("Default");

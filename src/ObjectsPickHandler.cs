@@ -55,7 +55,7 @@ public class ObjectsPickHandler : View<App>
 
         if (_timer > PickObjectTime && _currentItem != null)
         {
-            app.view.Game.Scene.OnUserTabItem(_currentItem);
+            app.view.Game.Scene.OnUserTapItem(_currentItem);
             // Set to -1 so the item just picked needs over PickObjectTime plus one second before
             // it can be picked again.
             _timer = -1f;

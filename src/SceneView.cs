@@ -262,7 +262,7 @@ public class SceneView : View<App>
         return true;
     }
 
-    public void OnUserTabItem(ItemView item)
+    public void OnUserTapItem(ItemView item)
     {
         if (InstantiatedByModel(app.model.Game.Status.NextFoundedItem) == item)
         {
