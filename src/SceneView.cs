@@ -384,7 +384,7 @@ public class SceneView : View<App>
         status.OnChallengeItemGenerated += OnChallengeItemGeneratedHandler;
     }
 
-    private void OnChallengeItemGeneratedHandler(IItemResource view)
+    private void OnChallengeItemGeneratedHandler(IItemResource item)
     {
     }
 }
