@@ -111,7 +111,7 @@ public class TargetSpot : View<App>
             return;
         }
 
-        spotPosition = getViewporPos(CurrentTarget.position);
+        spotPosition = getViewportPos(CurrentTarget.position);
         print(spotPosition);
         // A point behind the camera has negative z and a mirrored viewport x. Mirroring x back
         // about the middle keeps the spot on the target's real side.
@@ -174,7 +174,7 @@ public class TargetSpot : View<App>
         return viewportRect.Contains(viewportPos);
     }
 
-    Vector3 getViewporPos(Vector3 worldPos)
+    Vector3 getViewportPos(Vector3 worldPos)
     {
         return Camera.main.WorldToViewportPoint(worldPos);
     }
