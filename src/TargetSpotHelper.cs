@@ -11,7 +11,7 @@ public class TargetSpotHelper : MonoBehaviour
 	/// Stops at the first object whose viewport point lies inside viewportRect. An empty Objects
 	/// array gives false.
 	/// </summary>
-	public bool SomeIsVisisible (RectTransform rectTransform, Rect viewportRect)
+	public bool SomeIsVisible (RectTransform rectTransform, Rect viewportRect)
 	{
 		for (int i = 0; i < Objects.Length; i++)
 		{

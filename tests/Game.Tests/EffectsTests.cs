@@ -308,9 +308,9 @@ public class EffectsTests
         Play.Frames(3);
         Assert.False(group.enabled || fitter.enabled || element.enabled);
         var rect = (RectTransform)Inspector.Object("Viewport", null, true).transform;
-        Assert.False(spots.SomeIsVisisible(rect, new Rect(0, 0, 1, 1)));
+        Assert.False(spots.SomeIsVisible(rect, new Rect(0, 0, 1, 1)));
         spots.Objects[0].position = new Vector3(0, 0, 5);
-        Assert.True(spots.SomeIsVisisible(rect, new Rect(0, 0, 1, 1)));
+        Assert.True(spots.SomeIsVisible(rect, new Rect(0, 0, 1, 1)));
         lazy.gameObject.SetActive(false);
         Assert.False(lazy.GO.activeSelf);
         Object.Destroy(notifier.gameObject);
