@@ -53,17 +53,17 @@ public class TargetSpotView : thelab.mvc.View<App>
         Hide();
     }
 
-    private void OnNextTargetActivated(IItemResource itemView)
+    private void OnNextTargetActivated(IItemResource item)
     {
-        var transform = app.view.Game.Scene.InstantiatedByModel(itemView);
-        if (transform == null)
+        var instantiatedItem = app.view.Game.Scene.InstantiatedByModel(item);
+        if (instantiatedItem == null)
         {
             Debug.LogError("Cannot find instantiated scene object of " +
-                           itemView.GetIdentifier());
+                           item.GetIdentifier());
             return;
         }
 
-        UpdateTarget(transform.cachedTransform);
+        UpdateTarget(instantiatedItem.cachedTransform);
     }
 
     public void UpdateTarget(Transform _transform)
