@@ -33,7 +33,7 @@ public class TimerUIView : View<App> {
 
     private int _currentTimerSeconds;
 
-    private Dissolve _timerWidget;
+    private Dissolve _timerDissolve;
 
     private Animator _cachedAnimator;
 
@@ -76,10 +76,10 @@ public class TimerUIView : View<App> {
 	/// </summary>
 	private Dissolve TimerDissolve {	
 		get {
-			if (_timerWidget == null) {
-				_timerWidget = _timerText.gameObject.GetComponentInChildren<Dissolve> ();
+			if (_timerDissolve == null) {
+				_timerDissolve = _timerText.gameObject.GetComponentInChildren<Dissolve> ();
 			}
-		return _timerWidget;
+		return _timerDissolve;
 		}	
 	}
 
