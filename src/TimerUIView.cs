@@ -142,7 +142,7 @@ public class TimerUIView : View<App> {
 
 	string GetTimerString (double seconds)
 	{
-		return ((int)Mathf.CeilToInt((float)seconds)).ToString ();
+		return Mathf.CeilToInt((float)seconds).ToString ();
     }
 
 	#endregion
