@@ -7,18 +7,18 @@ using UnityEngine.UI;
 [RequireComponent(typeof (UIRectTweener))]
 public class UIItemPickUpAnimation : MonoBehaviour
 {
-    private Image _imageCahsed;
+    private Image _imageCashed;
 
     private UIRectTweener _rectTweener;
 
     public Image ImageCashed {
         get {
-            if (_imageCahsed == null)
+            if (_imageCashed == null)
             {
-                _imageCahsed = GetComponent<Image>();
+                _imageCashed = GetComponent<Image>();
             }
 
-            return _imageCahsed;
+            return _imageCashed;
         }
     }
 
