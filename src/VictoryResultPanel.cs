@@ -78,13 +78,13 @@ public class VictoryResultPanel : PanelView
 
         NextLevelButton.gameObject.SetActive(!isLastLevel);
 
-        var resultTime = status.CurrentResult.LastBestResult;
+        var lastBestResult = status.CurrentResult.LastBestResult;
 
         // Reset comes before Initialize so values from the previous victory don't carry into this
         // animation.
         ScalesAnimation.Reset();
         // The time is rounded up to whole seconds, so 42.1 becomes 43.
-        ScalesAnimation.Initialize(Mathf.CeilToInt(status.CurrentResult.TimeResult), resultTime);
+        ScalesAnimation.Initialize(Mathf.CeilToInt(status.CurrentResult.TimeResult), lastBestResult);
         
 
         ScalesAnimation.Animate(ShowRouletteButton);
