@@ -25,22 +25,22 @@ public abstract class AbstractPowerUp<T>: Model<App>, IPowerUp
     private T _questParameters;
 
     [SerializeField] private string _displayName;
-    protected bool _isActived;
+    protected bool _isActive;
     protected bool _isOnCooldown;
 
     public string DisplayName {get { return I2.Loc.ScriptLocalization.Get(_displayName); } }
     public float Duration { get { return GetParameters().Duration; } }
     public float CooldownTime { get { return GetParameters().Cooldown; } }
-    public bool IsActive { get { return _isActived; } }
+    public bool IsActive { get { return _isActive; } }
 
     public bool CanExecute()
     {
-        return !_isActived && !_isOnCooldown;
+        return !_isActive && !_isOnCooldown;
     }
 
     public virtual void Execute()
     {
-        _isActived = true;
+        _isActive = true;
         // Unity's Invoke finds the method by name, so the name string must match the method name
         // exactly.
         Invoke("Intterupt", Duration);
@@ -52,7 +52,7 @@ public abstract class AbstractPowerUp<T>: Model<App>, IPowerUp
         // Cancelling first stops a scheduled timeout from firing a second time after a manual
         // stop.
         CancelInvoke("Intterupt");
-        _isActived = false;
+        _isActive = false;
         _isOnCooldown = true;
         OnStopped (this);
         Invoke("Reset", CooldownTime);
@@ -61,7 +61,7 @@ public abstract class AbstractPowerUp<T>: Model<App>, IPowerUp
     public void Cooldawn()
     {
         CancelInvoke("Intterupt");
-        _isActived = false;
+        _isActive = false;
         _isOnCooldown = true;
         OnStopped (this);
         Invoke("Reset", CooldownTime);
