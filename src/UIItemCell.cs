@@ -32,7 +32,7 @@ public class UIItemCell : View<App>
     /// farthest, so the rate pairs with the opposite end of the distance range.
     /// </summary>
     public float ClosestBlinksInSecond => app.model.Data.Configuration.GameModes.Quest.GetBlinkSec(Limit.Max);
-    public float FarestBlinksInSecond  => app.model.Data.Configuration.GameModes.Quest.GetBlinkSec(Limit.Min);
+    public float FarthestBlinksInSecond  => app.model.Data.Configuration.GameModes.Quest.GetBlinkSec(Limit.Min);
     public float MinDistance           => app.model.Data.Configuration.GameModes.Quest.GetBlinkDist(Limit.Min);
     public float MaxDistance           => app.model.Data.Configuration.GameModes.Quest.GetBlinkDist(Limit.Max);
     
