@@ -83,11 +83,9 @@ public abstract class AbstractPowerUp<T>: Model<App>, IPowerUp
 
     public void Initialize(BuffData data)
     {
-        int upgrade = data.upgrade;
-
         // The parameters depend on the upgrade level, so Initialize must run before Duration or
         // CooldownTime is read.
-        _questParameters = app.model.Data.Configuration.PowerUps.GetParamsWithUpdate<T>(upgrade);
+        _questParameters = app.model.Data.Configuration.PowerUps.GetParamsWithUpdate<T>(data.upgrade);
     }
 
     public T GetParameters()

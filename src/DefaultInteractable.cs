@@ -58,8 +58,7 @@ public class DefaultInteractable :
     /// </summary>
     public IInteractionResult Interact(IInteractor interactor)
     {
-        var result = new InteractionResult(interactor, this);
-        return result;
+        return new InteractionResult(interactor, this);
     }
 
     public float GetInteractionDistance(IInteractor interactor)

@@ -442,8 +442,7 @@ public class GameModel: thelab.mvc.Model<App>
 
     public CrystalsItemsModel GetCrystalsModel()
     {
-        var model = GetItemsModels().FirstOrDefault(m => m.code == ItemType.Crystals);
-        return model as CrystalsItemsModel;
+        return GetItemsModels().FirstOrDefault(m => m.code == ItemType.Crystals) as CrystalsItemsModel;
     }
 
     public ItemsModel GetCoinsModel()

@@ -287,8 +287,7 @@ public class GameTreasureItemView : TreasureItemView
         get
         {
             // True when the item lies within VISIBLE_ANGLE degrees of where the camera faces.
-            var show = Vector3.Angle(cameraTransform.forward, cachedTransform.position - cameraTransform.position) < VISIBLE_ANGLE;
-            return show;
+            return Vector3.Angle(cameraTransform.forward, cachedTransform.position - cameraTransform.position) < VISIBLE_ANGLE;
         }
     }
 

@@ -197,8 +197,7 @@ public class MainHUDPanel : PanelView
         IEnumerable<PowerUpId> powerUpIds;
         if (app.model.Game.Status.GameMode.code == GameModeModel.Code.Quest)
         {
-            IEnumerable<PowerUpId> buffs = app.model.Game.Dragons.SelectedDragon.Resource.GetQuestBuffs();
-            powerUpIds = buffs;
+            powerUpIds = app.model.Game.Dragons.SelectedDragon.Resource.GetQuestBuffs();
         }
         else
         {
