@@ -279,7 +279,7 @@ public class SceneView : View<App>
                 OnItemsUpdated(InstantiatedObjects);
             }
 
-            var effect = Instantiate(ExplosionEffect, item.transform.position, Quaternion.identity) as GameObject;
+            var effect = Instantiate(ExplosionEffect, item.transform.position, Quaternion.identity);
             effect.SetActive(true);
             var itemExplosion = effect.GetComponent<ObjectsExplosionEffect>();
             itemExplosion.Emit(count, 1f);

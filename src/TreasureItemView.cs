@@ -24,7 +24,7 @@ public class TreasureItemView : Item3DView, IDestroyable
         // Without an effect prefab Effect stays null, and DoDestroy then has no particles to stop.
         if (!EffectPrefab) return;
 
-        Effect = Instantiate(EffectPrefab, cachedTransform) as GameObject;
+        Effect = Instantiate(EffectPrefab, cachedTransform);
 
         Effect.transform.localPosition = Vector3.zero;
         Effect.transform.localRotation = Quaternion.identity;
