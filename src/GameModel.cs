@@ -176,7 +176,7 @@ public class GameModel: thelab.mvc.Model<App>
             if (prizeItem == null)
             {
                 ChallengeItems = Items.GetRandomItems(_itemsCount).ToList();
-                CurrentResult.Prise = null;
+                CurrentResult.Prize = null;
             }
             else
             {
@@ -186,7 +186,7 @@ public class GameModel: thelab.mvc.Model<App>
                 ChallengeItems.Add(prizeItem);
                 ChallengeItems.Shuffle();
 
-                CurrentResult.Prise = prizeItem;
+                CurrentResult.Prize = prizeItem;
             }
             // Trash count is independent of the item count; e.g. 10 items with 5 trash gives two
             // lists of 10 and 5.
@@ -242,7 +242,7 @@ public class GameModel: thelab.mvc.Model<App>
 
     public event Action<ItemsModel> OnItemsModelChanged = a => {};
     public event Action<GameModeModel> OnGameModeChanged = a => { };
-    public event Action<DifficultyModel> OnDifficulityChanged = a => { };
+    public event Action<DifficultyModel> OnDifficultyChanged = a => { };
 
     #endregion
 
@@ -325,7 +325,7 @@ public class GameModel: thelab.mvc.Model<App>
         set
         {
             _currentDifficulty = value;
-            OnDifficulityChanged(CurrentDifficulty);
+            OnDifficultyChanged(CurrentDifficulty);
         }
     }
 
@@ -442,8 +442,7 @@ public class GameModel: thelab.mvc.Model<App>
 
     public CrystalsItemsModel GetCrystalsModel()
     {
-        var model = GetItemsModels().FirstOrDefault(m => m.code == ItemType.Crystals);
-        return model as CrystalsItemsModel;
+        return GetItemsModels().FirstOrDefault(m => m.code == ItemType.Crystals) as CrystalsItemsModel;
     }
 
     public ItemsModel GetCoinsModel()

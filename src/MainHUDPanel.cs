@@ -145,7 +145,7 @@ public class MainHUDPanel : PanelView
             }
             // Even when an item is tapped, the Default-layer raycast below still runs on the same
             // tap.
-            app.view.Game.Scene.OnUserTabItem(item);
+            app.view.Game.Scene.OnUserTapItem(item);
         }
         //collider with IInteractable
         int defaultMask = 1 << LayerMask.NameToLayer("Default");
@@ -197,8 +197,7 @@ public class MainHUDPanel : PanelView
         IEnumerable<PowerUpId> powerUpIds;
         if (app.model.Game.Status.GameMode.code == GameModeModel.Code.Quest)
         {
-            IEnumerable<PowerUpId> buffs = app.model.Game.Dragons.SelectedDragon.Resource.GetQuestBuffs();
-            powerUpIds = buffs;
+            powerUpIds = app.model.Game.Dragons.SelectedDragon.Resource.GetQuestBuffs();
         }
         else
         {
