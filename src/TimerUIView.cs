@@ -99,7 +99,7 @@ public class TimerUIView : View<App> {
 	}
 
 	#endregion
-	#region Visiual
+	#region Visual
 	
 	/// <summary>
 	/// Runs on every timer change but redraws only when the rounded-up second changes, e.g. 9.2 and
